@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TestShader : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

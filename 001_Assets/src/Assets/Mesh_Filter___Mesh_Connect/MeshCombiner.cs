@@ -1,0 +1,73 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+public class MeshCombiner : MonoBehaviour {
+    public bool combineMeshes = true;
+    public bool generateTriangleStrips = true;
+
+    void Awake () {
+        if (!combineMeshes)
+                return;
+        Component[] filters= GetComponentsInChildren(typeof(MeshFilter));
+        Matrix4x4 myTransform = transform.worldToLocalMatrix;
+        Hashtable materialToMesh= new Hashtable();
+        for (int i=0;i<filters.Length;i++)
+        {
+            MeshFilter filter = (MeshFilter)filters[i];
+            Renderer curRenderer = filters[i].renderer;
+            MeshCombineUtility.MeshInstance instance = new MeshCombineUtility.MeshInstance ();
+            instance.mesh = filter.sharedMesh;
+            if (curRenderer != null && curRenderer.enabled && instance.mesh != null) {
+                instance.transform = myTransform * filter.transform.localToWorldMatrix;
+                    
+                Material[] materials = curRenderer.sharedMaterials;
+                for (int m=0;m<materials.Length;m++)
+                {
+                    instance.subMeshIndex = System.Math.Min(m, instance.mesh.subMeshCount - 1);
+                        
+                    ArrayList objects= (ArrayList)materialToMesh[materials[m]];
+                    if (objects != null) {
+                        objects.Add (instance);
+                    } else {
+                        objects = new ArrayList ();
+                        objects.Add(instance);
+                        materialToMesh.Add(materials[m], objects);
+                    }
+                }
+                    
+                    curRenderer.enabled = false;
+                    filter.gameObject.active = false;
+            }
+        }
+            
+        foreach (DictionaryEntry de in materialToMesh) {
+            ArrayList elements = (ArrayList)de.Value;
+            MeshCombineUtility.MeshInstance[] instances = (MeshCombineUtility.MeshInstance[])elements.ToArray(typeof(MeshCombineUtility.MeshInstance));
+                
+            if(materialToMesh.Count == 1) {
+                if (GetComponent(typeof(MeshFilter)) == null)
+                    gameObject.AddComponent(typeof(MeshFilter));
+                if (!GetComponent("MeshRenderer"))
+                    gameObject.AddComponent("MeshRenderer");
+                    
+                MeshFilter filter = (MeshFilter)GetComponent(typeof(MeshFilter));
+                filter.mesh = MeshCombineUtility.Combine(instances, generateTriangleStrips);
+                renderer.material = (Material)de.Key;
+                renderer.enabled = true;
+            }
+            else {
+                GameObject go = new GameObject("Combined Mesh");
+                go.transform.parent = transform.parent;
+                go.transform.localScale = Vector3.one;
+                go.transform.localRotation = Quaternion.identity;
+                go.transform.localPosition = Vector3.zero;
+                go.AddComponent(typeof(MeshFilter));
+                go.AddComponent("MeshRenderer");
+                go.renderer.material = (Material)de.Key;
+                MeshFilter filter = (MeshFilter)go.GetComponent(typeof(MeshFilter));
+                filter.mesh = MeshCombineUtility.Combine(instances, generateTriangleStrips);
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class AttachGameObjects : MonoBehaviour {
+	
+	public GameObject[] gameObjects = { };
+	public bool createAtStart = true;
+	public bool followPosition = false;
+	private GameObject clone;
+	
+	public AttachGameObjects() {
+		
+	}
+	
+	void Start() {
+		clone = Instantiate(gameObjects[0], gameObject.transform.position, gameObjects[0].transform.rotation) as GameObject;
+		clone.transform.parent = gameObject.transform.parent;
+	}
+
+	void Update() {
+		
+		if (followPosition) {
+			clone.transform.position = gameObject.transform.position;
+		}
+		
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class EnvironmentMain : MonoBehaviour {
+
+    
+
+	public EnvironmentMain()
+	{
+    }
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+
+    }
+}

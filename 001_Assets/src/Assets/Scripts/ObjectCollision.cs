@@ -1,0 +1,69 @@
+using UnityEngine;
+
+public class ObjectCollision : MonoBehaviour {
+	
+	private GameObject gameobj;
+	
+	public bool collisionBottom;
+	public bool collisionTop;
+	public bool collisionLeft;
+	public bool collisionRight;
+	
+	public void ObjectCollisionEnter (GameObject gameobj, Collision collision) {
+		CollisionTest(gameobj, collision, collision.contacts, true);
+	}
+	
+	public void ObjectCollisionStay (GameObject gameobj, Collision collision) {
+		CollisionTest(gameobj, collision, collision.contacts, true);
+	}
+	
+	private void CollisionTest (GameObject gameobj, Collision collision, ContactPoint[] contactPoints, bool fixPosition) {
+		if (contactPoints.Length < 1)
+			return;
+		
+		Vector3 normal 	= Vector3.zero;
+		Vector3 point	= Vector3.zero;
+			
+		foreach (ContactPoint contactPoint in contactPoints) {
+				
+			normal 		= contactPoint.normal;
+			point 		= contactPoint.point;
+			
+			// Bottom
+			if (Vector3.Dot(normal, Vector3.up) > 0.9f) {
+				if (collisionBottom == false) {
+					gameobj.transform.position = new Vector3(gameobj.transform.position.x, point.y + 2f, gameobj.transform.position.z);
+					gameobj.rigidbody.isKinematic = true;
+					collisionBottom = true;
+				}
+			}
+			else {
+				collisionBottom = false;
+			}
+			
+			// Top
+			if (Vector3.Dot(normal, Vector3.up) < -0.9f) {
+				collisionTop = true;
+			}
+			else {
+				collisionTop = false;
+			}
+			
+			// Left
+			if (Vector3.Dot(normal, -Vector3.right) > 0.5f) {
+				collisionRight = true;
+			}
+			else {
+				collisionRight = false;
+			}
+			
+			// Right
+			if (Vector3.Dot(normal, Vector3.right) > 0.5f) {
+				collisionLeft = true;
+			}
+			else {
+				collisionLeft = false;
+			}
+		}
+	}
+}

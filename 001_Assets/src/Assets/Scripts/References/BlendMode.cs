@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum BlendMode
+{
+	Overlay,
+	Add,
+	Blend
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum EdgeMaterial {
+	Default,
+	Hostile,
+	Player,
+	Trigger,
+}

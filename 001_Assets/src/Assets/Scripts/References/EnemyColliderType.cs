@@ -1,0 +1,5 @@
+public enum EnemyColliderType {
+	None = 0,
+	Area = 1,
+	Damage = 2
+}

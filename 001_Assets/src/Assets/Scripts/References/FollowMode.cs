@@ -1,0 +1,6 @@
+public enum FollowMode {
+	Once,
+	Repeat,
+	PingPong,
+	Loop
+}

@@ -1,0 +1,4 @@
+public enum FollowStart {
+	First,
+	Last
+}

@@ -1,0 +1,6 @@
+public enum GUIScreen {
+	ShowMap = 1,
+	ShowItems,
+	ShowLog,
+	ShowCodex
+}

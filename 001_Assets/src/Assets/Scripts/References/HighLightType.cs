@@ -1,0 +1,4 @@
+public enum HighLightType {
+	Default = 0,
+	Danger
+}

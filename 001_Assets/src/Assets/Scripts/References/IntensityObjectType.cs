@@ -1,0 +1,5 @@
+public enum IntensityObjectType {
+	Sprite = 0,
+	Object,
+	Particle
+}

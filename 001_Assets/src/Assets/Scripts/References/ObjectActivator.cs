@@ -1,0 +1,5 @@
+public enum ObjectActivator {
+	Default = 0,
+	Player = 1,
+	Trigger = 2
+}

@@ -1,0 +1,4 @@
+public enum ParticleActivator {
+	Default = 0,
+	Trigger = 1
+}

@@ -1,0 +1,4 @@
+public enum ParticleSpawnType {
+	Once = 0,
+	Continuous = 1
+}

@@ -1,0 +1,5 @@
+public struct SectionPair
+{
+  public string section;
+  public string key;
+}

@@ -1,0 +1,4 @@
+public enum SpawnType {
+	None = 0,
+	Dynamic_Object = 1
+}

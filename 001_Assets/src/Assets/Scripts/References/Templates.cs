@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum Templates {
+	DefaultLighting,
+	CaveLighting,
+	CustomLighting = 100
+}

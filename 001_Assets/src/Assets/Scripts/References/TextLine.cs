@@ -1,0 +1,4 @@
+public struct TextLine
+{
+  public char[] characterArray;
+}

@@ -1,0 +1,6 @@
+public enum TriggerActive {
+	Enter,
+	Exit,
+	Both,
+	Stay
+}

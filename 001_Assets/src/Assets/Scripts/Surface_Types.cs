@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SurfaceEffects : MonoBehaviour
+{
+    public GameObject[] surfaceEffects;
+}

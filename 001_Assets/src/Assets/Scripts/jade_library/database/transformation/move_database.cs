@@ -1,0 +1,10 @@
+namespace DralaRio.Transformation {
+	
+	public enum MovementType 
+	{
+		None,
+		MoveTo,
+		MoveForward,
+		MoveSquare
+	}
+}

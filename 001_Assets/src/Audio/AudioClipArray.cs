@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AudioClipArray : MonoBehaviour
+{
+	public AudioClip[] audioClip = new AudioClip[0];
+}

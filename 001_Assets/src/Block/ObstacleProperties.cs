@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BlockProperties : MonoBehaviour
+{
+	public string blockID = string.Empty;
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class LightingTemplate
+{
+	public Color32 dynamicLightColor = new Color32();
+	public Color32 sunLightColor = new Color32();
+	public Color32 ambientLightColor = new Color32();
+	public float dynamicLightIntensity = 1f;
+	public float sunLightIntensity;
+}
+public class LightingTemplates : MonoBehaviour
+{
+	public LightingTemplate defaultLighting = new LightingTemplate();
+	public LightingTemplate caveLighting = new LightingTemplate();
+	public LightingTemplate defaultLighting_Brighter = new LightingTemplate();
+	public void Awake()
+	{
+		CreateTemplate(defaultLighting, new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255), new Color32(100, 100, 100, 255));
+		CreateTemplate(defaultLighting_Brighter, new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255), new Color32(150, 150, 150, 255));
+		CreateTemplate(caveLighting, new Color32(255, 200, 160, 255), new Color32(0, 50, 75, 255), new Color32(0, 50, 75, 255));
+	}
+	public void CreateTemplate(LightingTemplate name, Color32 dynamic, Color32 sun, Color32 ambient)
+	{
+		name.dynamicLightColor = dynamic;
+		name.sunLightColor = sun;
+		name.ambientLightColor = ambient;
+	}
+	public void LoadTemplate(LightingTemplate name, ref Color32 sun, ref Color32 dynamic, ref Color32 ambient)
+	{
+		ambient = name.ambientLightColor;
+		sun = name.sunLightColor;
+		dynamic = name.dynamicLightColor;
+	}
+}

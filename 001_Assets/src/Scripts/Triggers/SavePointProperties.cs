@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SavePointProperties : MonoBehaviour {
+	
+	public string savePointName = string.Empty;
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EnemySound : MonoBehaviour
+{
+	 public AudioClip[] soundFX;
+	 public GameObject audioSource;
+}//end class EnemySound
