@@ -51,7 +51,7 @@ namespace DralaRioLauncher
         private void InitializeResolution()
         {
             string[] resolutions = Resolution.GetResolutions();
-            resolution_box.Items.AddRange(resolutions);
+            resolution_box.Items.AddRange(Resolution.SortResolutions(resolutions));
         }
 
         private void InitializeStartValues()

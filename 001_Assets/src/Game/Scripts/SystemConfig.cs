@@ -64,6 +64,9 @@ public class SystemConfig : MonoBehaviour
 		LoadVideoSettings();
 
 		ApplyAudioSettings();
+		ApplyGameSettings();
+		ApplyGameplaySettings();
+		ApplyInputSettings();
 
 		Application.targetFrameRate = -1;
 	}
@@ -94,7 +97,7 @@ public class SystemConfig : MonoBehaviour
 			fullscreen = false;
 		}
 
-		if (IniParser.GetSetting(settings, "Graphics", "VSync") == "On")
+		if (IniParser.GetSetting(settings, "Graphics", "Vsync") == "On")
 		{
 			vsync = true;
 		}
@@ -133,7 +136,7 @@ public class SystemConfig : MonoBehaviour
 				break;
 		}
 
-		switch (IniParser.GetSetting(settings, "Graphics", "Antialising"))
+		switch (IniParser.GetSetting(settings, "Graphics", "Antialiasing"))
 		{
 			case "Off":
 				antiAliasing = 0;
