@@ -156,7 +156,7 @@ public class LightingController : MonoBehaviour
 		intensity = Mathf.MoveTowards(intensity, max, 1.5f * Time.deltaTime);
 		if (intensity == max)
 		{
-			DralaRio.Base.Base.SwapValues<float>(ref min, ref max);
+			DralaRio.Base.Base.SwapValues(ref min, ref max);
 		}
 		return intensity;
 	}

@@ -2,7 +2,6 @@ using UnityEngine;
 
 // classes
 using DralaRio.Database.Enemies;
-using DralaRio.Database.Items;
 
 public class Codex : MonoBehaviour {
 	

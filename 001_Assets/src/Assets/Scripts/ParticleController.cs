@@ -1,9 +1,5 @@
 using UnityEngine;
 
-public enum ParticleActivator { Default, Trigger }
-public enum ParticleSpawnType{ Once, Continuous }
-public enum ParticleAction{ Emission, Emit, Play }
-
 public class ParticleController : MonoBehaviour
 {
     GameObject gameobj;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using DralaRio.Gameplay;
 using DralaRio.Game;
-using DralaRio.Managers;
-using DralaRio.Values;
 using DralaRio.Database;
 using DralaRio.TimerEvents;
 using DralaRio.Database.Environment;
@@ -301,7 +299,7 @@ public class PlayerGameplay : MonoBehaviour
 	// In the case the object's damage is equal to 1 ('hitstyle')
 	public void PlayerTakeDamage(PlayerProperties playerProperties, PlayerController playerController, PlayerTrigger playerTrigger, DralaRio.Database.DamageType _damageType)
 	{
-		if(_damageType == DralaRio.Database.DamageType.Normal)
+		if(_damageType == DralaRio.Database.DamageType.Default)
 		{
 			playerProperties.currentValues.health = Gameplay.CalculateDamage(playerProperties.currentValues.health, 1);
 			NextTimerEvent(defaultDamageTimer);

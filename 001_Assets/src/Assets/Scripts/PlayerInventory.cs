@@ -125,7 +125,7 @@ public class PlayerInventory : MonoBehaviour
     {
         for(int i = 0; i < currentInventory.item.Length; i++) 
         {
-            if(currentInventory.item[i] == null || currentInventory.item[i].type == Item.ItemType.none) 
+            if(currentInventory.item[i] == null || currentInventory.item[i].type == ItemType.None) 
             {
                 currentInventory.item[i] = item;
                 Debug.Log("AddItemToInventory(): Added item: " + item.name);
@@ -175,7 +175,7 @@ public class PlayerInventory : MonoBehaviour
         {
             string label = string.Empty;
             
-            if(currentInventory.item[i] != null && currentInventory.item[i].type != Item.ItemType.none) 
+            if(currentInventory.item[i] != null && currentInventory.item[i].type != ItemType.None) 
             {
                 label = currentInventory.item[i].name;
             }

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum AnimationDestination { MainTex, BumpMap, Water }
-
 public class TextureAnimation : MonoBehaviour
 {
     public int materialID;

@@ -3,7 +3,6 @@ using UnityEngine;
 /*
 	Parents children objects to/from the player in large areas.
 */
-using DralaRio.Hardware;
 
 public class AreaController : MonoBehaviour {
 	

@@ -3,9 +3,6 @@ using DralaRio;
 using DralaRio.Collisions;
 using DralaRio.Database;
 using DralaRio.Gameplay;
-using DralaRio.Hardware;
-using DralaRio.Objects;
-using DralaRio.Player;
 
 public class PlayerTrigger : MonoBehaviour
 {
@@ -113,7 +110,7 @@ public class PlayerTrigger : MonoBehaviour
 					   
 						ProjectileProperties projectileProperties = collider.GetComponent<ProjectileProperties>();
 					   
-						if (projectileProperties.damageType == DamageType.None)
+						if (projectileProperties.damageType == DamageType.Default)
 						{
 							
 						}

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using DralaRio.Hardware;
 
 public class SavePointMain : MonoBehaviour {
 

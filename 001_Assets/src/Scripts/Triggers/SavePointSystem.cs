@@ -5,7 +5,6 @@ using UnityEngine;
 	Located at entrance should be before lifts. If player dies they start at a lift near the start,
 	towards the end or end of an area (grapples).
 */
-using DralaRio.Hardware;
 
 public class SavePointSystem : MonoBehaviour
 {

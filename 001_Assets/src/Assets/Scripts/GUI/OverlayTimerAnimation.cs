@@ -1,5 +1,6 @@
 using UnityEngine;
 using DralaRio;
+using TimerEvents = DralaRio.TimerEvents;
 
 public class OverlayTimerAnimation : MonoBehaviour
 {

@@ -8,5 +8,6 @@ public enum TriggerActivate {
 	Explosive = 6,
 	Trigger = 7,
 	Event = 8,
-	PowerUp = 9
+	PowerUp = 9,
+	Always = 10
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using DralaRio.GlobalVariables;
 using DralaRio.TimerEvents;
-using DralaRio.Movement;
 
 public class PlayerController : MonoBehaviour
 {

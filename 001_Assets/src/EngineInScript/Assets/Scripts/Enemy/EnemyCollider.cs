@@ -1,7 +1,6 @@
 using UnityEngine;
 using DralaRio.Gameplay;
 using DralaRio.Collisions;
-using DralaRio.Utils;
 using DralaRio.Database;
 
 public class EnemyColliderProperties{

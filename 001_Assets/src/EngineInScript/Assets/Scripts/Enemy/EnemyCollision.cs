@@ -1,6 +1,5 @@
 using UnityEngine;
 using DralaRio.Collisions;
-using DralaRio.Utils;
 using DralaRio.Gameplay;
 using DralaRio.Base;
 using DralaRio.Database.Enemies;

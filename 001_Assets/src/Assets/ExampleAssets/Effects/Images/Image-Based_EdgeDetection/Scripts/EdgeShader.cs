@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum EdgeMaterial {
-	Default,
-	Player,
-	Trigger,
-	Hostile
-}
-
 public class MaterialColors {
 	
 	public Color32 baseColor = new Color32(0, 0, 0, 0);

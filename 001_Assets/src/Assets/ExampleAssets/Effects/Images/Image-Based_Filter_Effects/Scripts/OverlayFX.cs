@@ -13,7 +13,8 @@ public enum BlendMode {
 	VividLight,
 	LinearLight,
 	Difference,
-	Exclusion
+	Exclusion,
+	Blend
 }
 
 public class OverlayFX : MonoBehaviour {	

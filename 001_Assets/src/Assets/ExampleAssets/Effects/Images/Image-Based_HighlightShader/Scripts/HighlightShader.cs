@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum HighLightMode {
-	None,
-	Interact,
-	Danger,
-}
-
 public class HighlightShader : MonoBehaviour {
 
 	public HighLightMode highLightMode = new HighLightMode();

@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public enum HighLightType {
-	Default,
-	Danger,
-}
-
 public class ObjectHighlight : MonoBehaviour {
 
 	public HighLightType highlightType = new HighLightType();

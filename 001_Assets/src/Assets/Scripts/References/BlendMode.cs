@@ -1,8 +1,0 @@
-using UnityEngine;
-
-public enum BlendMode
-{
-	Overlay,
-	Add,
-	Blend
-}

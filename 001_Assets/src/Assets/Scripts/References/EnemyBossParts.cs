@@ -1,0 +1,5 @@
+public enum EnemyBossParts {
+	LeftHand = 0,
+	RightHand = 1,
+	Boss = 2
+}

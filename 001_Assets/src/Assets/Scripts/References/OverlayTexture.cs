@@ -1,0 +1,4 @@
+public enum OverlayTexture {
+	Damage = 0,
+	Blinded = 1
+}

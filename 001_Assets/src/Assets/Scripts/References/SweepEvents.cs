@@ -1,0 +1,4 @@
+public enum SweepEvents {
+	Rewind = 1,
+	FastForward = 3
+}
