@@ -50,6 +50,7 @@ namespace UnityEngine
 			frame = fixedSteps = 0;
 			Input.Clear();
 			GUI.frameText.Clear();
+			Random.InitState(Random.FixedSeed);
 		}
 
 		// Replaces the scene with the one build() makes; every Awake runs after the whole scene is built.
