@@ -5,6 +5,8 @@ using Xunit;
 
 namespace DralaRio.Tests
 {
+    using IniParser = DralaRioLauncher.IniParser;
+
     public class RuleTests : TempFolder
     {
         [Fact]

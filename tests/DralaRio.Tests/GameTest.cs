@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using DralaRioHost;
+using UnityEngine;
+
+namespace DralaRio.Tests
+{
+    // Runs a test on the game's scene as dralario.exe builds it, in a temporary folder that holds the shipped config.ini
+    // (or none), with input typed as a player types it to dralario.exe.
+    public abstract class GameTest : TempFolder
+    {
+        protected static readonly string ShippedConfig = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigFile));
+
+        protected GameTest() : this(ShippedConfig) { }
+
+        protected GameTest(string config)
+        {
+            if (config != null)
+                WriteConfig(config);
+            Host.Reset();
+            Host.DataPath = Path.GetFullPath("dralario_Data");
+            Program.Hold("", TextWriter.Null);
+        }
+
+        // Builds the scene; extra adds the objects a job needs, as a level would hold them.
+        protected static void Load(Action extra = null)
+        {
+            Host.LoadScene(() => { GameScene.Build(); if (extra != null) extra(); });
+        }
+
+        // One line of dralario.exe's input: what is held and for how many frames.
+        protected static void Play(string line)
+        {
+            int frames = Program.Hold(line, Console.Out);
+            Host.Step(frames);
+        }
+
+        protected static T Get<T>(string name) where T : Component
+        {
+            return GameObject.Find(name).GetComponent<T>();
+        }
+
+        protected static Vector3 PlayerPosition
+        {
+            get { return GameObject.Find("Player").transform.position; }
+        }
+    }
+}
