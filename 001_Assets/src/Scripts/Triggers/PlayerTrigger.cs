@@ -170,7 +170,7 @@ public class PlayerTrigger : MonoBehaviour
 				//	Prevent player from climbing backwards by pressing 'Up/Down/Jump' against ladder
 				bool preventClimbBack = CheckPlayerDirection (gameobj, collider, playerProperties);
 				
-				if (preventClimbBack)
+				if (preventClimbBack || ladderVerticalTrue)
 				{
 					
 					PlayerIsOnVerticalLadder(gameObject, collider, playerController);

@@ -117,7 +117,7 @@ public class PlayerRaycast : MonoBehaviour {
 			{ 
 				return;
 			}
-			if(playerController.direction.x == -1 && playerController.velocity.x > 0.01f && blockController.disabledLeft)
+			if(playerController.direction.x == -1 && playerController.velocity.x < -0.01f && blockController.disabledLeft)
 			{ 
 				return;
 			}

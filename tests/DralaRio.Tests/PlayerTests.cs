@@ -1,0 +1,223 @@
+using DralaRioHost;
+using UnityEngine;
+using Xunit;
+
+namespace DralaRio.Tests
+{
+    public class PlayerTests : GameTest
+    {
+        protected static GameObject Player { get { return GameObject.Find("Player"); } }
+        protected static PlayerController Controller { get { return Get<PlayerController>("Player"); } }
+        protected static PlayerTrigger Trigger { get { return Get<PlayerTrigger>("Player"); } }
+        static float Yaw { get { return Player.transform.Find("Model").eulerAngles.y; } }
+
+        // A trigger volume of the level, on the default layer that the player's body casts leave out.
+        protected static GameObject Volume(string name, float x, float y, float width, float height, ObjectClass type)
+        {
+            GameObject volume = GameScene.Box(name, new Vector3(x, y, 0f), new Vector3(width, height, 4f), 0, type);
+            volume.collider.isTrigger = true;
+            return volume;
+        }
+
+        protected static GameObject Solid(string name, float x, float y, float width, float height, ObjectClass type)
+        {
+            return GameScene.Box(name, new Vector3(x, y, 0f), new Vector3(width, height, 4f), GameScene.LayerGround, type);
+        }
+
+        protected static void PlacePlayer(float x, float y)
+        {
+            Player.transform.position = new Vector3(x, y, 0f);
+        }
+
+        // Holds the line frame by frame and returns the player's highest y.
+        protected static float Peak(string line, int frames)
+        {
+            float top = PlayerPosition.y;
+            for (int i = 0; i < frames; i++)
+            {
+                Play(line);
+                top = Mathf.Max(top, PlayerPosition.y);
+            }
+            return top;
+        }
+
+        protected static bool Playing(string clip)
+        {
+            return Get<PlayerAnimation>("Player").armature.animation.IsPlaying(clip);
+        }
+
+        [Fact]
+        public void HorizontalWalksAtTheSpeedTurnsTheModelAndStopsAtAWall()
+        {
+            Load(() => Solid("Wall", 15f, 5f, 2f, 10f, ObjectClass.Wall));
+            Play(" 40");
+            Play("Horizontal=1 30");
+            Assert.InRange(PlayerPosition.x, 5.5f, 6.5f);
+            Assert.Equal(120f, Yaw, 1);
+            Play("Horizontal=1 60");
+            Assert.Equal(12.8f, PlayerPosition.x, 3);
+            Assert.Equal(2.55f, PlayerPosition.y, 3);
+            Play("Horizontal=-1 10");
+            Assert.Equal(240f, Yaw, 1);
+            Assert.True(PlayerPosition.x < 12f);
+        }
+
+        [Fact]
+        public void TheGroundCastStandsOnTheHighestGroundAndCarriesThePlayerOnAPlatform()
+        {
+            Load(() => Solid("Step", 0f, 0.05f, 4f, 0.1f, ObjectClass.Ground));
+            Play(" 40");
+            Assert.Equal(2.65f, PlayerPosition.y, 3);
+            GameObject platform = null;
+            Load(() =>
+            {
+                platform = Solid("Platform", 0f, 10f, 6f, 1f, ObjectClass.Ground);
+                PlacePlayer(0f, 14f);
+            });
+            Play(" 40");
+            platform.transform.position += new Vector3(3f, 1f, 0f);
+            Play(" 2");
+            Assert.Equal(3f, PlayerPosition.x, 3);
+            Assert.Equal(14.05f, PlayerPosition.y, 3);
+        }
+
+        [Fact]
+        public void JumpRisesHigherWhileHeldAndGravityBringsThePlayerBack()
+        {
+            Load();
+            Play(" 40");
+            Play("Jump");
+            float tap = Peak(" ", 60);
+            Assert.Equal(2.55f, PlayerPosition.y, 3);
+            float held = Peak("Jump", 90);
+            Assert.Equal(2.55f, PlayerPosition.y, 3);
+            Assert.InRange(tap, 5f, 6f);
+            Assert.InRange(held, 9f, 10.5f);
+        }
+
+        [Fact]
+        public void ACeilingStopsTheJump()
+        {
+            Load(() => Solid("Ceiling", 0f, 9f, 4f, 1f, ObjectClass.Ground));
+            Play(" 40");
+            Assert.Equal(5.95f, Peak("Jump", 60), 3);
+            Assert.Equal(2.55f, PlayerPosition.y, 3);
+        }
+
+        [Fact]
+        public void JumpGrabsALadderVerticalClimbsToItsTopAndJumpLetsGo()
+        {
+            Load(() => Volume("Ladder", 5f, 4f, 2f, 8f, ObjectClass.LadderY));
+            Play(" 40");
+            Play("Horizontal=1 18");
+            Play("Jump");
+            Play("Vertical=1 150");
+            Assert.Equal(new Vector3(5f, 5.5f, 0f), PlayerPosition);
+            Assert.True(Trigger.onTop);
+            Assert.True(Playing("ActionClimb"));
+            Play("Vertical=-1 30");
+            Assert.InRange(PlayerPosition.y, 3.4f, 3.6f);
+            Play("Jump");
+            Play(" 120");
+            Assert.False(Trigger.ladderVerticalTrue);
+            Assert.Equal(2.55f, PlayerPosition.y, 3);
+        }
+
+        [Fact]
+        public void DeepWaterSlowsTheWalkAndAJumpFromUnderItsSurfaceRisesOut()
+        {
+            Load(() => Volume("Water", 20f, 4f, 20f, 8f, ObjectClass.Water));
+            Play(" 40");
+            Play("Horizontal=1 120");
+            Assert.True(Trigger.underWaterSurface);
+            Assert.Equal(3.125f, Controller.playerControllerCurrentValues.speed, 3);
+            float x = PlayerPosition.x;
+            Play("Horizontal=1 60");
+            Assert.InRange(PlayerPosition.x - x, 2.5f, 3.5f);
+            Assert.True(Peak("Jump", 60) > 8f + 2.5f);
+        }
+
+        [Fact]
+        public void OilAndQuicksandSlowAFallIntoThem()
+        {
+            Assert.InRange(FallSpeedOnEntering(ObjectClass.Oil), -2.1f, -1.9f);
+            Assert.InRange(FallSpeedOnEntering(ObjectClass.QuickSand), -2.1f, -1.9f);
+        }
+
+        static float FallSpeedOnEntering(ObjectClass type)
+        {
+            Load(() =>
+            {
+                Volume("Pool", 0f, 2f, 4f, 4f, type);
+                PlacePlayer(0f, 20f);
+            });
+            while (PlayerPosition.y > 6.5f)
+                Play(" ");
+            return Controller.velocity.y;
+        }
+
+        [Fact]
+        public void ASpringBouncesByItsForceAndTwiceAsHardWithJumpHeld()
+        {
+            Load(() =>
+            {
+                GameScene.Add<ObjectValues>(Volume("Spring", 0f, 0.5f, 4f, 1f, ObjectClass.Spring)).force = 40f;
+                PlacePlayer(0f, 8f);
+            });
+            Play(" 40");
+            Assert.InRange(Peak(" ", 40), 13f, 15.5f);
+            Assert.True(Peak("Jump", 100) > 40f);
+        }
+
+        protected static GameObject Block(float x)
+        {
+            GameObject block = Solid("Block", x, 2f, 4f, 4f, ObjectClass.Block);
+            Rigidbody body = GameScene.Add<Rigidbody>(block);
+            body.isKinematic = true;
+            GameScene.Add<BlockMain>(block);
+            GameScene.Add<BlockController>(block).useGravity = true;
+            GameScene.Add<BlockCollision>(block);
+            GameScene.Add<BlockTrigger>(block);
+            GameScene.Add<BlockRaycast>(block);
+            GameScene.Add<BlockProperties>(block);
+            return block;
+        }
+
+        [Fact]
+        public void Fire3GrabsABlockToPushAndPullItAndReleasesIt()
+        {
+            GameObject block = null;
+            Load(() => block = Block(8f));
+            Play(" 40");
+            Play("Horizontal=1 Fire3 60");
+            float pushed = block.transform.position.x;
+            Assert.InRange(pushed, 14f, 17f);
+            Assert.Equal(PlayerPosition.x + 3.85f, pushed, 3);
+            Play("Horizontal=-1 Fire3 30");
+            Assert.InRange(block.transform.position.x, pushed - 7f, pushed - 5f);
+            Assert.Equal(PlayerPosition.x + 3.85f, block.transform.position.x, 3);
+            float pulled = block.transform.position.x;
+            Play("Horizontal=-1 30");
+            Assert.Equal(pulled, block.transform.position.x);
+        }
+
+        [Fact]
+        public void AGrabbedBlockIsNotPushedIntoWhatBlocksItsLeftSide()
+        {
+            GameObject block = null;
+            Load(() =>
+            {
+                block = Block(-6f);
+                GameScene.Box("Rock", new Vector3(-9.3f, 4f, 0f), new Vector3(1f, 8f, 4f), 0, ObjectClass.Wall);
+            });
+            Play(" 130");
+            for (int i = 0; i < 60 && Get<PlayerRaycast>("Player").activeGameobject == null; i++)
+                Play("Horizontal=-1 Fire3");
+            float x = PlayerPosition.x;
+            Play("Horizontal=-1 Fire3 3");
+            Assert.True(Get<BlockController>("Block").disabledLeft);
+            Assert.True(PlayerPosition.x < x - 0.4f);
+            Assert.Equal(-6.6f, block.transform.position.x, 3);
+        }
+    }
+}
