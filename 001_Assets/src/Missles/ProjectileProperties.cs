@@ -31,10 +31,10 @@ public class ProjectileProperties : MonoBehaviour
 		case ObjectClass.EnemyCollider:
 			break;
 		case ObjectClass.Listener:
-			Collisions.IgnoreCollision(this.collider, gameobj.collider, true);
+			Collisions.IgnoreCollision(this.collider, collision.collider, true);
 			break;
 		case ObjectClass.CameraTarget:
-			Collisions.IgnoreCollision(this.collider, gameobj.collider, true);
+			Collisions.IgnoreCollision(this.collider, collision.collider, true);
 			break;
 		}
 	}
