@@ -90,11 +90,11 @@ public class CollectibleMain : MonoBehaviour {
 		
 		if (Collisions.GetObjectType(collider) == ObjectClass.Player) {
 			
-			collectibleProperties.ApplyCollectible(playerProperties, playerController, playerInventory, messageSystem, gameStats);
-			
 			if (collected) {
 				return;
 			}
+			
+			collectibleProperties.ApplyCollectible(playerProperties, playerController, playerInventory, messageSystem, gameStats);
 			
 			if (collectibleProperties.itemType == ItemType.Point) {
 				collected = true;
