@@ -1,0 +1,56 @@
+using DralaRioHost;
+using UnityEngine;
+using Xunit;
+
+namespace DralaRio.Tests
+{
+    public class BlockTests : LevelTest
+    {
+        [Fact]
+        public void BlocksFallOntoGroundDynamicObjectsOrBlocksAndSenseTheirNeighbours()
+        {
+            BlockController a = null, b = null, c = null, d = null;
+            Load(() =>
+            {
+                a = Block("A", 20f, 8f);
+                b = Block("B", 20f, 14f);
+                c = Block("C", 23.2f, 6f);
+                GameScene.Box("Barrel", new Vector3(40f, 1f, 0f), new Vector3(2f, 2f, 2f), 15, ObjectClass.Dynamic);
+                d = Block("D", 40f, 8f);
+            });
+            Play(" 110");
+            Assert.Equal(8f, a.transform.position.y);
+            Play(" 90");
+            Assert.Equal(1.5f, a.transform.position.y);
+            Assert.Equal(4.5f, b.transform.position.y);
+            Assert.Equal(1.5f, c.transform.position.y);
+            Assert.Equal(3.5f, d.transform.position.y, 3);
+            Assert.True(a.onGround && b.onGround && c.onGround && d.onGround);
+            Assert.True(a.disabledRight && c.disabledLeft);
+            Assert.False(a.disabledLeft || c.disabledRight || b.disabledRight);
+        }
+
+        [Fact]
+        public void AProjectileResetsABlockToItsStart()
+        {
+            BlockController b = null;
+            Load(() =>
+            {
+                Block("A", 20f, 8f);
+                b = Block("B", 20f, 14f);
+            });
+            Play(" 200");
+            Assert.Equal(4.5f, b.transform.position.y);
+            GameObject shot = GameScene.Box("Shot", new Vector3(30f, 4.5f, 0f), Vector3.one, 0, ObjectClass.Projectile);
+            shot.collider.isTrigger = true;
+            GameScene.Add<Rigidbody>(shot);
+            ProjectileProperties p = GameScene.Add<ProjectileProperties>(shot);
+            p.direction = new Vector3(-1f, 0f, 0f);
+            p.speed = 20f;
+            GameScene.Add<ProjectileMain>(shot);
+            Play(" 40");
+            Assert.Equal(new Vector3(20f, 14f, 0f), b.transform.position);
+            Assert.False(b.onGround);
+        }
+    }
+}
