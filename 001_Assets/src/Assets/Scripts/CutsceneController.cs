@@ -73,6 +73,7 @@ public class CutsceneController : MonoBehaviour
     {
         if (enableScripts)
         {
+            cutsceneEventHandler.StartCutscene();
             foreach (var controller in dialogueController)
             {
                 controller.isActive = true;
@@ -96,6 +97,8 @@ public class CutsceneController : MonoBehaviour
         {
             eventFinished = true;
             startEvent = false;
+            cutsceneEventHandler.EndCutscene();
+            cutsceneEventHandler.End();
         }
     }
 
