@@ -4,12 +4,16 @@ using Xunit;
 
 namespace DralaRio.Tests
 {
-    public class PlayerTests : GameTest
+    // The player's scene helpers: trigger volumes, solids, blocks, jump peaks and clips.
+    public abstract class PlayerTest : GameTest
     {
+        protected PlayerTest() { }
+
+        protected PlayerTest(string config) : base(config) { }
+
         protected static GameObject Player { get { return GameObject.Find("Player"); } }
         protected static PlayerController Controller { get { return Get<PlayerController>("Player"); } }
         protected static PlayerTrigger Trigger { get { return Get<PlayerTrigger>("Player"); } }
-        static float Yaw { get { return Player.transform.Find("Model").eulerAngles.y; } }
 
         // A trigger volume of the level, on the default layer that the player's body casts leave out.
         protected static GameObject Volume(string name, float x, float y, float width, float height, ObjectClass type)
@@ -45,6 +49,11 @@ namespace DralaRio.Tests
         {
             return Get<PlayerAnimation>("Player").armature.animation.IsPlaying(clip);
         }
+    }
+
+    public class PlayerTests : PlayerTest
+    {
+        static float Yaw { get { return Player.transform.Find("Model").eulerAngles.y; } }
 
         [Fact]
         public void HorizontalWalksAtTheSpeedTurnsTheModelAndStopsAtAWall()
@@ -96,12 +105,17 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void ACeilingStopsTheJump()
+        public void ACeilingStopsTheJumpAndJumpDoesNothingInTheAir()
         {
             Load(() => Solid("Ceiling", 0f, 9f, 4f, 1f, ObjectClass.Ground));
             Play(" 40");
             Assert.Equal(5.95f, Peak("Jump", 60), 3);
             Assert.Equal(2.55f, PlayerPosition.y, 3);
+            Play("Horizontal=1 60");
+            Play("Jump");
+            Play(" 20");
+            Play("Jump 3");
+            Assert.True(Controller.velocity.y < 0f);
         }
 
         [Fact]
@@ -111,7 +125,7 @@ namespace DralaRio.Tests
             Play(" 40");
             Play("Horizontal=1 18");
             Play("Jump");
-            Play("Vertical=1 150");
+            Play("Vertical=1 60");
             Assert.Equal(new Vector3(5f, 5.5f, 0f), PlayerPosition);
             Assert.True(Trigger.onTop);
             Assert.True(Playing("ActionClimb"));
