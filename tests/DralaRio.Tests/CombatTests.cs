@@ -4,7 +4,6 @@ using Xunit;
 
 namespace DralaRio.Tests
 {
-    using DralaRio.Database;
     using DralaRio.Database.Environment;
 
     public class CombatTests : GameTest
@@ -52,8 +51,11 @@ namespace DralaRio.Tests
         [Fact]
         public void HoldingFire2ShootsTheTargetEveryQuarterSecond()
         {
+            ParticleSystem blaster = null;
             Load(() =>
             {
+                blaster = GameScene.Particles("Blaster");
+                GameScene.Add<BlasterController>(blaster.gameObject).particleSystem = blaster;
                 TriggerController target = Trigger("Switch", 10f, TriggerAction.Value, 10);
                 target.transform.position = new Vector3(10f, 6f, 0f);
                 target.GetComponent<ObjectType>().surfaceType = SurfaceType.Rock;
@@ -66,6 +68,7 @@ namespace DralaRio.Tests
             Assert.Equal(6, Get<TriggerController>("Switch").value);
             Assert.NotNull(GameObject.Find("SurfaceFX_6(Clone)"));
             Assert.Null(GameObject.Find("SurfaceFX_2(Clone)"));
+            Assert.False(blaster.renderer.enabled);
             Play(" 1");
             Assert.Equal(0, Particles("FX_ShotCenter"));
             Assert.Equal(4, Particles("FX_Glow"));

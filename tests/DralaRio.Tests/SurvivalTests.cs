@@ -107,6 +107,9 @@ namespace DralaRio.Tests
             Assert.Equal(OverlayAction.Blinded, Overlay.overlayAction);
             Assert.True(Get<GrayscaleEffect>("Camera_Main").enabled);
             Assert.Same(Overlay.overlayTextures[1], fx.texture);
+            Play(" 50");
+            Assert.Equal(0.75f, fx.intensity);
+            Assert.Equal(12f, Get<Vignetting>("Camera_Main").intensity);
 
             Play("Horizontal=1 60");
             Assert.True(Get<GameController>("System").playerDied);
