@@ -336,6 +336,8 @@ namespace DralaRioHost
 			overlay.energyMaxTextElement = texts[4];
 			overlay.checkpointGraphic = Quad("CheckpointGraphic", hud);
 			overlay.clueFoundGraphic = Quad("ClueFoundGraphic", hud);
+			overlay.checkpointGraphic.renderer.sharedMaterial.SetFloat("_BlendAmount", 1f);
+			overlay.clueFoundGraphic.renderer.sharedMaterial.SetFloat("_BlendAmount", 1f);
 
 			GameObject clues = Obj("Overlay_Clues", null, -12f, -994f, 0f);
 			clues.layer = LayerOverlay;

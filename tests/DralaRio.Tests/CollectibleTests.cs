@@ -53,7 +53,7 @@ namespace DralaRio.Tests
             GameStats stats = Get<GameStats>("System");
             Assert.Equal(1, stats.trophiesArray[101]);
             Assert.Equal(1, stats.coinsCollected);
-            Assert.NotNull(GameObject.Find("Coin"));
+            Assert.True(GameObject.Find("Coin").transform.position.y > 5f);
             Play(" 100");
             Assert.DoesNotContain("Message: Health Pack: +3", Host.GuiText);
             Assert.Null(GameObject.Find("Coin"));
@@ -111,6 +111,24 @@ namespace DralaRio.Tests
             Play("Horizontal=1 30");
             Assert.Equal(0, Stats.energy);
             Assert.Equal(19f, controller.playerControllerCurrentValues.jumpPower);
+        }
+
+        [Fact]
+        public void ItemsGoToTheFirstFreeOrEmptySlotAndAreDroppedWhenTheInventoryIsFull()
+        {
+            Load(() =>
+            {
+                Pickup("Rope", 5f, ItemType.Equipment);
+                Pickup("Bomb", 8f, ItemType.Weapon);
+                Pickup("Hook", 11f, ItemType.Equipment);
+            });
+            Inventory inventory = Get<PlayerInventory>("Player").currentInventory;
+            inventory.CreateEmpty();
+            for (int i = 2; i < 16; i++)
+                inventory.item[i] = new Item(ItemType.Item, "Stone", 0, null, null);
+            Play("Horizontal=1 100");
+            Assert.Equal(new[] { "Rope", "Bomb" }, new[] { Slots[0].name, Slots[1].name });
+            Assert.DoesNotContain(Slots, item => item.name == "Hook");
         }
     }
 }
