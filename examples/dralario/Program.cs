@@ -1,6 +1,7 @@
 // dralario.exe: does Unity's part for the game DralaRio. It builds the game's scene (GameScene) and runs the engine
 // stand-in's loop with standard input as its keyboard: each line names what is held and for how many frames, e.g.
-// "Horizontal=1 Jump 30"; after each line it prints the time, the player's position and the text on screen.
+// "Horizontal=1 Jump 30" or "Mouse=640,360 Mouse0"; after each line it prints the time, the player's position and
+// the text on screen.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,7 +35,8 @@ namespace DralaRioHost
 		}
 
 		// Sets the input that one line names and returns its frame count. Tokens: Name=value (an axis), a button name,
-		// a KeyCode name, and a trailing integer (the frames, 1 without it). Whatever the line does not name is released
+		// a KeyCode name, Mouse=x,y (the pointer, in pixels from the bottom left; it stays), Mouse0 (the left mouse
+		// button) and a trailing integer (the frames, 1 without it). Whatever the line does not name is released
 		// (one by one, so that the loop still sees the release as a button or key going up).
 		public static int Hold(string line, TextWriter errors)
 		{
@@ -44,17 +46,24 @@ namespace DralaRioHost
 			heldButtons.Clear();
 			heldKeys.Clear();
 			heldAxes.Clear();
+			Host.SetMouseButton(0, false);
 			int frames = 1;
 			string[] tokens = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			for (int i = 0; i < tokens.Length; i++)
 			{
 				string token = tokens[i];
 				int eq = token.IndexOf('=');
-				float value;
+				float value, y;
 				int count;
 				KeyCode key;
+				string[] xy = token.StartsWith("Mouse=", StringComparison.OrdinalIgnoreCase) ? token.Substring(6).Split(',') : null;
 				string button = Array.Find(buttons, b => string.Equals(b, token, StringComparison.OrdinalIgnoreCase));
-				if (eq > 0 && float.TryParse(token.Substring(eq + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+				if (xy != null && xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out value)
+					&& float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+					Host.SetMouse(new Vector3(value, y, 0f));
+				else if (string.Equals(token, "Mouse0", StringComparison.OrdinalIgnoreCase))
+					Host.SetMouseButton(0, true);
+				else if (eq > 0 && float.TryParse(token.Substring(eq + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
 				{
 					heldAxes.Add(token.Substring(0, eq));
 					Host.SetAxis(token.Substring(0, eq), value);

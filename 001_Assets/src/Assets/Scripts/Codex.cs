@@ -5,7 +5,7 @@ using DralaRio.Database.Enemies;
 
 public class Codex : MonoBehaviour {
 	
-	private bool showCodex;
+	public bool showCodex;
 	private Rect codexWindowRect;
 	public GUISkin codexGUISkin;
 	

@@ -25,7 +25,7 @@ public class GameStats : MonoBehaviour
 
 	private Rect gameStatWindowRect;
 
-	private bool showGameStats;
+	public bool showGameStats;
 
 	public GUISkin gameStatsGUISkin;
 

@@ -16,7 +16,7 @@ public class Map : MonoBehaviour
 
 	private int blockSize = 16;
 
-	private bool mapOn;
+	public bool mapOn;
 
 	private void Awake()
 	{

@@ -33,7 +33,7 @@ public class DebugController : MonoBehaviour {
 	//////////////////
 	private int fps;
 	private float nextTime;
-	private bool isActive;
+	public bool isActive;
 	
 	/////////////////////
 	// Gui Size Window //
