@@ -340,7 +340,8 @@ namespace DralaRioHost
 			GameObject clues = Obj("Overlay_Clues", null, -12f, -994f, 0f);
 			clues.layer = LayerOverlay;
 			CluesController cluesController = Add<CluesController>(clues);
-			cluesController.clues = new GameObject[] { Quad("Clue_Eagle", prefabs), Quad("Clue_Fist", prefabs), Quad("Clue_Pyramid", prefabs) };
+			cluesController.clues = new GameObject[] { Label("Clue_Eagle", prefabs, "Eagle").gameObject, Label("Clue_Fist", prefabs, "Fist").gameObject,
+				Label("Clue_Pyramid", prefabs, "Pyramid").gameObject };
 			foreach (GameObject clue in cluesController.clues)
 				clue.layer = LayerOverlay;
 			cluesController.activeClues = new GameObject[3];
