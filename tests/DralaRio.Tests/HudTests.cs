@@ -56,6 +56,7 @@ namespace DralaRio.Tests
             Assert.Equal("0", map.positionTextElements[0].GetComponent<TextMesh>().text);
             Assert.Contains("text: 7", MenuTests.Report());
             Assert.Equal((7 - 16) * 0.55f, map.positionIndicators[1].transform.position.x, 3);
+            Assert.Equal((7 - 16) * 0.55f, map.arrowElements[0].transform.position.x, 3);
             Assert.False(map.signalIndicators[0].renderer.enabled);
             Assert.True(map.signalIndicators[1].renderer.enabled);
             Texture2D texture = (Texture2D)GameObject.Find("MapOverlayCanvas").renderer.material.GetTexture("_MainTex");

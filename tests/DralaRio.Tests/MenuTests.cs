@@ -41,7 +41,11 @@ namespace DralaRio.Tests
             Assert.Equal(0, player.currentValues.points);
             Assert.Contains("text: (2500)", Report());
 
+            Vector3 ring = GameObject.Find("RingText2").transform.position;
             Play("LeftButton 60");
+            Assert.NotEqual(ring, GameObject.Find("RingText2").transform.position);
+            Play("Horizontal=1 2");
+            Assert.Contains("text: 0 / 500", Report());
             Play("Horizontal=-1 2");
             Assert.Contains("text: 0 | 0", Report());
             Play("");
