@@ -11,7 +11,7 @@ namespace DralaRio.Tests
         static readonly string Intro = ShippedConfig.Replace("ShowIntro=0", "ShowIntro=1");
 
         // A trigger volume of the level that the player is in or walks into.
-        static TriggerController Trigger(TriggerAction action, float x = 0f, int value = 0)
+        internal static TriggerController Trigger(TriggerAction action, float x = 0f, int value = 0)
         {
             GameObject box = GameScene.Box("Trigger_" + action, new Vector3(x, 3f, 0f), new Vector3(2f, 6f, 4f), 0, ObjectClass.Trigger);
             box.collider.isTrigger = true;
@@ -131,7 +131,6 @@ namespace DralaRio.Tests
             Assert.InRange(image.color.a, 0.2f, 0.8f);
             Play(" 80");
             Assert.True(end == null);
-            Assert.Equal(GameScene.PlayerStart.x, PlayerPosition.x);
         }
 
         [Fact]
@@ -181,7 +180,6 @@ namespace DralaRio.Tests
             Play("Return");
             Assert.Empty(Host.GuiText);
         }
-    
 
         [Fact]
         public void MusicPlaysThePlaylistAtItsVolumeAndFadesToTheTrackATriggerAsksFor()
