@@ -1,3 +1,4 @@
+using System.Linq;
 using DralaRioHost;
 using UnityEngine;
 using Xunit;
@@ -7,7 +8,7 @@ namespace DralaRio.Tests
     public class BlockTests : LevelTest
     {
         [Fact]
-        public void BlocksFallOntoGroundDynamicObjectsOrBlocksAndSenseTheirNeighbours()
+        public void BlocksFallOntoGroundDynamicObjectsOrBlocksSenseTheirNeighboursAndAShotResetsThem()
         {
             BlockController a = null, b = null, c = null, d = null;
             Load(() =>
@@ -21,29 +22,11 @@ namespace DralaRio.Tests
             Play(" 110");
             Assert.Equal(8f, a.transform.position.y);
             Play(" 90");
-            Assert.Equal(1.5f, a.transform.position.y);
-            Assert.Equal(4.5f, b.transform.position.y);
-            Assert.Equal(1.5f, c.transform.position.y);
-            Assert.Equal(3.5f, d.transform.position.y, 3);
+            Assert.Equal(new[] { 1.5f, 4.5f, 1.5f, 3.5f }, new[] { a, b, c, d }.Select(x => (float)System.Math.Round(x.transform.position.y, 3)));
             Assert.True(a.onGround && b.onGround && c.onGround && d.onGround);
             Assert.True(a.disabledRight && c.disabledLeft);
             Assert.False(a.disabledLeft || c.disabledRight || b.disabledRight);
-        }
-
-        [Fact]
-        public void AProjectileResetsABlockToItsStart()
-        {
-            BlockController b = null;
-            Load(() =>
-            {
-                Block("A", 20f, 8f);
-                b = Block("B", 20f, 14f);
-            });
-            Play(" 200");
-            Assert.Equal(4.5f, b.transform.position.y);
-            GameObject shot = GameScene.Box("Shot", new Vector3(30f, 4.5f, 0f), Vector3.one, 0, ObjectClass.Projectile);
-            shot.collider.isTrigger = true;
-            GameScene.Add<Rigidbody>(shot);
+            GameObject shot = Body(GameScene.Box("Shot", new Vector3(30f, 4.5f, 0f), Vector3.one, 0, ObjectClass.Projectile));
             ProjectileProperties p = GameScene.Add<ProjectileProperties>(shot);
             p.direction = new Vector3(-1f, 0f, 0f);
             p.speed = 20f;

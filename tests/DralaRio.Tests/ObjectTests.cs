@@ -1,4 +1,3 @@
-using DralaRioHost;
 using UnityEngine;
 using Xunit;
 
@@ -31,9 +30,9 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void PlatformsMoveOnceInALoopOrRoundASquareAfterTheirWait()
+        public void PlatformsMoveOnceInALoopOrRoundASquareAndRotateAfterTheirWait()
         {
-            ObjectController once = null, loop = null, square = null;
+            ObjectController once = null, loop = null, square = null, flap = null, seesaw = null, wheel = null;
             Load(() =>
             {
                 once = Platform("Bridge", 20f, 10f, MoveType.MoveTo, MoveMode.Once, ObjectActivator.Default);
@@ -41,53 +40,36 @@ namespace DralaRio.Tests
                 once.wait = 1f;
                 loop = Platform("Lift", 40f, 10f, MoveType.MoveTo, MoveMode.Loop, ObjectActivator.Default);
                 loop.distance = new Vector3(0f, 5f, 0f);
-                loop.wait = 0.5f;
                 square = Platform("Square", 60f, 10f, MoveType.MoveSquare, MoveMode.Loop, ObjectActivator.Default);
                 square.distance = new Vector3(4f, 4f, 0f);
-                square.wait = 0.5f;
                 once.speed = loop.speed = 5f;
                 square.speed = 4f;
-            });
-            Play(" 45");
-            Assert.Equal(20f, once.transform.position.x);
-            Assert.True(loop.transform.position.y > 10f);
-            Play(" 60");
-            Assert.Equal(15f, loop.transform.position.y);
-            Assert.Equal(new Vector3(64f, 10f, 0f), square.transform.position);
-            Play(" 90");
-            Assert.Equal(30f, once.transform.position.x);
-            Assert.Equal(10f, loop.transform.position.y);
-            Assert.Equal(new Vector3(64f, 14f, 0f), square.transform.position);
-        }
-
-        [Fact]
-        public void PlatformsRotateOnceInALoopOrConstantlyOnTheirSwitch()
-        {
-            ObjectController once = null, loop = null, spinner = null;
-            Load(() =>
-            {
-                TriggerController t = Switch("Crank", 8f, TriggerActivate.Player, TriggerAction.Default);
-                once = Platform("Flap", 80f, 10f, MoveType.Rotate, MoveMode.Once, ObjectActivator.Default);
-                loop = Platform("Seesaw", 100f, 10f, MoveType.Rotate, MoveMode.Loop, ObjectActivator.Default);
-                loop.wait = 0.5f;
-                spinner = Platform("Wheel", 120f, 10f, MoveType.Rotate, MoveMode.Constant, ObjectActivator.Trigger, t);
-                foreach (ObjectController c in new[] { once, loop, spinner })
+                TriggerController crank = Switch("Crank", 8f, TriggerActivate.Player, TriggerAction.Default);
+                flap = Platform("Flap", 80f, 10f, MoveType.Rotate, MoveMode.Once, ObjectActivator.Default);
+                seesaw = Platform("Seesaw", 100f, 10f, MoveType.Rotate, MoveMode.Loop, ObjectActivator.Default);
+                wheel = Platform("Wheel", 120f, 10f, MoveType.Rotate, MoveMode.Constant, ObjectActivator.Trigger, crank);
+                foreach (ObjectController c in new[] { flap, seesaw, wheel })
                 {
                     c.distance = new Vector3(0f, 0f, 1f);
                     c.rotate = new Vector3(0f, 0f, 90f);
                     c.speed = 90f;
                 }
-                spinner.speed = 1f;
+                wheel.speed = 1f;
+                loop.wait = square.wait = seesaw.wait = 0.5f;
             });
-            Play(" 30");
-            Assert.Equal(0f, spinner.transform.eulerAngles.z);
+            Play(" 45");
+            Assert.Equal(20f, once.transform.position.x);
+            Assert.True(loop.transform.position.y > 10f);
+            Assert.Equal(0f, wheel.transform.eulerAngles.z);
             Walk(60);
-            Assert.Equal(90f, once.transform.eulerAngles.z);
-            Assert.Equal(90f, loop.transform.eulerAngles.z);
-            Assert.NotEqual(0f, spinner.transform.eulerAngles.z);
-            Play(" 100");
-            Assert.Equal(0f, loop.transform.eulerAngles.z);
-            Assert.Equal(90f, once.transform.eulerAngles.z);
+            Assert.Equal(15f, loop.transform.position.y);
+            Assert.Equal(new Vector3(64f, 10f, 0f), square.transform.position);
+            Assert.True(flap.transform.eulerAngles.z == 90f && seesaw.transform.eulerAngles.z == 90f && wheel.transform.eulerAngles.z != 0f);
+            Play(" 90");
+            Assert.Equal(30f, once.transform.position.x);
+            Assert.Equal(10f, loop.transform.position.y);
+            Assert.Equal(new Vector3(64f, 14f, 0f), square.transform.position);
+            Assert.True(flap.transform.eulerAngles.z == 90f && seesaw.transform.eulerAngles.z == 0f);
         }
     }
 }

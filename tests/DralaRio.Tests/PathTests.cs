@@ -6,8 +6,8 @@ namespace DralaRio.Tests
 {
     public class PathTests : LevelTest
     {
-        // A path through (30, 6), (40, 6) and (40, 12): its mesh's points at scale 2.
-        static GameObject Path()
+        // Followers of a path through (30, 6), (40, 6) and (40, 12): its mesh's points at scale 2.
+        static PathFollow[] Followers(FollowMode[] modes, FollowStart[] starts)
         {
             GameObject path = GameScene.Obj("Path", null, 30f, 6f, 0f);
             Mesh mesh = new Mesh();
@@ -15,17 +15,16 @@ namespace DralaRio.Tests
             GameScene.Add<MeshFilter>(path).sharedMesh = mesh;
             path.transform.localScale = new Vector3(2f, 2f, 1f);
             GameScene.Add<PathRenderer>(path);
-            return path;
-        }
-
-        static PathFollow Follower(string name, GameObject path, FollowMode mode, FollowStart start)
-        {
-            PathFollow f = GameScene.Add<PathFollow>(GameScene.Obj(name, null, 0f, 20f, 0f));
-            f.path = path.transform;
-            f.velocity = 10f;
-            f.followMode = mode;
-            f.followStart = start;
-            return f;
+            PathFollow[] followers = new PathFollow[modes.Length];
+            for (int i = 0; i < modes.Length; i++)
+            {
+                followers[i] = GameScene.Add<PathFollow>(GameScene.Obj(modes[i] + "" + starts[i], null, 0f, 20f, 0f));
+                followers[i].path = path.transform;
+                followers[i].velocity = 10f;
+                followers[i].followMode = modes[i];
+                followers[i].followStart = starts[i];
+            }
+            return followers;
         }
 
         static void Near(float x, float y, PathFollow f)
@@ -39,9 +38,8 @@ namespace DralaRio.Tests
             PathFollow f = null;
             Load(() =>
             {
-                TriggerController t = Switch("Bell", 8f, TriggerActivate.Player, TriggerAction.Default);
-                f = Follower("Bird", Path(), FollowMode.Once, FollowStart.First);
-                GameScene.Add<EventController>(f.gameObject).eventActivator = t.transform;
+                f = Followers(new[] { FollowMode.Once }, new[] { FollowStart.First })[0];
+                GameScene.Add<EventController>(f.gameObject).eventActivator = Switch("Bell", 8f, TriggerActivate.Player, TriggerAction.Default).transform;
             });
             Play(" 90");
             Assert.False(f.enabled);
@@ -55,25 +53,18 @@ namespace DralaRio.Tests
         [Fact]
         public void FollowersTakeEachModeFromEitherEnd()
         {
-            PathFollow once = null, repeat = null, loop = null, pingPong = null, back = null;
-            Load(() =>
-            {
-                GameObject path = Path();
-                once = Follower("Once", path, FollowMode.Once, FollowStart.First);
-                repeat = Follower("Repeat", path, FollowMode.Repeat, FollowStart.First);
-                loop = Follower("Loop", path, FollowMode.Loop, FollowStart.First);
-                pingPong = Follower("PingPong", path, FollowMode.PingPong, FollowStart.First);
-                back = Follower("Back", path, FollowMode.Once, FollowStart.Last);
-            });
+            PathFollow[] f = null;
+            Load(() => f = Followers(new[] { FollowMode.Once, FollowMode.Repeat, FollowMode.Loop, FollowMode.PingPong, FollowMode.Once },
+                new[] { FollowStart.First, FollowStart.First, FollowStart.First, FollowStart.First, FollowStart.Last }));
             Play(" 1");
-            Near(40f, 12f, back);
+            Near(40f, 12f, f[4]);
             Play(" 119");
-            Near(34f, 6f, repeat);
-            Assert.True(loop.transform.position.x < 39f && loop.transform.position.y > 7f);
-            Assert.True(pingPong.transform.position.x > 39f && pingPong.transform.position.y < 11f);
+            Near(34f, 6f, f[1]);
+            Assert.True(f[2].transform.position.x < 39f && f[2].transform.position.y > 7f);
+            Assert.True(f[3].transform.position.x > 39f && f[3].transform.position.y < 11f);
             Play(" 30");
-            Near(40f, 12f, once);
-            Near(30f, 6f, back);
+            Near(40f, 12f, f[0]);
+            Near(30f, 6f, f[4]);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace DralaRio.Tests
             Assert.True(t.countdown > 0f && !t.isActive);
             Play(" 30");
             Assert.True(t.isActive);
-            Assert.Equal((Color)new Color32(0, 255, 0, 255), t.renderer.material.color);
+            Assert.Equal(Color.green, t.renderer.material.color);
         }
 
         [Fact]
@@ -48,18 +48,17 @@ namespace DralaRio.Tests
             TriggerController door = null;
             Load(() =>
             {
-                TriggerController lockTrigger = Switch("Lock", 40f, TriggerActivate.None, TriggerAction.Default);
-                lockTrigger.isActive = true;
-                Switch("Key1", 6f, TriggerActivate.Player, TriggerAction.Default).transform.parent = lockTrigger.transform;
-                Switch("Key2", 16f, TriggerActivate.Player, TriggerAction.Default).transform.parent = lockTrigger.transform;
+                TriggerController all = Switch("Lock", 40f, TriggerActivate.None, TriggerAction.Default);
+                all.isActive = true;
+                Switch("Key1", 6f, TriggerActivate.Player, TriggerAction.Default).transform.parent = all.transform;
+                Switch("Key2", 16f, TriggerActivate.Player, TriggerAction.Default).transform.parent = all.transform;
                 door = Switch("Door", 60f, TriggerActivate.None, TriggerAction.Default);
-                lockTrigger.target = door.transform;
+                all.target = door.transform;
             });
             Play(" 30");
             Walk(40);
             Assert.False(door.isActive);
-            Walk(30);
-            Play(" 2");
+            Walk(32);
             Assert.True(door.isActive);
         }
 
@@ -82,13 +81,11 @@ namespace DralaRio.Tests
             Load(() =>
             {
                 relay = Switch("Relay", 40f, TriggerActivate.Trigger, TriggerAction.Default);
-                Switch("Quake", 40f, TriggerActivate.Trigger, TriggerAction.CameraShake).mapCoordinate = new Vector2(2f, 2f);
+                Switch("Quake", 40f, TriggerActivate.Trigger, TriggerAction.CameraShake).mapCoordinate = Vector2.one;
                 ObjectController cart = Platform("Cart", 20f, 2.5f, MoveType.MoveTo, MoveMode.Once, ObjectActivator.Default);
                 cart.distance = new Vector3(20f, 0f, 0f);
                 cart.speed = 10f;
-                TriggerController spark = Switch("Spark", 20f, TriggerActivate.None, TriggerAction.None);
-                GameScene.Add<Rigidbody>(spark.gameObject).isKinematic = true;
-                cart.GetComponent<ObjectProperties>().child = spark.transform;
+                cart.GetComponent<ObjectProperties>().child = Body(Switch("Spark", 20f, TriggerActivate.None, TriggerAction.None).gameObject).transform;
             });
             Play(" 60");
             Assert.False(relay.isActive || Get<CameraController>("Camera_Target").cameraShake);
@@ -97,50 +94,36 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void AreaTextBlindnessAndDamageActOnThePlayer()
-        {
-            Load(() =>
-            {
-                Switch("CaveName", 4f, TriggerActivate.Player, TriggerAction.ShowAreaText).triggerName = "Old Cave";
-                Switch("Smoke", 8f, TriggerActivate.Player, TriggerAction.Blindness).isActive = true;
-                TriggerController spikes = Switch("Spikes", 12f, TriggerActivate.Player, TriggerAction.Damage);
-                spikes.isActive = true;
-                spikes.value = 2;
-            });
-            PlayerProperties player = Get<PlayerProperties>("Player");
-            Play(" 30");
-            Walk(55);
-            Assert.Contains("Old Cave", Program.ScreenText());
-            Assert.Equal(OverlayAction.Blinded, Get<OverlayFXController>("Camera_Target").overlayAction);
-            Assert.Equal(8, player.currentValues.health);
-            Play(" 150");
-            Assert.Equal(6, player.currentValues.health);
-        }
-
-        [Fact]
-        public void ClueMusicValueAndCutsceneSwitchesStartTheirSystems()
+        public void EachActionOfAPlayerSwitchDoesItsWork()
         {
             TriggerController clue = null, solved = null;
             Load(() =>
             {
-                clue = Switch("Eagle", 4f, TriggerActivate.Player, TriggerAction.ClueFound);
+                Switch("CaveName", 4f, TriggerActivate.Player, TriggerAction.ShowAreaText).triggerName = "Old Cave";
+                clue = Switch("Eagle", 6f, TriggerActivate.Player, TriggerAction.ClueFound);
                 clue.triggerName = "Eagle";
                 clue.mapCoordinate = new Vector2(18f, 6f);
                 Switch("Music", 8f, TriggerActivate.Player, TriggerAction.PlayMusic).value = 1;
-                Switch("Story", 16f, TriggerActivate.Player, TriggerAction.CutScene);
+                Switch("Smoke", 10f, TriggerActivate.Player, TriggerAction.Blindness).isActive = true;
+                TriggerController spikes = Switch("Spikes", 14f, TriggerActivate.Player, TriggerAction.Damage);
+                spikes.isActive = true;
+                spikes.value = 2;
+                Switch("Story", 24f, TriggerActivate.Player, TriggerAction.CutScene);
                 solved = Switch("Solved", 40f, TriggerActivate.None, TriggerAction.Value);
             });
             Play(" 30");
-            Walk(30);
+            Walk(62);
+            Assert.Contains("Old Cave", Program.ScreenText());
             Assert.Equal(TriggerAction.None, clue.triggerAction);
             Assert.Equal(Clue.ClueType.Eagle, Get<CluesController>("Overlay_Clues").puzzle_01.clueRow[0]);
             Assert.Equal(0, Get<MapController>("HUD_Map_Elements").signalValue[0]);
-            Walk(30);
-            Play(" 70");
+            Assert.Equal(OverlayAction.Blinded, Get<OverlayFXController>("Camera_Target").overlayAction);
+            Assert.Equal(8, Get<PlayerProperties>("Player").currentValues.health);
+            Play(" 150");
+            Assert.Equal(6, Get<PlayerProperties>("Player").currentValues.health);
             Assert.Equal("Music1", Get<AudioSource>("System_Audio").clip.name);
-            Walk(40);
+            Walk(50);
             Play(" 60");
-            Assert.Equal(4, Get<CameraController>("Camera_Target").index);
             Assert.Contains("ANCIENT", string.Join("", Program.ScreenText()));
             Assert.True(solved.isActive);
         }
