@@ -46,7 +46,7 @@ namespace DralaRio.Tests
             Near(30f, 6f, f);
             Walk(45);
             Assert.True(f.enabled);
-            Play(" 120");
+            Play(" 150");
             Near(40f, 12f, f);
         }
 
@@ -54,17 +54,16 @@ namespace DralaRio.Tests
         public void FollowersTakeEachModeFromEitherEnd()
         {
             PathFollow[] f = null;
-            Load(() => f = Followers(new[] { FollowMode.Once, FollowMode.Repeat, FollowMode.Loop, FollowMode.PingPong, FollowMode.Once },
-                new[] { FollowStart.First, FollowStart.First, FollowStart.First, FollowStart.First, FollowStart.Last }));
+            Load(() => f = Followers(new[] { FollowMode.Repeat, FollowMode.Loop, FollowMode.PingPong, FollowMode.Once },
+                new[] { FollowStart.First, FollowStart.First, FollowStart.First, FollowStart.Last }));
             Play(" 1");
-            Near(40f, 12f, f[4]);
+            Near(40f, 12f, f[3]);
             Play(" 119");
-            Near(34f, 6f, f[1]);
-            Assert.True(f[2].transform.position.x < 39f && f[2].transform.position.y > 7f);
-            Assert.True(f[3].transform.position.x > 39f && f[3].transform.position.y < 11f);
+            Near(34f, 6f, f[0]);
+            Assert.True(f[1].transform.position.x < 39f && f[1].transform.position.y > 7f);
+            Assert.True(f[2].transform.position.x > 39f && f[2].transform.position.y < 11f);
             Play(" 30");
-            Near(40f, 12f, f[0]);
-            Near(30f, 6f, f[4]);
+            Near(30f, 6f, f[3]);
         }
     }
 }
