@@ -161,6 +161,7 @@ namespace UnityEngine
 		public const int AllLayers = -1;
 
 		static readonly HashSet<long> ignored = new HashSet<long>();
+		static readonly HashSet<int> ignoredLayers = new HashSet<int>();
 		static Dictionary<long, Pair> touching = new Dictionary<long, Pair>();
 
 		sealed class Pair
@@ -181,6 +182,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			ignored.Clear();
+			ignoredLayers.Clear();
 			touching.Clear();
 		}
 
@@ -194,6 +196,14 @@ namespace UnityEngine
 			else
 				ignored.Remove(Key(collider1, collider2));
 		}
+
+		// The layer collision matrix (a project setting in Unity): layers whose colliders send each other no messages.
+		public static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			ignoredLayers.Add(LayerKey(layer1, layer2));
+		}
+
+		static int LayerKey(int a, int b) { return Math.Min(a, b) * 32 + Math.Max(a, b); }
 
 		static List<Collider> LiveColliders()
 		{
@@ -224,7 +234,7 @@ namespace UnityEngine
 					if ((!bodies[i] && !bodies[j]) || a.go == b.go || !Touch(boxes[i], boxes[j]))
 						continue;
 					long key = Key(a, b);
-					if (ignored.Contains(key))
+					if (ignored.Contains(key) || ignoredLayers.Contains(LayerKey(a.go.layer, b.go.layer)))
 						continue;
 					var p = new Pair { a = a, b = b, trigger = a.isTrigger || b.isTrigger };
 					now[key] = p;

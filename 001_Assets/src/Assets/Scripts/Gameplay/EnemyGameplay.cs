@@ -160,6 +160,10 @@ public class EnemyGameplay : MonoBehaviour
 			case EnemyType.Blob_Black:
 				EnemyBlobBlackGameplay (gameobj, enemyProperties, enemyController, enemyRaycast);
 				break;
+				
+			case EnemyType.Toad_Normal:
+				EnemyToadGameplay (gameobj, enemyProperties, enemyController);
+				break;
 		}
 	}
 	

@@ -89,13 +89,13 @@ public class EnemyAI : MonoBehaviour {
 	public IEnumerator StartJumpCoroutine(){
 	    yield return new WaitForSeconds(enemyAIProperties.jumpRandomFrequency);
 		jumpRandom = Randomize(0, 100);
-	    StartCoroutine("StartJumpCoroutine", 0.0f);
+	    StartCoroutine("StartJumpCoroutine");
 	}
 	
 	 public IEnumerator StartMoveCoroutine(){
 	    yield return new WaitForSeconds(enemyAIProperties.moveRandomFrequency);
 		moveRandom = Randomize(0, 100);
-	    StartCoroutine("StartMoveCoroutine", 0.0f);
+	    StartCoroutine("StartMoveCoroutine");
 	}
 	
 	public void StartEnemyAICoroutines(){

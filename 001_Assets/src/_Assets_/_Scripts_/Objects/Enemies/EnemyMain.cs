@@ -9,6 +9,7 @@ public class EnemyMain : MonoBehaviour
 	 EnemyGameplay enemyGameplay;
 	 EnemyRaycast enemyRaycast;
 	 EnemySound enemySound;
+	 EnemyAI enemyAI;
 	 GameObject gameobj;//Contains this gameobject
 	 public bool isActive;
 	 public bool reset;
@@ -27,6 +28,7 @@ public class EnemyMain : MonoBehaviour
 			enemyGameplay 		= gameobj.GetComponent<EnemyGameplay>();
 			enemyAnimation 		= gameobj.GetComponent<EnemyAnimation>();
 			enemyRaycast 		= gameobj.GetComponent<EnemyRaycast>();
+			enemyAI 			= gameobj.GetComponent<EnemyAI>();
 
 			if (gameobj.GetComponent<EnemySound>() != null)
 				 enemySound 	= gameobj.GetComponent<EnemySound>();
@@ -45,6 +47,11 @@ public class EnemyMain : MonoBehaviour
 			enemyGameplay.EnemyGameplayStart(enemyProperties);
 			enemyAnimation.InitEnemyAnimations(enemyProperties);
 			enemyRaycast.StartEnemyRaycast();
+			if (enemyAI != null)
+			{
+				 enemyAI.InitEnemyAI();
+				 enemyAI.StartEnemyAICoroutines();
+			}
 	 }//end Start
 
 	 //Update & FixedUpdate functions
@@ -60,6 +67,8 @@ public class EnemyMain : MonoBehaviour
 		enemyGameplay.ApplyEnemyGameplay(gameobj, enemyProperties,
 													enemyController, enemyRaycast, enemyAnimation, enemySound);
 		enemyAnimation.ApplyEnemyAnimations(enemyProperties, enemyController);
+		if (enemyAI != null)
+			 enemyAI.ApplyEnemyAI(gameobj, enemyProperties, enemyController, enemyAnimation);
 	 }//end Update
 
 	 void FixedUpdate()
