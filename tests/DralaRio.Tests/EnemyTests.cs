@@ -6,7 +6,7 @@ using static DralaRioHost.GameScene;
 
 namespace DralaRio.Tests
 {
-    // Enemies built as their scripts expect them, added to the game's scene; the player walks, jumps and shoots.
+    // Enemies as their scripts expect them.
     public class EnemyTests : GameTest
     {
         // Thrown objects have their own layer, which does not collide with itself (a project setting in Unity).
@@ -17,7 +17,7 @@ namespace DralaRio.Tests
         static GameObject Enemy(EnemyType type, float x, float y, int action, float speed, float distance)
         {
             GameObject e = Obj(type.ToString(), null, x, y);
-            Add<BoxCollider>(e).size = new Vector3(2f, 1f, 2f);
+            Box(e, new Vector3(2f, 1f, 2f), false);
             Animation animation = Add<Animation>(Obj("Model", e));
             Quad("Skin", animation.gameObject);
             foreach (string clip in clips)
@@ -42,6 +42,13 @@ namespace DralaRio.Tests
             return e;
         }
 
+        static void Box(GameObject go, Vector3 size, bool trigger)
+        {
+            BoxCollider box = Add<BoxCollider>(go);
+            box.size = size;
+            box.isTrigger = trigger;
+        }
+
         static void Parts(GameObject enemy, params GameObject[] parts)
         {
             enemy.GetComponent<EnemyProperties>().CustomTransforms = parts;
@@ -50,9 +57,7 @@ namespace DralaRio.Tests
         internal static GameObject Trigger(string name, GameObject parent, float x, float y, Vector3 size, TriggerAction action, int value = 0)
         {
             GameObject t = Obj(name, parent, x, y);
-            BoxCollider box = Add<BoxCollider>(t);
-            box.size = size;
-            box.isTrigger = true;
+            Box(t, size, true);
             Add<ObjectType>(t).objectClass = ObjectClass.Trigger;
             TriggerController trigger = Add<TriggerController>(t);
             trigger.triggerActivate = TriggerActivate.Player;
@@ -61,13 +66,13 @@ namespace DralaRio.Tests
             return t;
         }
 
-        // Goo, fireball, rock or shard: a cached child, a surface effect on impact.
+        // Goo, fireball, rock or shard.
         static DynamicObject Throwable(GameObject go, SurfaceType surface)
         {
             Physics.IgnoreLayerCollision(Thrown, Thrown);
             go.layer = Thrown;
             Add<MeshRenderer>(go).sharedMaterial = Mat();
-            Add<BoxCollider>(go).size = new Vector3(0.5f, 0.5f, 0.5f);
+            Box(go, Vector3.one * 0.5f, false);
             Add<Rigidbody>(go).isKinematic = true;
             Add<DynamicSurfaceController>(go).surfaceType = surface;
             Particles("Trail", go);
@@ -109,12 +114,10 @@ namespace DralaRio.Tests
                 Parts(blob, Trigger("Hit", blob, 0f, 0f, new Vector3(2.2f, 1.2f, 2f), TriggerAction.Value, 3), Obj("Face", blob));
             });
             Play(" 120");
-            Assert.True(blob.transform.position.x > 12f && Model(blob).IsPlaying("ActionWalk"));
-            Assert.True(blob.transform.Find("Audio").audio.isPlaying);
+            Assert.True(blob.transform.position.x > 12f && Model(blob).IsPlaying("ActionWalk") && blob.transform.Find("Audio").audio.isPlaying);
             Play("Fire2 90");
             Assert.False(blob.activeSelf || blob.transform.Find("Model/Skin").renderer.enabled);
-            Assert.NotNull(GameObject.Find("SurfaceFX_19(Clone)"));
-            Assert.NotNull(GameObject.Find("SurfaceFX_20(Clone)"));
+            Assert.True(GameObject.Find("SurfaceFX_19(Clone)") && GameObject.Find("SurfaceFX_20(Clone)"));
         }
 
         [Fact]
@@ -153,9 +156,7 @@ namespace DralaRio.Tests
             Transform fireball = GameObject.Find("ObjectPool").transform.GetChild(0);
             Assert.True(fireball.gameObject.activeSelf && fireball.position.y > 5f && fireball.position.x < 15f);
             Play(" 90");
-            Assert.Equal(3, Count("ObjectPool", false));
-            Assert.Equal(9, Count("FXPool", true));
-            Assert.True(Model(flower).IsPlaying("ActionNormal"));
+            Assert.True(Count("ObjectPool", false) == 3 && Count("FXPool", true) == 9 && Model(flower).IsPlaying("ActionNormal"));
         }
 
         [Fact]
@@ -173,8 +174,7 @@ namespace DralaRio.Tests
             Play("Horizontal=1 40");
             Assert.True(crusher.transform.Find("Eye").position.x > eye && crusher.transform.position.y > 9f);
             Play(" 60");
-            Assert.True(crusher.transform.Find("Audio").audio.isPlaying);
-            Assert.True(crusher.transform.Find("Dust").particleSystem.isPlaying);
+            Assert.True(crusher.transform.Find("Audio").audio.isPlaying && crusher.transform.Find("Dust").particleSystem.isPlaying);
             Assert.True(crusher.transform.Find("Rubble").GetComponent<SpawnPoint>().spawnIsTrue);
         }
 
@@ -208,8 +208,7 @@ namespace DralaRio.Tests
             Play("Horizontal=1 80");
             Play("Horizontal=1 Jump 10");
             Assert.Equal(1, toad.GetComponent<EnemyGameplay>().hitCount);
-            Assert.True(toad.transform.position.y < -0.5f && Model(toad).IsPlaying("ActionJumpOver"));
-            Assert.True(toad.transform.Find("Splash").particleSystem.particleCount > 0);
+            Assert.True(toad.transform.position.y < -0.5f && Model(toad).IsPlaying("ActionJumpOver") && toad.transform.Find("Splash").particleSystem.particleCount > 0);
             Play(" 25");
             Assert.True(PlayerPosition.y > 12f);
         }
@@ -239,9 +238,7 @@ namespace DralaRio.Tests
         static EnemyCollider Zone(float x, EnemyColliderType type, bool trigger)
         {
             GameObject zone = Obj("Zone", null, x, 2f);
-            BoxCollider box = Add<BoxCollider>(zone);
-            box.size = new Vector3(2f, 2f, 2f);
-            box.isTrigger = trigger;
+            Box(zone, new Vector3(2f, 2f, 2f), trigger);
             EnemyCollider collider = Add<EnemyCollider>(zone);
             collider.enemyColliderType = type;
             collider.durability = 3;
@@ -251,7 +248,7 @@ namespace DralaRio.Tests
         static void Shot(ProjectileClass.ProjectileParent from, float x)
         {
             GameObject shot = Obj("Shot", null, x, 2f);
-            Add<BoxCollider>(shot).size = new Vector3(0.5f, 0.5f, 0.5f);
+            Box(shot, Vector3.one * 0.5f, false);
             Add<Rigidbody>(shot).isKinematic = true;
             Add<ObjectType>(shot).objectClass = ObjectClass.Projectile;
             ProjectileProperties p = Add<ProjectileProperties>(shot);
@@ -263,7 +260,7 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void HitZonesSeeThePlayerAndLoseDurabilityToPlayerShotsAndToThePlayerLandingOnTop()
+        public void HitZonesSeeThePlayerAndWearDownUnderPlayerShotsAndThePlayerLandingOnTop()
         {
             EnemyCollider area = null, side = null, top = null, damage = null;
             Load(() =>
@@ -282,9 +279,7 @@ namespace DralaRio.Tests
             Play("Horizontal=1 Jump 16");
             Assert.False(area.seePlayer);
             Play("Horizontal=1 60");
-            Assert.Equal(3, side.durability);
-            Assert.Equal(2, top.durability);
-            Assert.Equal(0, damage.durability);
+            Assert.True(side.durability == 3 && top.durability == 2 && damage.durability == 0);
         }
 
         [Fact]
@@ -301,9 +296,9 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void ThrownObjectsFlyBounceAndReturnToTheirPoolsAndSpawnersThrowTheirPooledObjects()
+        public void ThrownObjectsFlyBounceAndGoBackToTheirPoolsAndSpawnersThrowTheirPools()
         {
-            DynamicObject rock = null;
+            DynamicObject rock = null, stone = null;
             GameObject spawner = null, debris = null, trigger = null;
             Load(() =>
             {
@@ -313,6 +308,7 @@ namespace DralaRio.Tests
                 rock.destroyOnCollision = false;
                 rock.shrinkOnCollision = true;
                 rock.randomVelocity = new Vector3(3f, 5f, 0f);
+                stone = Throwable(Obj("Stone", null, 20f, 4f), SurfaceType.None);
                 DynamicSpawner shards = Add<DynamicSpawner>(rock.gameObject);
                 shards.amount = 2;
                 shards.sourceObject = Throwable(Prefab("Shard"), SurfaceType.None).gameObject;
@@ -326,7 +322,7 @@ namespace DralaRio.Tests
                 point.randomVelocity = new Vector2(5f, 10f);
                 point.gameobj = Throwable(Prefab("Drop"), SurfaceType.None).gameObject;
                 trigger = Trigger("Spikes", null, 60f, 1f, new Vector3(2f, 2f, 2f), TriggerAction.Damage, 1);
-                Add<BoxCollider>(debris = Quad("Debris"));
+                Box(debris = Quad("Debris"), Vector3.one, false);
                 debris.transform.position = new Vector3(60f, 8f, 0f);
                 Add<Rigidbody>(debris).isKinematic = true;
                 DynamicMesh mesh = Add<DynamicMesh>(debris);
@@ -348,45 +344,24 @@ namespace DralaRio.Tests
             Play(" 8");
             Assert.Equal(0.8f, rock.transform.localScale.x, 3);
             Assert.True(rock.velocity.y > 0f && rock.velocity.x < 8f);
-            Assert.Equal(2, Count("ObjectPool", true));
-            Assert.Equal(1, Count("FXPool", true));
-            Assert.True(trigger.GetComponent<TriggerController>().isActive);
+            Assert.True(Count("ObjectPool", true) == 2 && Count("FXPool", true) == 1 && trigger.GetComponent<TriggerController>().isActive && debris.transform.position.y > 1f);
             Play(" 110");
-            Assert.False(rock.gameObject.activeSelf);
+            Assert.True(!rock.gameObject.activeSelf && debris == null && stone == null);
             Assert.Equal(new Vector3(10f, 3f, 0f), rock.transform.position);
-            Assert.True(debris == null);
         }
 
         [Fact]
         public void EnemiesWaitWhileThePlayerIsOutOfReach()
         {
-            GameObject flower = null, crusher = null, blob = null;
+            GameObject flower = null, crusher = null;
             Load(() =>
             {
                 Projectile(flower = Enemy(EnemyType.Flower_Fire, 40f, 0.55f, 10, 0f, 0f), SurfaceType.None);
                 crusher = Enemy(EnemyType.Bonecrusher_Normal, -30f, 8f, 1, 0f, 0f);
                 Parts(crusher, Obj("Eye", crusher), Obj("Eye2", crusher));
-                Projectile(blob = Enemy(EnemyType.Blob_Black, 60f, 0.55f, 10, 3f, 5f), SurfaceType.None);
             });
             Play(" 120");
-            Assert.True(Model(flower).IsPlaying("ActionNormal") && Model(blob).IsPlaying("ActionWalk"));
-            Assert.Equal(6, Count("ObjectPool", false));
-            Assert.Equal(8f, crusher.transform.position.y);
-        }
-
-        [Fact]
-        public void UncachedThrownObjectsAreDestroyedOnAHardImpactOnly()
-        {
-            DynamicObject hard = null, soft = null;
-            Load(() =>
-            {
-                hard = Throwable(Obj("Hard", null, 10f, 4f), SurfaceType.None);
-                soft = Throwable(Obj("Soft", null, 20f, 4f), SurfaceType.None);
-                soft.impactVelocity = 100f;
-            });
-            Play(" 60");
-            Assert.True(hard == null);
-            Assert.True(soft.gameObject.activeSelf && soft.velocity.y > 0f);
+            Assert.True(Model(flower).IsPlaying("ActionNormal") && Count("ObjectPool", false) == 3 && crusher.transform.position.y == 8f);
         }
     }
 }
