@@ -83,7 +83,7 @@ public class EnemyBossTrigger : MonoBehaviour {
 	
 	public bool BossEventStarted()
 	{
-		bool startEvent = false;
+		bool startEvent = triggerController.isActive;
 		return startEvent;
 	}
 	
