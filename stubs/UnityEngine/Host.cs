@@ -292,7 +292,7 @@ namespace UnityEngine
 		{
 			c.destroyed = true;
 			var b = c as MonoBehaviour;
-			if (b == null)
+			if ((object)b == null)
 				return;
 			b.StopAllCoroutines();
 			behaviours.Remove(b);
