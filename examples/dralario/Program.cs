@@ -14,8 +14,6 @@ namespace DralaRioHost
 	public static class Program
 	{
 		static readonly string[] buttons = { "Jump", "Fire2", "Fire3", "Action", "Select", "StartButton", "LeftButton", "RightButton" };
-		static readonly List<string> heldButtons = new List<string>(), heldAxes = new List<string>();
-		static readonly List<KeyCode> heldKeys = new List<KeyCode>();
 
 		public static int Main(string[] args)
 		{
@@ -36,17 +34,10 @@ namespace DralaRioHost
 
 		// Sets the input that one line names and returns its frame count. Tokens: Name=value (an axis), a button name,
 		// a KeyCode name, Mouse=x,y (the pointer, in pixels from the bottom left; it stays), Mouse0 (the left mouse
-		// button) and a trailing integer (the frames, 1 without it). Whatever the line does not name is released
-		// (one by one, so that the loop still sees the release as a button or key going up).
+		// button) and a trailing integer (the frames, 1 without it). Whatever the line does not name is released.
 		public static int Hold(string line, TextWriter errors)
 		{
-			heldButtons.ForEach(b => Host.SetButton(b, false));
-			heldKeys.ForEach(k => Host.SetKey(k, false));
-			heldAxes.ForEach(a => Host.SetAxis(a, 0f));
-			heldButtons.Clear();
-			heldKeys.Clear();
-			heldAxes.Clear();
-			Host.SetMouseButton(0, false);
+			Host.ReleaseInput();
 			int frames = 1;
 			string[] tokens = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			for (int i = 0; i < tokens.Length; i++)
@@ -64,22 +55,13 @@ namespace DralaRioHost
 				else if (string.Equals(token, "Mouse0", StringComparison.OrdinalIgnoreCase))
 					Host.SetMouseButton(0, true);
 				else if (eq > 0 && float.TryParse(token.Substring(eq + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-				{
-					heldAxes.Add(token.Substring(0, eq));
 					Host.SetAxis(token.Substring(0, eq), value);
-				}
 				else if (i == tokens.Length - 1 && int.TryParse(token, NumberStyles.None, CultureInfo.InvariantCulture, out count))
 					frames = count;
 				else if (button != null)
-				{
-					heldButtons.Add(button);
 					Host.SetButton(button, true);
-				}
 				else if (!char.IsDigit(token[0]) && Enum.TryParse(token, true, out key) && Enum.IsDefined(typeof(KeyCode), key))
-				{
-					heldKeys.Add(key);
 					Host.SetKey(key, true);
-				}
 				else
 					errors.WriteLine("unknown input: " + token);
 			}

@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		public static bool QuitRequested { get; internal set; }
 		public static string DataPath { get { return Application.dataPath; } set { Application.dataPathSet = value; } }
-		public static GameObject[] Roots { get { return roots.ToArray(); } }
 		public static List<string> GuiText { get { return new List<string>(GUI.frameText); } }
 
 		// Input as the player holds it; Down/Up are worked out per frame.
@@ -38,7 +37,7 @@ namespace UnityEngine
 		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 		public static void SetMouse(Vector3 position) { Input.mouse = position; }
 		public static void SetMouseButton(int button, bool held) { Input.Set(Input.mouseButtons, button, held); }
-		public static void ClearInput() { Input.Clear(); }
+		public static void ReleaseInput() { Input.Release(); }
 
 		// Clears the scene, the clock and the input (for tests).
 		public static void Reset()

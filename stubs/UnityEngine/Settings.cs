@@ -31,6 +31,7 @@ namespace UnityEngine
 			HashSet<T> now = new HashSet<T>(), before = new HashSet<T>();
 			public void Begin() { before = now; now = new HashSet<T>(held); }
 			public void Clear() { held.Clear(); now.Clear(); before.Clear(); }
+			public void Release() { held.Clear(); }
 			public bool Get(T k) { return now.Contains(k); }
 			public bool Down(T k) { return now.Contains(k) && !before.Contains(k); }
 			public bool Up(T k) { return !now.Contains(k) && before.Contains(k); }
@@ -59,6 +60,15 @@ namespace UnityEngine
 			mouseButtons.Begin();
 			frameAxes = new Dictionary<string, float>(axes);
 			frameMouse = mouse;
+		}
+
+		// Lets go of everything held; the next frame still sees each release as going up.
+		internal static void Release()
+		{
+			keys.Release();
+			buttons.Release();
+			mouseButtons.Release();
+			axes.Clear();
 		}
 
 		internal static void Clear()
