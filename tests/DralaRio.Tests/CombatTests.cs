@@ -10,11 +10,7 @@ namespace DralaRio.Tests
     {
         internal static TriggerController Trigger(string name, float x, TriggerAction action, int value = 0)
         {
-            GameObject go = GameScene.Box(name, new Vector3(x, 2.5f, 0f), new Vector3(2f, 5f, 2f), 0, ObjectClass.Trigger);
-            go.collider.isTrigger = true;
-            TriggerController trigger = GameScene.Add<TriggerController>(go);
-            trigger.triggerActivate = TriggerActivate.Player;
-            trigger.triggerAction = action;
+            TriggerController trigger = Switch(name, x, TriggerActivate.Player, action);
             trigger.value = value;
             trigger.isActive = true;
             return trigger;

@@ -13,11 +13,7 @@ namespace DralaRio.Tests
         // A trigger volume of the level that the player is in or walks into.
         internal static TriggerController Trigger(TriggerAction action, float x = 0f, int value = 0)
         {
-            GameObject box = GameScene.Box("Trigger_" + action, new Vector3(x, 3f, 0f), new Vector3(2f, 6f, 4f), 0, ObjectClass.Trigger);
-            box.collider.isTrigger = true;
-            TriggerController trigger = GameScene.Add<TriggerController>(box);
-            trigger.triggerActivate = TriggerActivate.Player;
-            trigger.triggerAction = action;
+            TriggerController trigger = Switch("Trigger_" + action, x, TriggerActivate.Player, action);
             trigger.value = value;
             return trigger;
         }

@@ -28,6 +28,17 @@ namespace DralaRio.Tests
             Host.LoadScene(() => { GameScene.Build(); if (extra != null) extra(); });
         }
 
+        // A switch volume standing on the floor at x, as tall as the player.
+        protected static TriggerController Switch(string name, float x, TriggerActivate by, TriggerAction action)
+        {
+            GameObject go = GameScene.Box(name, new Vector3(x, 2.5f, 0f), new Vector3(2f, 5f, 4f), 0, ObjectClass.Trigger);
+            go.collider.isTrigger = true;
+            TriggerController t = GameScene.Add<TriggerController>(go);
+            t.triggerActivate = by;
+            t.triggerAction = action;
+            return t;
+        }
+
         // One line of dralario.exe's input: what is held and for how many frames.
         protected static void Play(string line)
         {

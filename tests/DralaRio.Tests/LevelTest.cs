@@ -6,17 +6,6 @@ namespace DralaRio.Tests
     // Level objects added to the game's scene for the level-logic tests, built as a level holds them.
     public abstract class LevelTest : GameTest
     {
-        // A switch volume standing on the floor at x, as tall as the player.
-        protected static TriggerController Switch(string name, float x, TriggerActivate by, TriggerAction action)
-        {
-            GameObject go = GameScene.Box(name, new Vector3(x, 2.5f, 0f), new Vector3(2f, 5f, 4f), 0, ObjectClass.Trigger);
-            go.collider.isTrigger = true;
-            TriggerController t = GameScene.Add<TriggerController>(go);
-            t.triggerActivate = by;
-            t.triggerAction = action;
-            return t;
-        }
-
         // A trigger volume with a kinematic body, so that it meets static colliders too.
         protected static GameObject Body(GameObject go)
         {
