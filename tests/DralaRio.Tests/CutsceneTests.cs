@@ -113,6 +113,17 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void APlayerWalkingIntoACutsceneStopsWhileItHasTheControls()
+        {
+            Load(() => Trigger(TriggerAction.CutScene, 8f));
+            Play("Horizontal=1 60");
+            Assert.True(Get<GameController>("System").playerControlsDisabled);
+            float x = PlayerPosition.x;
+            Play(" 60");
+            Assert.Equal(x, PlayerPosition.x);
+        }
+
+        [Fact]
         public void DemoEndFadesItsImageInAndLoadsTheFirstLevelAgain()
         {
             Load(() =>

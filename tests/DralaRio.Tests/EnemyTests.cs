@@ -201,7 +201,7 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void ToadBouncesThePlayerWhoJumpsOnItsHeadAndSinks()
+        public void ToadBouncesThePlayerWhoJumpsOnItsHeadAndSinksAndThePlayerLandsAgain()
         {
             GameObject toad = null;
             Load(() => toad = Toad());
@@ -211,6 +211,8 @@ namespace DralaRio.Tests
             Assert.True(toad.transform.position.y < -0.5f && Model(toad).IsPlaying("ActionJumpOver") && toad.transform.Find("Splash").particleSystem.particleCount > 0);
             Play(" 25");
             Assert.True(PlayerPosition.y > 12f);
+            Play(" 60");
+            Assert.Equal(FloorTop + 2.55f, PlayerPosition.y, 2);
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void UnderWaterTheDrowningCountdownRunsAndHurtsAtItsEnd()
+        public void UnderWaterTheDrowningCountdownRunsAndHurtsUntilThePlayerLeavesTheWater()
         {
             Load(() => GameScene.Box("Water", new Vector3(0f, 10f, 0f), new Vector3(20f, 20f, 4f), 0, ObjectClass.Water).collider.isTrigger = true);
             Play(" 30");
@@ -84,6 +84,11 @@ namespace DralaRio.Tests
             Play(" 20");
             Assert.Equal(9, Health);
             Assert.Equal(OverlayAction.Damage, Overlay.overlayAction);
+            Play("Horizontal=1 240");
+            int health = Health;
+            Play(" 150");
+            Assert.False(timer.enabled);
+            Assert.Equal(health, Health);
         }
 
         [Fact]
