@@ -16,7 +16,8 @@ namespace DralaRio.Tests
         [Fact]
         public void TheGameAppliesTheSettingsThatTheLauncherSaved()
         {
-            WriteConfig(ShippedConfig.Replace("UseCustomSettings=False", "UseCustomSettings=True").Replace("PlayerHealth=10", "PlayerHealth=7").Replace("UseRawInputs=False", "UseRawInputs=True"));
+            WriteConfig(ShippedConfig.Replace("UseCustomSettings=False", "UseCustomSettings=True").Replace("PlayerHealth=10", "PlayerHealth=7")
+                .Replace("PlayerSpeed=12.5", "PlayerSpeed=16").Replace("Gravity=70", "Gravity=35").Replace("PlayerJump=19", "PlayerJump=30").Replace("UseRawInputs=False", "UseRawInputs=True"));
             Launcher launcher = new Launcher();
             launcher.Show();
             ((ComboBox)Field(typeof(Launcher), launcher, "mode_box")).Text = "Fullscreen";
@@ -39,6 +40,12 @@ namespace DralaRio.Tests
             Assert.Equal(0.7f, Get<GameController>("System").gameSoundVolume, 5);
             Assert.Equal(7, Get<PlayerProperties>("Player").currentValues.health);
             Assert.True(Get<SystemConfig>("System").cg_rawInputs);
+            Play(" 30");
+            Play("Horizontal=1 60");
+            Assert.True(PlayerPosition.x > 15f);
+            Play("Jump 10");
+            Play(" 30");
+            Assert.True(PlayerPosition.y > 20f);
         }
 
         [Fact]

@@ -48,6 +48,14 @@ public class PlayerController : MonoBehaviour
         activePoint = base.gameObject.transform.position;
         jumpTimer = new TimerClass(0.2f);
         playerControllerCurrentValues.useGravity = true;
+        if (systemConfig.gp_usecustomSettings)
+        {
+            playerControllerDefaultValues.speed = playerControllerCurrentValues.speed = systemConfig.gp_speed;
+            playerControllerDefaultValues.jumpPower = playerControllerCurrentValues.jumpPower = systemConfig.gp_jump;
+            playerControllerDefaultValues.jumpBoost = playerControllerCurrentValues.jumpBoost = systemConfig.gp_boost;
+            playerControllerDefaultValues.gravity = playerControllerCurrentValues.gravity = systemConfig.gp_gravity;
+        }
+        inputStrength = systemConfig.cg_inputStrength;
         PlayerControllerSaveValues(base.gameObject);
     }
 
