@@ -5,7 +5,7 @@ using DralaRio.Database.Enemies;
 
 public class Codex : MonoBehaviour {
 	
-	public bool showCodex;
+	private bool showCodex;
 	private Rect codexWindowRect;
 	public GUISkin codexGUISkin;
 	

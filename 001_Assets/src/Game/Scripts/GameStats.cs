@@ -25,7 +25,7 @@ public class GameStats : MonoBehaviour
 
 	private Rect gameStatWindowRect;
 
-	public bool showGameStats;
+	private bool showGameStats;
 
 	public GUISkin gameStatsGUISkin;
 

@@ -16,7 +16,7 @@ public class Map : MonoBehaviour
 
 	private int blockSize = 16;
 
-	public bool mapOn;
+	private bool mapOn;
 
 	private void Awake()
 	{

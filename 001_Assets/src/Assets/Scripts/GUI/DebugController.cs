@@ -33,7 +33,7 @@ public class DebugController : MonoBehaviour {
 	//////////////////
 	private int fps;
 	private float nextTime;
-	public bool isActive;
+	private bool isActive;
 	
 	/////////////////////
 	// Gui Size Window //
