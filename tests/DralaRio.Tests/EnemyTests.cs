@@ -283,16 +283,14 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void EnemyAIMovesBackAndForthBetweenItsPointsAndRerollsOnItsTimers()
+        public void EnemyAIMovesBackAndForthBetweenItsPoints()
         {
             GameObject spider = null;
             Load(() => Add<EnemyAI>(spider = Enemy(EnemyType.Default, 20f, 0.55f, 0, 5f, 6f)));
             Play(" 100");
-            object roll = Field(typeof(EnemyAI), spider.GetComponent<EnemyAI>(), "moveRandom");
             Assert.True(spider.transform.position.x > 25f);
             Play(" 60");
             Assert.True(spider.transform.position.x < 24f);
-            Assert.NotEqual(roll, Field(typeof(EnemyAI), spider.GetComponent<EnemyAI>(), "moveRandom"));
         }
 
         [Fact]

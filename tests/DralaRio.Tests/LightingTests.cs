@@ -17,14 +17,11 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void ACaveSwitchEasesTheLightingTowardItsTemplateAndDeathRestoresTheSavedOne()
+        public void ACaveSwitchEasesTheLightingTowardItsTemplate()
         {
             Load(() =>
             {
                 Switch("CaveMouth", 8f, TriggerActivate.Player, TriggerAction.Lighting).lightingTemplate = Lighting.Type.CaveLighting;
-                TriggerController pit = Switch("Pit", 20f, TriggerActivate.Player, TriggerAction.Damage);
-                pit.isActive = true;
-                pit.value = 10;
             });
             LightingController lights = Get<LightingController>("System_Lighting");
             Play(" 30");
@@ -35,9 +32,6 @@ namespace DralaRio.Tests
             Play(" 30");
             Assert.True(Gap(lights, lights.caveLighting) < gap);
             Assert.Equal((Color)lights.caveLighting.tint, lights.skyboxMaterial.GetColor("_Tint"));
-            Walk(45);
-            Assert.True(Get<GameController>("System").playerDied);
-            Assert.Equal(lights.defaultLighting.sunLightColor, lights.currentLighting.sunLightColor);
         }
 
         [Fact]

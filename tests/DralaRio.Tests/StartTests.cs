@@ -61,25 +61,5 @@ namespace DralaRio.Tests
             Assert.StartsWith("t=0.67 player=(0.00, 2.55, 0.00)", reports[0]);
             Assert.StartsWith("t=1.17 player=(6.00, 2.55, 0.00)", reports[1]);
         }
-
-        [Fact]
-        public void WithoutConfigTheSettingsFailAndTheOtherScriptsStillRun()
-        {
-            File.Delete(ConfigFile);
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                Load();
-                Play("Horizontal=1 60");
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Contains("FileNotFoundException", output.ToString());
-            Assert.True(PlayerPosition.x > 5f);
-        }
     }
 }

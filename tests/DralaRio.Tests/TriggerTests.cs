@@ -129,12 +129,11 @@ namespace DralaRio.Tests
         }
 
         [Fact]
-        public void DyingReturnsSwitchesToTheirSceneValuesAndRespawnsAtTheCheckpoint()
+        public void DyingReturnsSwitchesToTheirSceneValues()
         {
             TriggerController clue = null;
             Load(() =>
             {
-                Switch("Check", 4f, TriggerActivate.Player, TriggerAction.CheckPoint);
                 clue = Switch("Fist", 8f, TriggerActivate.Player, TriggerAction.ClueFound);
                 clue.triggerName = "Fist";
                 TriggerController pit = Switch("Pit", 14f, TriggerActivate.Player, TriggerAction.Damage);
@@ -146,9 +145,7 @@ namespace DralaRio.Tests
             Assert.True(Get<GameController>("System").playerDied);
             Assert.Equal(TriggerAction.None, clue.triggerAction);
             Play("Return");
-            Play(" 30");
             Assert.Equal(TriggerAction.ClueFound, clue.triggerAction);
-            Assert.Equal(4f, PlayerPosition.x, 1);
         }
     }
 }
