@@ -41,12 +41,6 @@ namespace UnityEngine
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
 
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
-
 		public void AddMixingTransform(Transform mix) { AddMixingTransform(mix, true); }
 
 		public void AddMixingTransform(Transform mix, bool recursive)
@@ -199,8 +193,6 @@ namespace UnityEngine
 			if (s != null)
 				s.time = 0f;
 		}
-
-		public void Sample() { }
 
 		// Loop and PingPong play on; Once (and Default) stop at the end and rewind; ClampForever holds the end and keeps playing.
 		internal override void EngineTick(float dt)

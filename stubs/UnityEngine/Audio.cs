@@ -35,10 +35,9 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public float time;
-		bool playing, paused, started;
+		bool playing, started;
 		List<float> oneShots = new List<float>();
 
 		public bool isPlaying { get { return playing || oneShots.Count > 0; } }
@@ -48,28 +47,16 @@ namespace UnityEngine
 			started = true;
 			if (clip == null)
 				return;
-			if (!paused)
-				time = 0f;
-			paused = false;
+			time = 0f;
 			playing = true;
 		}
 
 		public void Stop()
 		{
 			started = true;
-			playing = paused = false;
+			playing = false;
 			time = 0f;
 			oneShots.Clear();
-		}
-
-		public void Pause()
-		{
-			started = true;
-			if (playing)
-			{
-				playing = false;
-				paused = true;
-			}
 		}
 
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
@@ -120,7 +107,7 @@ namespace UnityEngine
 		internal override void EngineCloned(Component source)
 		{
 			oneShots = new List<float>();
-			playing = paused = started = false;
+			playing = started = false;
 			time = 0f;
 		}
 	}

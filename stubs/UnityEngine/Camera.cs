@@ -45,25 +45,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void CopyFrom(Camera other)
-		{
-			fieldOfView = other.fieldOfView;
-			nearClipPlane = other.nearClipPlane;
-			farClipPlane = other.farClipPlane;
-			orthographic = other.orthographic;
-			orthographicSize = other.orthographicSize;
-			depth = other.depth;
-			backgroundColor = other.backgroundColor;
-			clearFlags = other.clearFlags;
-			cullingMask = other.cullingMask;
-			targetTexture = other.targetTexture;
-			aspectSet = other.aspectSet;
-			transform.position = other.transform.position;
-			transform.rotation = other.transform.rotation;
-		}
-
-		public void Render() { }
-
 		// Half the view's height at distance z in front of the camera (perspective), or half the view's size (orthographic).
 		float HalfHeight(float z) { return orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
 

@@ -34,7 +34,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
 
 		// Called by the loop once per frame, after LateUpdate, for every component of an active object:
 		// animation, audio and particle state advance here. dt is the frame time.

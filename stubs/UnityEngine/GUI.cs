@@ -97,7 +97,6 @@ namespace UnityEngine
 		static readonly Stack<Area> areas = new Stack<Area>();
 		static readonly Area screen = new Area();
 		static GUISkin chosen, builtIn;
-		static string focused = "";
 
 		public static Color color = Color.white;
 		public static Color contentColor = Color.white;
@@ -214,8 +213,7 @@ namespace UnityEngine
 		public static void EndGroup() { Pop(); }
 
 		public static void SetNextControlName(string name) { }
-		public static void FocusControl(string name) { focused = name ?? ""; }
-		public static string GetNameOfFocusedControl() { return focused; }
+		public static void FocusControl(string name) { }
 	}
 
 	public sealed class GUILayoutOption
@@ -241,8 +239,6 @@ namespace UnityEngine
 			float h = style != null && style.fixedHeight > 0f ? style.fixedHeight : 20f;
 			foreach (GUILayoutOption o in options)
 			{
-				if (o == null)
-					continue;
 				if (o.width)
 					w = o.value;
 				else
@@ -255,8 +251,6 @@ namespace UnityEngine
 
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption(true, width); }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(false, height); }
-		public static GUILayoutOption ExpandWidth(bool expand) { return null; }
-		public static GUILayoutOption ExpandHeight(bool expand) { return null; }
 
 		public static void Label(string text, params GUILayoutOption[] options) { Label(text, GUI.skin.label, options); }
 
@@ -291,7 +285,6 @@ namespace UnityEngine
 		}
 
 		public static void Space(float pixels) { GUI.Top.y += pixels; }
-		public static void FlexibleSpace() { }
 
 		public static void BeginArea(Rect screenRect) { BeginArea(screenRect, "", GUIStyle.none); }
 		public static void BeginArea(Rect screenRect, string text) { BeginArea(screenRect, text, GUIStyle.none); }
@@ -303,10 +296,5 @@ namespace UnityEngine
 		}
 
 		public static void EndArea() { GUI.Pop(); }
-
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
 	}
 }

@@ -185,13 +185,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in trans.children.ToArray())
-				child.go.BroadcastMessage(methodName);
-		}
-
 		// Lookup of active objects by name, or by path "A/B" ("/A/B": A is a root).
 		public static GameObject Find(string name)
 		{

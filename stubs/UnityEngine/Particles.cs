@@ -20,14 +20,12 @@ namespace UnityEngine
 		public float playbackSpeed = 1f;
 		public int maxParticles = 1000;
 		public float time;
-		bool playing, paused, started;
+		bool playing, started;
 		float delayLeft, toEmit;
 		List<float> lifeLeft = new List<float>();
 
 		public int particleCount { get { return lifeLeft.Count; } }
-		public bool isPlaying { get { return playing && !paused; } }
-		public bool isPaused { get { return paused; } }
-		public bool isStopped { get { return !playing && !paused; } }
+		public bool isPlaying { get { return playing; } }
 
 		// This system, then (withChildren) the systems below it.
 		void Each(bool withChildren, Action<ParticleSystem> action)
@@ -42,18 +40,17 @@ namespace UnityEngine
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { Each(withChildren, p => p.Begin()); }
 
-		// A playing system goes on; a paused one resumes; a stopped one starts over.
+		// A playing system goes on; a stopped one starts over.
 		void Begin()
 		{
 			started = true;
-			if (!paused && !playing)
+			if (!playing)
 			{
 				time = 0f;
 				toEmit = 0f;
 				delayLeft = startDelay;
 			}
 			playing = true;
-			paused = false;
 		}
 
 		public void Stop() { Stop(true); }
@@ -63,18 +60,7 @@ namespace UnityEngine
 			Each(withChildren, p =>
 			{
 				p.started = true;
-				p.playing = p.paused = false;
-			});
-		}
-
-		public void Pause() { Pause(true); }
-
-		public void Pause(bool withChildren)
-		{
-			Each(withChildren, p =>
-			{
-				p.started = true;
-				p.paused = p.playing;
+				p.playing = false;
 			});
 		}
 
@@ -106,8 +92,6 @@ namespace UnityEngine
 				if (playOnAwake)
 					Begin();
 			}
-			if (paused)
-				return;
 			float step = dt * playbackSpeed;
 			for (int i = lifeLeft.Count - 1; i >= 0; i--)
 			{
@@ -145,7 +129,7 @@ namespace UnityEngine
 		internal override void EngineCloned(Component source)
 		{
 			lifeLeft = new List<float>();
-			playing = paused = started = false;
+			playing = started = false;
 			time = 0f;
 		}
 	}

@@ -158,7 +158,6 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = -1;
 
 		static readonly HashSet<long> ignored = new HashSet<long>();
 		static readonly HashSet<int> ignoredLayers = new HashSet<int>();

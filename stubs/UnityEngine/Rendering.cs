@@ -10,7 +10,6 @@ namespace UnityEngine
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum TextAlignment { Left, Center, Right }
 	public enum LightType { Spot, Directional, Point, Area }
-	public enum LightShadows { None, Hard, Soft }
 
 	public class Shader : Object
 	{
@@ -38,7 +37,6 @@ namespace UnityEngine
 		readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
 		public Shader shader;
 		public int renderQueue = 2000;
@@ -60,13 +58,10 @@ namespace UnityEngine
 			vectors = new Dictionary<string, Vector4>(source.vectors);
 			textures = new Dictionary<string, Texture>(source.textures);
 			offsets = new Dictionary<string, Vector2>(source.offsets);
-			scales = new Dictionary<string, Vector2>(source.scales);
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		static T Get<T>(Dictionary<string, T> values, string name, T fallback)
 		{
@@ -85,13 +80,6 @@ namespace UnityEngine
 		public Texture GetTexture(string name) { return Get(textures, name, null); }
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
 		public Vector2 GetTextureOffset(string name) { return Get(offsets, name, Vector2.zero); }
-		public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
-		public Vector2 GetTextureScale(string name) { return Get(scales, name, Vector2.one); }
-
-		public bool HasProperty(string name)
-		{
-			return floats.ContainsKey(name) || colors.ContainsKey(name) || vectors.ContainsKey(name) || textures.ContainsKey(name);
-		}
 
 		public bool SetPass(int pass) { return true; }
 	}
@@ -103,7 +91,6 @@ namespace UnityEngine
 		public int height { get { return h; } }
 		public TextureWrapMode wrapMode;
 		public FilterMode filterMode = FilterMode.Bilinear;
-		public int anisoLevel = 1;
 	}
 
 	public class Texture2D : Texture
@@ -152,8 +139,6 @@ namespace UnityEngine
 			Array.Copy(colors, pixels, pixels.Length);
 		}
 
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-
 		public void Apply() { }
 	}
 
@@ -161,7 +146,6 @@ namespace UnityEngine
 	{
 		public int depth;
 		public bool isPowerOfTwo;
-		bool created;
 
 		public RenderTexture(int width, int height, int depth)
 		{
@@ -174,18 +158,15 @@ namespace UnityEngine
 		static bool IsPow2(int n) { return n > 0 && (n & (n - 1)) == 0; }
 
 		public static RenderTexture active;
-		public bool Create() { created = true; return true; }
-		public void Release() { created = false; }
-		public bool IsCreated() { return created; }
+		public bool Create() { return true; }
+		public void Release() { }
 	}
 
 	public class Mesh : Object
 	{
 		Vector3[] verts = new Vector3[0];
 		Vector3[] norms = new Vector3[0];
-		Vector4[] tangs = new Vector4[0];
 		Vector2[] uvs = new Vector2[0];
-		Vector2[] uvs2 = new Vector2[0];
 		Color[] cols = new Color[0];
 		List<int[]> subMeshes = new List<int[]> { new int[0] };
 		public Bounds bounds;
@@ -196,9 +177,7 @@ namespace UnityEngine
 			m.name = name;
 			m.verts = verts;
 			m.norms = norms;
-			m.tangs = tangs;
 			m.uvs = uvs;
-			m.uvs2 = uvs2;
 			m.cols = cols;
 			m.subMeshes = new List<int[]>(subMeshes);
 			m.bounds = bounds;
@@ -208,9 +187,7 @@ namespace UnityEngine
 		// Arrays are copied in and out, as Unity does; the mesh never hands out its own storage.
 		public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); RecalculateBounds(); } }
 		public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = (Vector3[])value.Clone(); } }
-		public Vector4[] tangents { get { return (Vector4[])tangs.Clone(); } set { tangs = (Vector4[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = (Vector2[])value.Clone(); } }
-		public Vector2[] uv2 { get { return (Vector2[])uvs2.Clone(); } set { uvs2 = (Vector2[])value.Clone(); } }
 		public Color[] colors { get { return (Color[])cols.Clone(); } set { cols = (Color[])value.Clone(); } }
 		public int vertexCount { get { return verts.Length; } }
 
@@ -243,20 +220,11 @@ namespace UnityEngine
 
 		public int[] GetTriangles(int submesh) { return (int[])subMeshes[submesh].Clone(); }
 
-		public void SetTriangles(int[] triangles, int submesh)
-		{
-			if (submesh >= subMeshes.Count)
-				subMeshCount = submesh + 1;
-			subMeshes[submesh] = (int[])triangles.Clone();
-		}
-
 		public void Clear()
 		{
 			verts = new Vector3[0];
 			norms = new Vector3[0];
-			tangs = new Vector4[0];
 			uvs = new Vector2[0];
-			uvs2 = new Vector2[0];
 			cols = new Color[0];
 			subMeshes = new List<int[]> { new int[0] };
 			bounds = new Bounds();
@@ -281,23 +249,6 @@ namespace UnityEngine
 				max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
 			}
 			return new Bounds((min + max) * 0.5f, max - min);
-		}
-
-		// Face normals summed into each corner, then normalised.
-		public void RecalculateNormals()
-		{
-			Vector3[] n = new Vector3[verts.Length];
-			int[] t = triangles;
-			for (int i = 0; i + 2 < t.Length; i += 3)
-			{
-				Vector3 face = Vector3.Cross(verts[t[i + 1]] - verts[t[i]], verts[t[i + 2]] - verts[t[i]]);
-				n[t[i]] += face;
-				n[t[i + 1]] += face;
-				n[t[i + 2]] += face;
-			}
-			for (int i = 0; i < n.Length; i++)
-				n[i] = n[i].normalized;
-			norms = n;
 		}
 	}
 
@@ -434,7 +385,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public float intensity = 1f;
 		public float range = 10f;
-		public LightShadows shadows;
 		public float shadowStrength = 1f;
 	}
 
@@ -443,14 +393,10 @@ namespace UnityEngine
 		public Material material;
 	}
 
-	public class Font : Object { }
-
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Font font;
 		public int fontSize;
-		public float characterSize = 1f;
 		public float lineSpacing = 1f;
 		public TextAlignment alignment;
 		public TextAnchor anchor;
@@ -458,9 +404,6 @@ namespace UnityEngine
 
 	public static class GL
 	{
-		public const int LINES = 1;
-		public const int TRIANGLES = 4;
-		public const int TRIANGLE_STRIP = 5;
 		public const int QUADS = 7;
 
 		public static void PushMatrix() { }
@@ -470,7 +413,6 @@ namespace UnityEngine
 		public static void End() { }
 		public static void Color(Color c) { }
 		public static void Vertex3(float x, float y, float z) { }
-		public static void Vertex(Vector3 v) { }
 	}
 
 	public static class Graphics
@@ -490,8 +432,5 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 }
