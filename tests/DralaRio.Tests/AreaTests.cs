@@ -85,5 +85,30 @@ namespace DralaRio.Tests
             Play(" 90");
             Assert.True(lift.gameObject.activeSelf && barrel.activeSelf && coin.enabled && block.onGround);
         }
+
+        [Fact]
+        public void AListenerSwitchingOffHaltsTheFallingBlocksAndCollectiblesInItsVolume()
+        {
+            Vector3 at = new Vector3(GameScene.PlayerStart.x + 70f, GameScene.FloorTop + 10f, 0f);
+            Listener listener = null;
+            BlockController crate = null;
+            CollectibleMain coin = null;
+            Load(() =>
+            {
+                listener = GameScene.Add<Listener>(Body(GameScene.Box("Listener", at, new Vector3(20f, 20f, 10f), 0, ObjectClass.Listener)));
+                listener.waitTime = 1f;
+                crate = Block("Crate", at.x, at.y + 5f);
+                GameObject item = GameScene.Box("Coin", at + Vector3.left * 5f, Vector3.one, 0, ObjectClass.Collectible);
+                GameScene.Add<CollectibleProperties>(item);
+                coin = GameScene.Add<CollectibleMain>(item);
+            });
+            Play(" 140");
+            listener.deactiveListener = true;
+            Play(" 1");
+            float y = crate.transform.position.y;
+            Play(" 60");
+            Assert.Equal(y, crate.transform.position.y);
+            Assert.True(y < at.y + 5f && !coin.enabled);
+        }
     }
 }

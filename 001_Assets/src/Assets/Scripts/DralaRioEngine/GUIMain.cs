@@ -18,5 +18,8 @@ public class GUIMain : MonoBehaviour {
         if (messageSystem.delayTime > Time.time) {
             messageSystem.ShowMessage(messageSystem.message);
         }
+        if (messageSystem.showMenu) {
+            messageSystem.Game_Menu();
+        }
     }
 }
