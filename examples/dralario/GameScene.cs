@@ -12,8 +12,9 @@ namespace DralaRioHost
 		public const int LayerOverlay = 5, LayerPlayer = 8, LayerGround = 9, LayerMenu = 10, LayerMap = 11;
 		public const int LayerCutscene = 12, LayerHUDOverlay = 13, LayerFX = 14;
 		public const int SurfaceEffectCount = 21;
-		public const float FloorTop = 0f;
-		public static readonly Vector3 PlayerStart = new Vector3(0f, 3f, 0f);
+		// The level starts in area (16, 5), where the map's start cell and MapController's start position are.
+		public const float FloorTop = 500f;
+		public static readonly Vector3 PlayerStart = new Vector3(1650f, FloorTop + 3f, 0f);
 
 		static readonly string[] playerClips = { "ActionIdle", "ActionWalk", "ActionRun", "ActionJump", "ActionJumpNew", "ActionFall",
 			"ActionLand", "ActionLandNew", "ActionClimb", "ActionDie", "ActionShootStill", "ActionShootUpStill", "ActionShootDown",
@@ -29,9 +30,9 @@ namespace DralaRioHost
 			Obj("Debug");
 			Obj("ObjectPool");
 			Obj("FXPool");
-			Box("Ground", new Vector3(0f, FloorTop - 5f, 0f), new Vector3(1000f, 10f, 20f), LayerGround, ObjectClass.Ground, SurfaceType.Rock);
-			Box("Wall_Left", new Vector3(-505f, FloorTop + 20f, 0f), new Vector3(10f, 40f, 20f), LayerGround, ObjectClass.Wall, SurfaceType.Rock);
-			Box("Wall_Right", new Vector3(505f, FloorTop + 20f, 0f), new Vector3(10f, 40f, 20f), LayerGround, ObjectClass.Wall, SurfaceType.Rock);
+			Box("Ground", new Vector3(PlayerStart.x, FloorTop - 5f, 0f), new Vector3(1000f, 10f, 20f), LayerGround, ObjectClass.Ground, SurfaceType.Rock);
+			Box("Wall_Left", new Vector3(PlayerStart.x - 505f, FloorTop + 20f, 0f), new Vector3(10f, 40f, 20f), LayerGround, ObjectClass.Wall, SurfaceType.Rock);
+			Box("Wall_Right", new Vector3(PlayerStart.x + 505f, FloorTop + 20f, 0f), new Vector3(10f, 40f, 20f), LayerGround, ObjectClass.Wall, SurfaceType.Rock);
 			BuildPlayer();
 			BuildSystems();
 			BuildCameras();
@@ -282,7 +283,9 @@ namespace DralaRioHost
 		static void BuildCameras()
 		{
 			GameObject target = Obj("Camera_Target", null, PlayerStart.x, PlayerStart.y, 0f);
-			Add<CameraController>(target).index = -1;
+			CameraController follow = Add<CameraController>(target);
+			follow.index = -1;
+			follow.impactMagnitude = 10f;
 			Add<OverlayFXController>(target).overlayTextures = new Texture[] { Tex(), Tex() };
 
 			int huds = (1 << LayerOverlay) | (1 << LayerMenu) | (1 << LayerMap) | (1 << LayerCutscene) | (1 << LayerHUDOverlay) | (1 << LayerFX);

@@ -89,7 +89,7 @@ namespace DralaRio.Tests
         [Fact]
         public void AListenerSwitchingOffHaltsTheFallingBlocksAndCollectiblesInItsVolume()
         {
-            Vector3 at = new Vector3(GameScene.PlayerStart.x + 70f, GameScene.FloorTop + 10f, 0f);
+            Vector3 at = At(70f, 10f);
             Listener listener = null;
             BlockController crate = null;
             CollectibleMain coin = null;
@@ -97,7 +97,7 @@ namespace DralaRio.Tests
             {
                 listener = GameScene.Add<Listener>(Body(GameScene.Box("Listener", at, new Vector3(20f, 20f, 10f), 0, ObjectClass.Listener)));
                 listener.waitTime = 1f;
-                crate = Block("Crate", at.x, at.y + 5f);
+                crate = Block("Crate", 70f, 15f);
                 GameObject item = GameScene.Box("Coin", at + Vector3.left * 5f, Vector3.one, 0, ObjectClass.Collectible);
                 GameScene.Add<CollectibleProperties>(item);
                 coin = GameScene.Add<CollectibleMain>(item);

@@ -191,7 +191,7 @@ namespace DralaRio.Tests
         [Fact]
         public void DialogTriggerOpensTheDialogueBoxWithItsLines()
         {
-            Load(() => Trigger(TriggerAction.Dialog, GameScene.PlayerStart.x + 6f, (int)Dialogue.tutorial_000));
+            Load(() => Trigger(TriggerAction.Dialog, 6f, (int)Dialogue.tutorial_000));
             Play("Horizontal=1 70");
             Play(" 180");
             Assert.Contains("gui: Moving: | Press", MenuTests.Report());

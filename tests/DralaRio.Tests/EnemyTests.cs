@@ -212,7 +212,7 @@ namespace DralaRio.Tests
             Play(" 25");
             Assert.True(PlayerPosition.y > 12f);
             Play(" 60");
-            Assert.Equal(FloorTop + 2.55f, PlayerPosition.y, 2);
+            Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 2);
         }
 
         [Fact]

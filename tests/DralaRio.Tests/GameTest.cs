@@ -28,10 +28,18 @@ namespace DralaRio.Tests
             Host.LoadScene(() => { GameScene.Build(); if (extra != null) extra(); });
         }
 
+        // The level's origin: tests place level objects from the player's start (x) and the floor's top (y).
+        protected static readonly float StartX = GameScene.PlayerStart.x, FloorY = GameScene.FloorTop;
+
+        protected static Vector3 At(float x, float y, float z = 0f)
+        {
+            return new Vector3(StartX + x, FloorY + y, z);
+        }
+
         // A switch volume standing on the floor at x, as tall as the player.
         protected static TriggerController Switch(string name, float x, TriggerActivate by, TriggerAction action)
         {
-            GameObject go = GameScene.Box(name, new Vector3(x, 2.5f, 0f), new Vector3(2f, 5f, 4f), 0, ObjectClass.Trigger);
+            GameObject go = GameScene.Box(name, At(x, 2.5f), new Vector3(2f, 5f, 4f), 0, ObjectClass.Trigger);
             go.collider.isTrigger = true;
             TriggerController t = GameScene.Add<TriggerController>(go);
             t.triggerActivate = by;
