@@ -16,23 +16,23 @@ namespace DralaRio.Tests
                 a = Block("A", 20f, 8f);
                 b = Block("B", 20f, 14f);
                 c = Block("C", 23.2f, 6f);
-                GameScene.Box("Barrel", new Vector3(40f, 1f, 0f), new Vector3(2f, 2f, 2f), 15, ObjectClass.Dynamic);
+                GameScene.Box("Barrel", At(40f, 1f), new Vector3(2f, 2f, 2f), 15, ObjectClass.Dynamic);
                 d = Block("D", 40f, 8f);
             });
             Play(" 110");
-            Assert.Equal(8f, a.transform.position.y);
+            Assert.Equal(FloorY + 8f, a.transform.position.y);
             Play(" 90");
-            Assert.Equal(new[] { 1.5f, 4.5f, 1.5f, 3.5f }, new[] { a, b, c, d }.Select(x => (float)System.Math.Round(x.transform.position.y, 3)));
+            Assert.Equal(new[] { FloorY + 1.5f, FloorY + 4.5f, FloorY + 1.5f, FloorY + 3.5f }, new[] { a, b, c, d }.Select(x => (float)System.Math.Round(x.transform.position.y, 3)));
             Assert.True(a.onGround && b.onGround && c.onGround && d.onGround);
             Assert.True(a.disabledRight && c.disabledLeft);
             Assert.False(a.disabledLeft || c.disabledRight || b.disabledRight);
-            GameObject shot = Body(GameScene.Box("Shot", new Vector3(30f, 4.5f, 0f), Vector3.one, 0, ObjectClass.Projectile));
+            GameObject shot = Body(GameScene.Box("Shot", At(30f, 4.5f), Vector3.one, 0, ObjectClass.Projectile));
             ProjectileProperties p = GameScene.Add<ProjectileProperties>(shot);
             p.direction = new Vector3(-1f, 0f, 0f);
             p.speed = 20f;
             GameScene.Add<ProjectileMain>(shot);
             Play(" 40");
-            Assert.Equal(new Vector3(20f, 14f, 0f), b.transform.position);
+            Assert.Equal(At(20f, 14f), b.transform.position);
             Assert.False(b.onGround);
         }
     }

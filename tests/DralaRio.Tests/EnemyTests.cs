@@ -16,7 +16,7 @@ namespace DralaRio.Tests
         // "Model" with the clips, "Model/Skin", a sound source, the parts and EnemyMain on the root.
         static GameObject Enemy(EnemyType type, float x, float y, int action, float speed, float distance)
         {
-            GameObject e = Obj(type.ToString(), null, x, y);
+            GameObject e = Obj(type.ToString(), null, StartX + x, FloorY + y);
             Box(e, new Vector3(2f, 1f, 2f), false);
             Animation animation = Add<Animation>(Obj("Model", e));
             Quad("Skin", animation.gameObject);
@@ -56,7 +56,7 @@ namespace DralaRio.Tests
 
         internal static GameObject Trigger(string name, GameObject parent, float x, float y, Vector3 size, TriggerAction action, int value = 0)
         {
-            GameObject t = Obj(name, parent, x, y);
+            GameObject t = parent == null ? Obj(name, null, StartX + x, FloorY + y) : Obj(name, parent, x, y);
             Box(t, size, true);
             Add<ObjectType>(t).objectClass = ObjectClass.Trigger;
             TriggerController trigger = Add<TriggerController>(t);
@@ -114,7 +114,7 @@ namespace DralaRio.Tests
                 Parts(blob, Trigger("Hit", blob, 0f, 0f, new Vector3(2.2f, 1.2f, 2f), TriggerAction.Value, 3), Obj("Face", blob));
             });
             Play(" 120");
-            Assert.True(blob.transform.position.x > 12f && Model(blob).IsPlaying("ActionWalk") && blob.transform.Find("Audio").audio.isPlaying);
+            Assert.True(blob.transform.position.x > StartX + 12f && Model(blob).IsPlaying("ActionWalk") && blob.transform.Find("Audio").audio.isPlaying);
             Play("Fire2 90");
             Assert.False(blob.activeSelf || blob.transform.Find("Model/Skin").renderer.enabled);
             Assert.True(GameObject.Find("SurfaceFX_19(Clone)") && GameObject.Find("SurfaceFX_20(Clone)"));
@@ -129,7 +129,7 @@ namespace DralaRio.Tests
             Assert.False(blob.transform.Find("Model/Skin").renderer.enabled);
             Assert.NotNull(GameObject.Find("SurfaceFX_9(Clone)"));
             foreach (Transform goo in GameObject.Find("ObjectPool").transform)
-                Assert.True(goo.gameObject.activeSelf && goo.position.y > 3f);
+                Assert.True(goo.gameObject.activeSelf && goo.position.y > FloorY + 3f);
             Play(" 120");
             Assert.Equal(3, Count("ObjectPool", false));
             Assert.Equal(6, Count("FXPool", true));
@@ -154,7 +154,7 @@ namespace DralaRio.Tests
             Play(" 75");
             Assert.True(Model(flower).IsPlaying("ActionAttack") && flower.transform.Find("Spit").particleSystem.isPlaying);
             Transform fireball = GameObject.Find("ObjectPool").transform.GetChild(0);
-            Assert.True(fireball.gameObject.activeSelf && fireball.position.y > 5f && fireball.position.x < 15f);
+            Assert.True(fireball.gameObject.activeSelf && fireball.position.y > FloorY + 5f && fireball.position.x < StartX + 15f);
             Play(" 90");
             Assert.True(Count("ObjectPool", false) == 3 && Count("FXPool", true) == 9 && Model(flower).IsPlaying("ActionNormal"));
         }
@@ -172,7 +172,7 @@ namespace DralaRio.Tests
             Play(" 40");
             float eye = crusher.transform.Find("Eye").position.x;
             Play("Horizontal=1 40");
-            Assert.True(crusher.transform.Find("Eye").position.x > eye && crusher.transform.position.y > 9f);
+            Assert.True(crusher.transform.Find("Eye").position.x > eye && crusher.transform.position.y > FloorY + 9f);
             Play(" 60");
             Assert.True(crusher.transform.Find("Audio").audio.isPlaying && crusher.transform.Find("Dust").particleSystem.isPlaying);
             Assert.True(crusher.transform.Find("Rubble").GetComponent<SpawnPoint>().spawnIsTrue);
@@ -194,7 +194,7 @@ namespace DralaRio.Tests
             GameObject toad = null;
             Load(() => toad = Toad());
             Play(" 100");
-            Assert.True(toad.transform.position.x > 14f && Model(toad).IsPlaying("ActionWalk"));
+            Assert.True(toad.transform.position.x > StartX + 14f && Model(toad).IsPlaying("ActionWalk"));
             Play(" 30");
             Assert.True(Model(toad).IsPlaying("ActionAttack2") && toad.transform.Find("Mud").particleSystem.particleCount > 0);
             Assert.Equal(PlayerPosition.x, GameObject.Find("Spike(Clone)").transform.position.x, 1);
@@ -208,9 +208,9 @@ namespace DralaRio.Tests
             Play("Horizontal=1 80");
             Play("Horizontal=1 Jump 10");
             Assert.Equal(1, toad.GetComponent<EnemyGameplay>().hitCount);
-            Assert.True(toad.transform.position.y < -0.5f && Model(toad).IsPlaying("ActionJumpOver") && toad.transform.Find("Splash").particleSystem.particleCount > 0);
+            Assert.True(toad.transform.position.y < FloorY - 0.5f && Model(toad).IsPlaying("ActionJumpOver") && toad.transform.Find("Splash").particleSystem.particleCount > 0);
             Play(" 25");
-            Assert.True(PlayerPosition.y > 12f);
+            Assert.True(PlayerPosition.y > FloorY + 12f);
             Play(" 60");
             Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 2);
         }
@@ -227,19 +227,19 @@ namespace DralaRio.Tests
             });
             Transform model = walker.transform.Find("Model");
             Play("Horizontal=1 80");
-            Assert.True(walker.transform.position.y < 1.5f && walker.transform.position.x > -27f);
+            Assert.True(walker.transform.position.y < FloorY + 1.5f && walker.transform.position.x > StartX - 27f);
             Assert.Equal(120f, model.eulerAngles.y, 1);
             Play(" 45");
-            Assert.True(jumper.transform.position.y > 2f);
+            Assert.True(jumper.transform.position.y > FloorY + 2f);
             Play(" 20");
-            Assert.True(jumper.transform.position.y < 1f && jumper.transform.position.x < 10f);
-            Assert.True(walker.transform.position.x < -25f);
+            Assert.True(jumper.transform.position.y < FloorY + 1f && jumper.transform.position.x < StartX + 10f);
+            Assert.True(walker.transform.position.x < StartX - 25f);
             Assert.Equal(240f, model.eulerAngles.y, 1);
         }
 
         static EnemyCollider Zone(float x, EnemyColliderType type, bool trigger)
         {
-            GameObject zone = Obj("Zone", null, x, 2f);
+            GameObject zone = Obj("Zone", null, StartX + x, FloorY + 2f);
             Box(zone, new Vector3(2f, 2f, 2f), trigger);
             EnemyCollider collider = Add<EnemyCollider>(zone);
             collider.enemyColliderType = type;
@@ -249,7 +249,7 @@ namespace DralaRio.Tests
 
         static void Shot(ProjectileClass.ProjectileParent from, float x)
         {
-            GameObject shot = Obj("Shot", null, x, 2f);
+            GameObject shot = Obj("Shot", null, StartX + x, FloorY + 2f);
             Box(shot, Vector3.one * 0.5f, false);
             Add<Rigidbody>(shot).isKinematic = true;
             Add<ObjectType>(shot).objectClass = ObjectClass.Projectile;
@@ -290,9 +290,9 @@ namespace DralaRio.Tests
             GameObject spider = null;
             Load(() => Add<EnemyAI>(spider = Enemy(EnemyType.Default, 20f, 0.55f, 0, 5f, 6f)));
             Play(" 100");
-            Assert.True(spider.transform.position.x > 25f);
+            Assert.True(spider.transform.position.x > StartX + 25f);
             Play(" 60");
-            Assert.True(spider.transform.position.x < 24f);
+            Assert.True(spider.transform.position.x < StartX + 24f);
         }
 
         [Fact]
@@ -302,17 +302,17 @@ namespace DralaRio.Tests
             GameObject spawner = null, debris = null, trigger = null;
             Load(() =>
             {
-                rock = Throwable(Obj("Rock", null, 10f, 3f), SurfaceType.Acid);
+                rock = Throwable(Obj("Rock", null, StartX + 10f, FloorY + 3f), SurfaceType.Acid);
                 rock.gravity = 30f;
                 rock.velocity = new Vector3(8f, 15f, 0f);
                 rock.destroyOnCollision = false;
                 rock.shrinkOnCollision = true;
                 rock.randomVelocity = new Vector3(3f, 5f, 0f);
-                stone = Throwable(Obj("Stone", null, 20f, 4f), SurfaceType.None);
+                stone = Throwable(Obj("Stone", null, StartX + 20f, FloorY + 4f), SurfaceType.None);
                 DynamicSpawner shards = Add<DynamicSpawner>(rock.gameObject);
                 shards.amount = 2;
                 shards.sourceObject = Throwable(Prefab("Shard"), SurfaceType.None).gameObject;
-                SpawnPoint point = Add<SpawnPoint>(spawner = Obj("SpawnPoint", null, 40f, 5f));
+                SpawnPoint point = Add<SpawnPoint>(spawner = Obj("SpawnPoint", null, StartX + 40f, FloorY + 5f));
                 point.testnewstuff = true;
                 point.type = SpawnType.Dynamic_Object;
                 point.source = SpawnSource.Timer;
@@ -323,7 +323,7 @@ namespace DralaRio.Tests
                 point.gameobj = Throwable(Prefab("Drop"), SurfaceType.None).gameObject;
                 trigger = Trigger("Spikes", null, 60f, 1f, new Vector3(2f, 2f, 2f), TriggerAction.Damage, 1);
                 Box(debris = Quad("Debris"), Vector3.one, false);
-                debris.transform.position = new Vector3(60f, 8f, 0f);
+                debris.transform.position = At(60f, 8f);
                 Add<Rigidbody>(debris).isKinematic = true;
                 DynamicMesh mesh = Add<DynamicMesh>(debris);
                 mesh.gravity = 30f;
@@ -336,18 +336,18 @@ namespace DralaRio.Tests
             Assert.Equal(8, spawner.transform.childCount);
             Assert.Equal(2, Count("ObjectPool", false));
             Play(" 32");
-            Assert.True(rock.transform.position.y > 6f && rock.transform.eulerAngles != Vector3.zero);
-            Assert.True(debris.transform.position.y < 8f && debris.transform.position.x > 61f);
+            Assert.True(rock.transform.position.y > FloorY + 6f && rock.transform.eulerAngles != Vector3.zero);
+            Assert.True(debris.transform.position.y < FloorY + 8f && debris.transform.position.x > StartX + 61f);
             Assert.Equal(2, Count("SpawnPoint", true));
             Play(" 29");
             Assert.Equal(4, Count("SpawnPoint", true));
             Play(" 8");
             Assert.Equal(0.8f, rock.transform.localScale.x, 3);
             Assert.True(rock.velocity.y > 0f && rock.velocity.x < 8f);
-            Assert.True(Count("ObjectPool", true) == 2 && Count("FXPool", true) == 1 && trigger.GetComponent<TriggerController>().isActive && debris.transform.position.y > 1f);
+            Assert.True(Count("ObjectPool", true) == 2 && Count("FXPool", true) == 1 && trigger.GetComponent<TriggerController>().isActive && debris.transform.position.y > FloorY + 1f);
             Play(" 110");
             Assert.True(!rock.gameObject.activeSelf && debris == null && stone == null);
-            Assert.Equal(new Vector3(10f, 3f, 0f), rock.transform.position);
+            Assert.Equal(At(10f, 3f), rock.transform.position);
         }
 
         [Fact]
@@ -361,7 +361,7 @@ namespace DralaRio.Tests
                 Parts(crusher, Obj("Eye", crusher), Obj("Eye2", crusher));
             });
             Play(" 120");
-            Assert.True(Model(flower).IsPlaying("ActionNormal") && Count("ObjectPool", false) == 3 && crusher.transform.position.y == 8f);
+            Assert.True(Model(flower).IsPlaying("ActionNormal") && Count("ObjectPool", false) == 3 && crusher.transform.position.y == FloorY + 8f);
         }
     }
 }
