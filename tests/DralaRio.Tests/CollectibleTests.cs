@@ -53,7 +53,7 @@ namespace DralaRio.Tests
             GameStats stats = Get<GameStats>("System");
             Assert.Equal(1, stats.trophiesArray[101]);
             Assert.Equal(1, stats.coinsCollected);
-            Assert.True(GameObject.Find("Coin").transform.position.y > 5f);
+            Assert.True(GameObject.Find("Coin").transform.position.y > FloorY + 5f);
             Play(" 100");
             Assert.DoesNotContain("Message: Health Pack: +3", Host.GuiText);
             Assert.Null(GameObject.Find("Coin"));

@@ -29,7 +29,7 @@ namespace DralaRio.Tests
 
         static void Target(string name, float x, float y, float height, SurfaceType surface)
         {
-            GameScene.Box(name, new Vector3(x, y, 0f), new Vector3(2f, height, 2f), GameScene.LayerGround, ObjectClass.Wall, surface);
+            GameScene.Box(name, At(x, y), new Vector3(2f, height, 2f), GameScene.LayerGround, ObjectClass.Wall, surface);
         }
 
         static int Particles(string name)
@@ -53,7 +53,7 @@ namespace DralaRio.Tests
                 blaster = GameScene.Particles("Blaster");
                 GameScene.Add<BlasterController>(blaster.gameObject).particleSystem = blaster;
                 TriggerController target = Trigger("Switch", 10f, TriggerAction.Value, 10);
-                target.transform.position = new Vector3(10f, 6f, 0f);
+                target.transform.position = At(10f, 6f);
                 target.GetComponent<ObjectType>().surfaceType = SurfaceType.Rock;
                 Target("Backdrop", 20f, 5f, 10f, SurfaceType.Wood);
             });
@@ -101,7 +101,7 @@ namespace DralaRio.Tests
         [Fact]
         public void EquippedItemsDrainEnergyByBombShotsTorchAndRope()
         {
-            Load(() => GameScene.Box("Ladder", new Vector3(8f, 10f, 0f), new Vector3(4f, 20f, 2f), 0, ObjectClass.LadderY).collider.isTrigger = true);
+            Load(() => GameScene.Box("Ladder", At(8f, 10f), new Vector3(4f, 20f, 2f), 0, ObjectClass.LadderY).collider.isTrigger = true);
             PlayerValues values = Get<PlayerProperties>("Player").currentValues;
             Inventory inventory = Get<PlayerInventory>("Player").currentInventory;
             Play(" 40");
@@ -134,14 +134,14 @@ namespace DralaRio.Tests
             {
                 Projectile("Shot", 20f, 10f, 1f);
                 Projectile("Bomb", 20f, 20f, 1f, true);
-                contacts = GameScene.Add<Contacts>(GameScene.Box("Listener", new Vector3(25f, 10f, 0f), new Vector3(2f, 4f, 2f), 0, ObjectClass.Listener));
+                contacts = GameScene.Add<Contacts>(GameScene.Box("Listener", At(25f, 10f), new Vector3(2f, 4f, 2f), 0, ObjectClass.Listener));
             });
             Play(" 60");
             Vector3 shot = GameObject.Find("Shot").transform.position, bomb = GameObject.Find("Bomb").transform.position;
-            Assert.InRange(shot.x, 29.5f, 30.5f);
-            Assert.Equal(10f, shot.y);
-            Assert.InRange(bomb.x, 29.5f, 30.5f);
-            Assert.InRange(bomb.y, 14f, 15.5f);
+            Assert.InRange(shot.x, StartX + 29.5f, StartX + 30.5f);
+            Assert.Equal(FloorY + 10f, shot.y);
+            Assert.InRange(bomb.x, StartX + 29.5f, StartX + 30.5f);
+            Assert.InRange(bomb.y, FloorY + 14f, FloorY + 15.5f);
             Assert.Equal(1, contacts.count);
         }
     }

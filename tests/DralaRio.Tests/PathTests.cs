@@ -9,7 +9,7 @@ namespace DralaRio.Tests
         // Followers of a path through (30, 6), (40, 6) and (40, 12): its mesh's points at scale 2.
         static PathFollow[] Followers(FollowMode[] modes, FollowStart[] starts)
         {
-            GameObject path = GameScene.Obj("Path", null, 30f, 6f, 0f);
+            GameObject path = GameScene.Obj("Path", null, StartX + 30f, FloorY + 6f, 0f);
             Mesh mesh = new Mesh();
             mesh.vertices = new[] { Vector3.zero, new Vector3(5f, 0f, 0f), new Vector3(5f, 3f, 0f) };
             GameScene.Add<MeshFilter>(path).sharedMesh = mesh;
@@ -18,7 +18,7 @@ namespace DralaRio.Tests
             PathFollow[] followers = new PathFollow[modes.Length];
             for (int i = 0; i < modes.Length; i++)
             {
-                followers[i] = GameScene.Add<PathFollow>(GameScene.Obj(modes[i] + "" + starts[i], null, 0f, 20f, 0f));
+                followers[i] = GameScene.Add<PathFollow>(GameScene.Obj(modes[i] + "" + starts[i], null, StartX + 0f, FloorY + 20f, 0f));
                 followers[i].path = path.transform;
                 followers[i].velocity = 10f;
                 followers[i].followMode = modes[i];
@@ -29,7 +29,7 @@ namespace DralaRio.Tests
 
         static void Near(float x, float y, PathFollow f)
         {
-            Assert.True(Vector3.Distance(new Vector3(x, y, 0f), f.transform.position) < 1f, f.name + " at " + f.transform.position);
+            Assert.True(Vector3.Distance(At(x, y), f.transform.position) < 1f, f.name + " at " + f.transform.position);
         }
 
         [Fact]
@@ -60,8 +60,8 @@ namespace DralaRio.Tests
             Near(40f, 12f, f[3]);
             Play(" 119");
             Near(34f, 6f, f[0]);
-            Assert.True(f[1].transform.position.x < 39f && f[1].transform.position.y > 7f);
-            Assert.True(f[2].transform.position.x > 39f && f[2].transform.position.y < 11f);
+            Assert.True(f[1].transform.position.x < StartX + 39f && f[1].transform.position.y > FloorY + 7f);
+            Assert.True(f[2].transform.position.x > StartX + 39f && f[2].transform.position.y < FloorY + 11f);
             Play(" 30");
             Near(30f, 6f, f[3]);
         }
