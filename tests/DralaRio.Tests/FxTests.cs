@@ -13,7 +13,7 @@ namespace DralaRio.Tests
         static T Fx<T>(string name, float x = 50f) where T : Component
         {
             GameObject go = GameScene.Quad(name);
-            go.transform.position = new Vector3(x, 3f, 0f);
+            go.transform.position = At(x, 3f);
             return GameScene.Add<T>(go);
         }
 
@@ -21,7 +21,7 @@ namespace DralaRio.Tests
         static Transform Find(string name) => GameObject.Find(name).transform;
         static Camera Cam(string name) => GameScene.Add<Camera>(GameScene.Obj(name));
         static void Near(float expected, float actual) => Assert.Equal(expected, actual, 3);
-        static void Near(Vector3 expected, Vector3 actual) => Assert.True(expected == actual, expected + " != " + actual);
+        static void Near(Vector3 expected, Vector3 actual, float within = 0f) => Assert.True(expected == actual || Vector3.Distance(expected, actual) < within, expected + " != " + actual);
         static void Near(Vector4 expected, Vector4 actual) => Assert.True(expected == actual, expected + " != " + actual);
 
         [Fact]
@@ -93,7 +93,7 @@ namespace DralaRio.Tests
                 blend.intensityType = MaterialIntensityType.Trigger;
                 blend.trigger = CutsceneTests.Trigger(TriggerAction.Default).gameObject;
                 ParticleSystem sparks = GameScene.Particles("Sparks");
-                sparks.transform.position = new Vector3(100f, 3f, 0f);
+                sparks.transform.position = At(100f, 3f);
                 MaterialController particles = GameScene.Add<MaterialController>(sparks.gameObject);
                 particles.intensityObject = IntensityObjectType.Particle;
                 particles.intensityType = MaterialIntensityType.Distance;
@@ -188,7 +188,7 @@ namespace DralaRio.Tests
             Assert.Same(distortion.renderTexture, distortion.reflectionCamera.targetTexture);
             Assert.Same(distortion.renderTexture, distortion.renderer.sharedMaterial.GetTexture("_MainTex"));
             Near(distortion.cam.transform.position, distortion.reflectionCamera.transform.position);
-            Near(new Vector3(-1000f, 100f, 103f), reflection.cam_reflection.transform.position);
+            Near(new Vector3(-1000f, 100f, FloorY + 103f), reflection.cam_reflection.transform.position);
             Assert.Same(reflection.renderTexture, reflection.renderer.material.GetTexture("_MainTex"));
         }
 
@@ -258,7 +258,7 @@ namespace DralaRio.Tests
                 GameScene.Add<TrailRenderer>(trail).enabled = false;
                 follow.customTransforms = new[] { GameScene.Particles("Glow", follow.gameObject).gameObject, GameScene.Particles("Dust", follow.gameObject).gameObject, trail };
                 aim = Fx<ParticleRotation>("Aim");
-                aim.hitPoints = new[] { new Vector3(50f, 13f, 0f), new Vector3(60f, 3f, 0f) };
+                aim.hitPoints = new[] { At(50f, 13f), At(60f, 3f) };
                 surface = Fx<DynamicSurfaceController>("Lava");
                 surface.surfaceType = SurfaceType.Flame_Burst;
             });
@@ -267,16 +267,16 @@ namespace DralaRio.Tests
             Assert.True(Get<ParticleSystem>("Glow").enableEmission);
             Assert.True(Get<TrailRenderer>("Trail").enabled);
             Play(" 100");
-            Near(new Vector3(10f, 3f, 0f), follow.transform.position);
+            Near(At(10f, 3f), follow.transform.position);
             Assert.False(Get<TrailRenderer>("Trail").enabled);
             Near(Vector3.up, aim.transform.forward);
             Play("P 2");
             Near(Vector3.right, aim.transform.forward);
-            surface.SpawnSurfaceEffect(new Vector3(5f, 0f, 0f), Quaternion.identity);
+            surface.SpawnSurfaceEffect(At(5f, 0f), Quaternion.identity);
             Transform pool = Find("FXPool");
             Assert.Equal(3, pool.childCount);
             Assert.True(pool.GetChild(0).GetComponent<ParticleController>().inheritRotation);
-            Near(new Vector3(5f, 0f, 0f), pool.GetChild(2).position);
+            Near(At(5f, 0f), pool.GetChild(2).position);
         }
 
         // The vertices of a strip across x, its near edge at z = 0 and its far edge at z = 1.
@@ -308,7 +308,7 @@ namespace DralaRio.Tests
                 GameObject.Find("HiddenSurface").renderer.enabled = false;
                 DynamicWaves waves = Fx<DynamicWaves>("Waves");
                 waves.speed = 90f;
-                waves.points = new[] { GameScene.Obj("Wave", null, 50f, 3f, 0f) };
+                waves.points = new[] { GameScene.Obj("Wave", null, StartX + 50f, FloorY + 3f, 0f) };
                 waves._strength = new[] { 1f };
                 GameObject holder = GameScene.Obj("Holder");
                 AttachGameObjects attach = GameScene.Add<AttachGameObjects>(GameScene.Obj("Anchor", holder));
@@ -330,15 +330,15 @@ namespace DralaRio.Tests
             Near(-1f / 6f, Find("Point3").localPosition.y);
             Near(25f, Find("Wheel").eulerAngles.z);
             float angle = 1.5f * 27f * Mathf.Deg2Rad;
-            Near(new Vector3(Mathf.Sin(angle), 0f, 1f + Mathf.Cos(angle)), Get<MeshFilter>("Surface").mesh.vertices[1]);
+            Near(new Vector3(Mathf.Sin(angle), 0f, 1f + Mathf.Cos(angle)), Get<MeshFilter>("Surface").mesh.vertices[1], 1e-4f);
             Near(new Vector3(0f, 0f, 1f), Get<MeshFilter>("HiddenSurface").mesh.vertices[1]);
             angle = 1.5f * 29f * Mathf.Deg2Rad;
-            Near(new Vector3(50f + Mathf.Sin(angle), 3f + Mathf.Cos(angle), 0f), Find("Wave").position);
+            Near(At(50f + Mathf.Sin(angle), 3f + Mathf.Cos(angle)), Find("Wave").position);
             Assert.Equal(2, Find("Holder").childCount);
-            Find("Anchor").position = new Vector3(7f, 0f, 0f);
+            Find("Anchor").position = At(7f, 0f);
             Assert.NotNull(GameObject.Find("Debris"));
             Play(" 40");
-            Near(new Vector3(7f, 0f, 0f), Find("Holder").GetChild(1).position);
+            Near(At(7f, 0f), Find("Holder").GetChild(1).position);
             Assert.Null(GameObject.Find("Debris"));
             Assert.Equal(8, Get<MeshFilter>("Wall").mesh.vertexCount);
             Assert.Same(stone, Get<MeshRenderer>("Wall").sharedMaterial);

@@ -18,19 +18,19 @@ namespace DralaRio.Tests
         // A trigger volume of the level, on the default layer that the player's body casts leave out.
         protected static GameObject Volume(string name, float x, float y, float width, float height, ObjectClass type)
         {
-            GameObject volume = GameScene.Box(name, new Vector3(x, y, 0f), new Vector3(width, height, 4f), 0, type);
+            GameObject volume = GameScene.Box(name, At(x, y), new Vector3(width, height, 4f), 0, type);
             volume.collider.isTrigger = true;
             return volume;
         }
 
         protected static GameObject Solid(string name, float x, float y, float width, float height, ObjectClass type)
         {
-            return GameScene.Box(name, new Vector3(x, y, 0f), new Vector3(width, height, 4f), GameScene.LayerGround, type);
+            return GameScene.Box(name, At(x, y), new Vector3(width, height, 4f), GameScene.LayerGround, type);
         }
 
         protected static void PlacePlayer(float x, float y)
         {
-            Player.transform.position = new Vector3(x, y, 0f);
+            Player.transform.position = At(x, y);
         }
 
         // Holds the line frame by frame and returns the player's highest y.
@@ -61,14 +61,14 @@ namespace DralaRio.Tests
             Load(() => Solid("Wall", 15f, 5f, 2f, 10f, ObjectClass.Wall));
             Play(" 40");
             Play("Horizontal=1 30");
-            Assert.InRange(PlayerPosition.x, 5.5f, 6.5f);
+            Assert.InRange(PlayerPosition.x, StartX + 5.5f, StartX + 6.5f);
             Assert.Equal(120f, Yaw, 1);
             Play("Horizontal=1 60");
-            Assert.Equal(12.8f, PlayerPosition.x, 3);
-            Assert.Equal(2.55f, PlayerPosition.y, 3);
+            Assert.Equal(StartX + 12.8f, PlayerPosition.x, 3);
+            Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
             Play("Horizontal=-1 10");
             Assert.Equal(240f, Yaw, 1);
-            Assert.True(PlayerPosition.x < 12f);
+            Assert.True(PlayerPosition.x < StartX + 12f);
         }
 
         [Fact]
@@ -76,7 +76,7 @@ namespace DralaRio.Tests
         {
             Load(() => Solid("Step", 0f, 0.05f, 4f, 0.1f, ObjectClass.Ground));
             Play(" 40");
-            Assert.Equal(2.65f, PlayerPosition.y, 3);
+            Assert.Equal(FloorY + 2.65f, PlayerPosition.y, 3);
             GameObject platform = null;
             Load(() =>
             {
@@ -86,8 +86,8 @@ namespace DralaRio.Tests
             Play(" 40");
             platform.transform.position += new Vector3(3f, 1f, 0f);
             Play(" 2");
-            Assert.Equal(3f, PlayerPosition.x, 3);
-            Assert.Equal(14.05f, PlayerPosition.y, 3);
+            Assert.Equal(StartX + 3f, PlayerPosition.x, 3);
+            Assert.Equal(FloorY + 14.05f, PlayerPosition.y, 3);
         }
 
         [Fact]
@@ -97,11 +97,11 @@ namespace DralaRio.Tests
             Play(" 40");
             Play("Jump");
             float tap = Peak(" ", 60);
-            Assert.Equal(2.55f, PlayerPosition.y, 3);
+            Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
             float held = Peak("Jump", 90);
-            Assert.Equal(2.55f, PlayerPosition.y, 3);
-            Assert.InRange(tap, 5f, 6f);
-            Assert.InRange(held, 9f, 10.5f);
+            Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
+            Assert.InRange(tap, FloorY + 5f, FloorY + 6f);
+            Assert.InRange(held, FloorY + 9f, FloorY + 10.5f);
         }
 
         [Fact]
@@ -109,8 +109,8 @@ namespace DralaRio.Tests
         {
             Load(() => Solid("Ceiling", 0f, 9f, 4f, 1f, ObjectClass.Ground));
             Play(" 40");
-            Assert.Equal(5.95f, Peak("Jump", 60), 3);
-            Assert.Equal(2.55f, PlayerPosition.y, 3);
+            Assert.Equal(FloorY + 5.95f, Peak("Jump", 60), 3);
+            Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
             Play("Horizontal=1 60");
             Play("Jump");
             Play(" 20");
@@ -126,15 +126,15 @@ namespace DralaRio.Tests
             Play("Horizontal=1 18");
             Play("Jump");
             Play("Vertical=1 60");
-            Assert.Equal(new Vector3(5f, 5.5f, 0f), PlayerPosition);
+            Assert.Equal(At(5f, 5.5f), PlayerPosition);
             Assert.True(Trigger.onTop);
             Assert.True(Playing("ActionClimb"));
             Play("Vertical=-1 30");
-            Assert.InRange(PlayerPosition.y, 3.4f, 3.6f);
+            Assert.InRange(PlayerPosition.y, FloorY + 3.4f, FloorY + 3.6f);
             Play("Jump");
             Play(" 120");
             Assert.False(Trigger.ladderVerticalTrue);
-            Assert.Equal(2.55f, PlayerPosition.y, 3);
+            Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
         }
 
         [Fact]
@@ -148,7 +148,7 @@ namespace DralaRio.Tests
             float x = PlayerPosition.x;
             Play("Horizontal=1 60");
             Assert.InRange(PlayerPosition.x - x, 2.5f, 3.5f);
-            Assert.True(Peak("Jump", 60) > 8f + 2.5f);
+            Assert.True(Peak("Jump", 60) > FloorY + 8f + 2.5f);
         }
 
         [Fact]
@@ -165,7 +165,7 @@ namespace DralaRio.Tests
                 Volume("Pool", 0f, 2f, 4f, 4f, type);
                 PlacePlayer(0f, 20f);
             });
-            while (PlayerPosition.y > 6.5f)
+            while (PlayerPosition.y > FloorY + 6.5f)
                 Play(" ");
             return Controller.velocity.y;
         }
@@ -179,8 +179,8 @@ namespace DralaRio.Tests
                 PlacePlayer(0f, 8f);
             });
             Play(" 40");
-            Assert.InRange(Peak(" ", 40), 13f, 15.5f);
-            Assert.True(Peak("Jump", 100) > 40f);
+            Assert.InRange(Peak(" ", 40), FloorY + 13f, FloorY + 15.5f);
+            Assert.True(Peak("Jump", 100) > FloorY + 40f);
         }
 
         protected static GameObject Block(float x)
@@ -205,7 +205,7 @@ namespace DralaRio.Tests
             Play(" 40");
             Play("Horizontal=1 Fire3 60");
             float pushed = block.transform.position.x;
-            Assert.InRange(pushed, 14f, 17f);
+            Assert.InRange(pushed, StartX + 14f, StartX + 17f);
             Assert.Equal(PlayerPosition.x + 3.85f, pushed, 3);
             Play("Horizontal=-1 Fire3 30");
             Assert.InRange(block.transform.position.x, pushed - 7f, pushed - 5f);
@@ -222,7 +222,7 @@ namespace DralaRio.Tests
             Load(() =>
             {
                 block = Block(-6f);
-                GameScene.Box("Rock", new Vector3(-9.3f, 4f, 0f), new Vector3(1f, 8f, 4f), 0, ObjectClass.Wall);
+                GameScene.Box("Rock", At(-9.3f, 4f), new Vector3(1f, 8f, 4f), 0, ObjectClass.Wall);
             });
             Play(" 130");
             for (int i = 0; i < 60 && Get<PlayerRaycast>("Player").activeGameobject == null; i++)
@@ -231,7 +231,7 @@ namespace DralaRio.Tests
             Play("Horizontal=-1 Fire3 3");
             Assert.True(Get<BlockController>("Block").disabledLeft);
             Assert.True(PlayerPosition.x < x - 0.4f);
-            Assert.Equal(-6.6f, block.transform.position.x, 3);
+            Assert.Equal(StartX - 6.6f, block.transform.position.x, 3);
         }
     }
 }

@@ -77,9 +77,15 @@ namespace DralaRio.Tests
             Play("Vertical=-1 60");
             Assert.True(main.position.y < y - 5f);
             CameraControl.ApplyCameraFXShake(new Vector2(2f, 2f));
-            Play(" 1");
-            Assert.InRange(Mathf.Abs(main.position.x - x), 1.8f, 2.2f);
-            Play(" 60");
+            float low = 0f, high = 0f;
+            for (int i = 0; i < 61; i++)
+            {
+                Play(" ");
+                low = Mathf.Min(low, main.position.x - x);
+                high = Mathf.Max(high, main.position.x - x);
+            }
+            Assert.InRange(Mathf.Max(-low, high), 1.8f, 2.2f);
+            Assert.True(low < -0.5f && high > 0.5f, "the shake swings both ways: " + low + " to " + high);
             Assert.False(CameraControl.cameraShake);
             Assert.Equal(PlayerPosition.x, main.position.x, 0.1f);
         }
@@ -95,12 +101,12 @@ namespace DralaRio.Tests
             Assert.True(GameObject.Find("Camera_HUD_Menu").camera.enabled);
             Assert.True(GameObject.Find("Camera_Main").GetComponent<BlurEffect>().enabled);
             Play("Horizontal=1 30");
-            Assert.Equal(0f, PlayerPosition.x);
+            Assert.Equal(StartX, PlayerPosition.x);
             Play("StartButton");
             Play("Horizontal=1 30");
             Assert.Equal(-1, CameraControl.index);
             Assert.False(GameObject.Find("Camera_HUD_Menu").camera.enabled);
-            Assert.True(PlayerPosition.x > 5f);
+            Assert.True(PlayerPosition.x > StartX + 5f);
             Play("H");
             Play("Alpha2");
             Play(" 90");

@@ -83,7 +83,7 @@ namespace DralaRio.Tests
             SpikeController spikes = null;
             Load(() =>
             {
-                GameObject trap = GameScene.Obj("Spikes", null, 20f, 0f, 0f);
+                GameObject trap = GameScene.Obj("Spikes", null, StartX + 20f, FloorY, 0f);
                 GameScene.Quad("Model", trap);
                 spikes = GameScene.Add<SpikeController>(trap);
                 spikes.pSystem = GameScene.Particles("Dust", trap);
@@ -95,7 +95,7 @@ namespace DralaRio.Tests
             spikes.startEvent = true;
             Play(" 30");
             Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), spikes.model.localScale);
-            Assert.True(spikes.particleFX_2.isPlaying && !spikes.startEvent && spikes.pSystem.transform.position.y > 11f);
+            Assert.True(spikes.particleFX_2.isPlaying && !spikes.startEvent && spikes.pSystem.transform.position.y > FloorY + 11f);
         }
 
         [Fact]
@@ -107,9 +107,9 @@ namespace DralaRio.Tests
             {
                 target = Switch("Target", 10f, TriggerActivate.None, TriggerAction.Value);
                 target.value = 10;
-                target.transform.position = new Vector3(10f, 7f, 0f);
+                target.transform.position = At(10f, 7f);
                 ((BoxCollider)target.collider).size = new Vector3(2f, 5.1f, 4f);
-                GameObject crate = GameScene.Obj("Crate", null, 10f, 2.5f, 0f);
+                GameObject crate = GameScene.Obj("Crate", null, StartX + 10f, FloorY + 2.5f, 0f);
                 DynamicMeshController mesh = GameScene.Add<DynamicMeshController>(crate);
                 mesh.target = target.transform;
                 mesh.modelArray = new[] { GameScene.Quad("Whole", crate).transform, GameScene.Quad("Broken", crate).transform };
