@@ -19,11 +19,11 @@ namespace DralaRio.Tests
             });
             Play(" 30");
             Walk(45);
-            Assert.Equal(12f, rock.transform.position.y);
+            Assert.Equal(FloorY + 12f, rock.transform.position.y);
             Play(" 30");
-            Assert.True(rock.transform.position.y < 12f);
+            Assert.True(rock.transform.position.y < FloorY + 12f);
             Play(" 60");
-            Assert.Equal(2f, rock.transform.position.y);
+            Assert.Equal(FloorY + 2f, rock.transform.position.y);
             Assert.True(rock.onGround && rock.rigidbody.isKinematic);
             Assert.NotNull(GameObject.Find("SurfaceFX_2(Clone)"));
             Assert.NotNull(GameObject.Find("SurfaceFX_5(Clone)"));
@@ -58,17 +58,17 @@ namespace DralaRio.Tests
                 loop.wait = square.wait = seesaw.wait = 0.5f;
             });
             Play(" 45");
-            Assert.Equal(20f, once.transform.position.x);
-            Assert.True(loop.transform.position.y > 10f);
+            Assert.Equal(StartX + 20f, once.transform.position.x);
+            Assert.True(loop.transform.position.y > FloorY + 10f);
             Assert.Equal(0f, wheel.transform.eulerAngles.z);
             Walk(60);
-            Assert.Equal(15f, loop.transform.position.y);
-            Assert.Equal(new Vector3(64f, 10f, 0f), square.transform.position);
+            Assert.Equal(FloorY + 15f, loop.transform.position.y);
+            Assert.Equal(At(64f, 10f), square.transform.position);
             Assert.True(flap.transform.eulerAngles.z == 90f && seesaw.transform.eulerAngles.z == 90f && wheel.transform.eulerAngles.z != 0f);
             Play(" 90");
-            Assert.Equal(30f, once.transform.position.x);
-            Assert.Equal(10f, loop.transform.position.y);
-            Assert.Equal(new Vector3(64f, 14f, 0f), square.transform.position);
+            Assert.Equal(StartX + 30f, once.transform.position.x);
+            Assert.Equal(FloorY + 10f, loop.transform.position.y);
+            Assert.Equal(At(64f, 14f), square.transform.position);
             Assert.True(flap.transform.eulerAngles.z == 90f && seesaw.transform.eulerAngles.z == 0f);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using DralaRioHost;
@@ -42,10 +43,10 @@ namespace DralaRio.Tests
             Assert.True(Get<SystemConfig>("System").cg_rawInputs);
             Play(" 30");
             Play("Horizontal=1 60");
-            Assert.True(PlayerPosition.x > 15f);
+            Assert.True(PlayerPosition.x > StartX + 15f);
             Play("Jump 10");
             Play(" 30");
-            Assert.True(PlayerPosition.y > 20f);
+            Assert.True(PlayerPosition.y > FloorY + 20f);
         }
 
         [Fact]
@@ -65,8 +66,8 @@ namespace DralaRio.Tests
             }
             string[] reports = Array.FindAll(output.ToString().Split('\n'), l => l.StartsWith("t="));
             Assert.Equal(2, reports.Length);
-            Assert.StartsWith("t=0.67 player=(0.00, 2.55, 0.00)", reports[0]);
-            Assert.StartsWith("t=1.17 player=(6.00, 2.55, 0.00)", reports[1]);
+            Assert.StartsWith(string.Format(CultureInfo.InvariantCulture, "t=0.67 player=({0:0.00}, {1:0.00}, 0.00)", StartX + 0f, FloorY + 2.55f), reports[0]);
+            Assert.StartsWith(string.Format(CultureInfo.InvariantCulture, "t=1.17 player=({0:0.00}, {1:0.00}, 0.00)", StartX + 6f, FloorY + 2.55f), reports[1]);
         }
     }
 }
