@@ -197,7 +197,7 @@ namespace DralaRio.Tests
             Assert.Equal(10, Health);
             Play("Horizontal=1 70");
             Play("Return");
-            Assert.Equal(At(0f, 0f), PlayerPosition);
+            Assert.Equal(Vector3.zero, PlayerPosition);
         }
     }
 }
