@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using DralaRioHost;
@@ -66,8 +65,8 @@ namespace DralaRio.Tests
             }
             string[] reports = Array.FindAll(output.ToString().Split('\n'), l => l.StartsWith("t="));
             Assert.Equal(2, reports.Length);
-            Assert.StartsWith(string.Format(CultureInfo.InvariantCulture, "t=0.67 player=({0:0.00}, {1:0.00}, 0.00)", StartX + 0f, FloorY + 2.55f), reports[0]);
-            Assert.StartsWith(string.Format(CultureInfo.InvariantCulture, "t=1.17 player=({0:0.00}, {1:0.00}, 0.00)", StartX + 6f, FloorY + 2.55f), reports[1]);
+            Assert.StartsWith("t=0.67 player=(1650.00, 502.55, 0.00)", reports[0]);
+            Assert.StartsWith("t=1.17 player=(1656.00, 502.55, 0.00)", reports[1]);
         }
     }
 }
