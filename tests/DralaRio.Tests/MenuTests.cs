@@ -53,7 +53,8 @@ namespace DralaRio.Tests
             Assert.Equal(10, Get<CameraController>("Camera_Target").index);
             // The player's cell (area x - 6, y + 8, 8 pixels a cell) is painted: the start's cell, a save point, in yellow.
             Texture2D map = (Texture2D)GameObject.Find("MapOverlayCanvas").renderer.material.GetTexture("_MainTex");
-            Assert.Equal(Color.yellow, map.GetPixel((Mathf.FloorToInt(PlayerPosition.x / 100f) - 6) * 8, (Mathf.FloorToInt(PlayerPosition.y / 100f) + 8) * 8));
+            GameController game = Get<GameController>("System");
+            Assert.Equal(Color.yellow, map.GetPixel((game.currentAreaX - 6) * 8, (game.currentAreaY + 8) * 8));
             Play("Fire3");
             Play("Alpha1 60");
             Play("Vertical=1");

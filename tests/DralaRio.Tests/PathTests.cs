@@ -18,7 +18,7 @@ namespace DralaRio.Tests
             PathFollow[] followers = new PathFollow[modes.Length];
             for (int i = 0; i < modes.Length; i++)
             {
-                followers[i] = GameScene.Add<PathFollow>(GameScene.Obj(modes[i] + "" + starts[i], null, StartX + 0f, FloorY + 20f, 0f));
+                followers[i] = GameScene.Add<PathFollow>(GameScene.Obj(modes[i] + "" + starts[i], null, StartX, FloorY + 20f, 0f));
                 followers[i].path = path.transform;
                 followers[i].velocity = 10f;
                 followers[i].followMode = modes[i];
