@@ -20,6 +20,7 @@ namespace DralaRioLauncher
         {
             if (File.Exists(path))
             {
+                data.Clear();
                 try
                 {
                     string current_section = "";
@@ -50,7 +51,7 @@ namespace DralaRioLauncher
                                     if (key_value.Length > 1)
                                         value = key_value[1];
 
-                                    data.Add(sp, value);
+                                    data[sp] = value;
                                 }
                             }
                         }

@@ -62,6 +62,8 @@ namespace DralaRioLauncher
                 resolution_box.SelectedIndex = 0;
             else
                 resolution_box.Text = width + " x " + height;
+            if (resolution_box.SelectedIndex < 0)
+                resolution_box.SelectedIndex = 0;
 
             string window_mode = IniParser.GetSetting("Graphics", "Fullscreen");
             if (string.IsNullOrEmpty(window_mode))
@@ -88,16 +90,18 @@ namespace DralaRioLauncher
                 dynamic_shadows_box.Text = shadows;
 
             int sound_volume = 0;
-            int.TryParse(IniParser.GetSetting("Audio", "SoundVolume"), out sound_volume);
-            if (sound_volume < 0)
+            if (!int.TryParse(IniParser.GetSetting("Audio", "SoundVolume"), out sound_volume))
+                sound_volume = 100;
+            else if (sound_volume < 0)
                 sound_volume = 0;
             else if (sound_volume > 100)
                 sound_volume = 100;
             sound_volume_numeric.Value = sound_volume;
 
             int music_volume = 0;
-            int.TryParse(IniParser.GetSetting("Audio", "MusicVolume"), out music_volume);
-            if (music_volume < 0)
+            if (!int.TryParse(IniParser.GetSetting("Audio", "MusicVolume"), out music_volume))
+                music_volume = 100;
+            else if (music_volume < 0)
                 music_volume = 0;
             else if (music_volume > 100)
                 music_volume = 100;
@@ -252,7 +256,7 @@ namespace DralaRioLauncher
 
             this.vertical_sync_label.AutoSize = true;
             this.vertical_sync_label.BackColor = System.Drawing.Color.Transparent;
-            this.vertical_sync_label.ForeColor = System.Drawing.Color.Transparent;
+            this.vertical_sync_label.ForeColor = System.Drawing.Color.White;
             this.vertical_sync_label.Location = new System.Drawing.Point(169, 235);
             this.vertical_sync_label.Name = "vertical_sync_label";
             this.vertical_sync_label.Size = new System.Drawing.Size(72, 13);

@@ -54,6 +54,7 @@ namespace DralaRioLauncher
         public static string[] GetResolutions()
         {
             DEVMODE vDevMode = new DEVMODE();
+            vDevMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
             int i = 0;
             List<string> resolutions = new List<string>();
 

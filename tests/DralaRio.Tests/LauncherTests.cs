@@ -42,12 +42,22 @@ namespace DralaRio.Tests
                 Assert.Equal("FXAA", Get<ComboBox>(launcher, "anti_aliasing_box").Text);
                 Assert.Equal(40, Get<NumericUpDown>(launcher, "music_volume_numeric").Value);
             }
+            // A key written twice keeps the last value, the keys after it are still read, and the file read before is gone.
+            WriteConfig("[Graphics]\nAntialiasing=Off\nAntialiasing=MSAA 4x\nFullscreen=Run in Window\n");
+            using (Launcher launcher = Open())
+            {
+                Assert.Equal("MSAA 4x", Get<ComboBox>(launcher, "anti_aliasing_box").Text);
+                Assert.Equal("Run in Window", Get<ComboBox>(launcher, "mode_box").Text);
+                Assert.Equal(100, Get<NumericUpDown>(launcher, "music_volume_numeric").Value);
+            }
         }
 
         [Fact]
         public void StartGameSavesTheSettingsAndCloses()
         {
-            WriteConfig("[Graphics]\nFullscreen=Run in Window\n[Game]\nShowIntro=1\n");
+            // A saved resolution that the display does not list gives way to the first one listed.
+            WriteConfig("[Graphics]\nWidth=1\nHeight=1\nFullscreen=Run in Window\n[Game]\nShowIntro=1\n");
+            string[] first = Resolution.SortResolutions(Resolution.GetResolutions())[0].Split('x');
             Launcher launcher = Open();
             Get<ComboBox>(launcher, "mode_box").Text = "Fullscreen";
             Get<NumericUpDown>(launcher, "sound_volume_numeric").Value = 30;
@@ -55,6 +65,7 @@ namespace DralaRio.Tests
             string saved = File.ReadAllText(ConfigFile);
             Assert.Contains("Fullscreen=Fullscreen\r\n", saved);
             Assert.Contains("SoundVolume=30\r\n", saved);
+            Assert.Contains("Width=" + first[0].Trim() + "\r\nHeight=" + first[1].Trim() + "\r\n", saved);
             Assert.Contains("[Game]\r\nShowIntro=1\r\n", saved);
             Assert.True(launcher.IsDisposed);
         }
