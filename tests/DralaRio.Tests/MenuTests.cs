@@ -14,9 +14,9 @@ namespace DralaRio.Tests
             return report.ToString();
         }
 
-        static void OpenPauseMenu(int points)
+        static void OpenPauseMenu(int points, System.Action extra = null)
         {
-            Load();
+            Load(extra);
             Play(" 30");
             Get<PlayerProperties>("Player").currentValues.points = points;
             Play("StartButton");
@@ -81,6 +81,14 @@ namespace DralaRio.Tests
             Play("Vertical=-1");
             Play("Vertical=-1 Select");
             Assert.True(Host.QuitRequested);
+        }
+
+        [Fact]
+        public void PauseMenuTurnsWithAMapDescriptionSlotLeftEmpty()
+        {
+            OpenPauseMenu(0, () => GameObject.Find("HUD_GameMenu_Elements").GetComponent<GameHUD>().mapDescriptions[1] = null);
+            Play("Horizontal=1 5");
+            Assert.Contains("text: Health", Report());
         }
 
         [Fact]

@@ -715,7 +715,9 @@ public class GameHUD : MonoBehaviour {
 					item.renderer.enabled = false;
 				}
 				foreach (Transform item in mapDescriptions) {
-					item.renderer.enabled = false;
+					if (item != null) {
+						item.renderer.enabled = false;
+					}
 				}
 				foreach (Transform item in mainElement[activeElement].innerElementSmall) {
 					item.renderer.enabled = false;
@@ -736,7 +738,9 @@ public class GameHUD : MonoBehaviour {
 					item.renderer.enabled = true;
 				}
 				foreach (Transform item in mapDescriptions) {
-					item.renderer.enabled = true;
+					if (item != null) {
+						item.renderer.enabled = true;
+					}
 				}
 				foreach (Transform item in mainElement[activeElement].innerElementSmall) {
 					item.renderer.enabled = true;
