@@ -166,6 +166,24 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void DialogueGoesOnPastALineAsLongAsTheLast()
+        {
+            string[] shipped = DialogueDatabase.Dialogue_Intro_07.text;
+            DialogueDatabase.Dialogue_Intro_07.text = new[] { "// WARNING!", "// NO FUEL." };
+            try
+            {
+                Load(() => { Story(6); Trigger(TriggerAction.CutScene); });
+                TextMesh text = Get<CutsceneController>("Cutscene_Story").textMeshes[0];
+                Play(" 400");
+                Assert.Equal("// WARNING!\n// NO FUEL.", text.text);
+            }
+            finally
+            {
+                DialogueDatabase.Dialogue_Intro_07.text = shipped;
+            }
+        }
+
+        [Fact]
         public void DialogueBoxTypesThreeLinesAPageAndReturnTurnsThePage()
         {
             Load();

@@ -88,7 +88,7 @@ using DralaRio.TimerEvents;
                 }
 		    }
 
-            if (i == lines[currentLine].characterArray.Length && Time.time > characterRate.waitTime + 1 && i != lines[lines.Length-1].characterArray.Length)
+            if (i == lines[currentLine].characterArray.Length && Time.time > characterRate.waitTime + 1 && currentLine < lines.Length - 1)
             {
                 NextLine();
                 takeTime = true;
