@@ -170,6 +170,12 @@ namespace DralaRio.Tests
             PointAt("TextElementExitGame");
             Play("Mouse=0,0");
             Assert.Equal(Color.gray, menu.materials[1].color);
+            Item("Title", "Menu", 5003f);
+            PointAt("TextElementExitGame");
+            PointAt("Title");
+            Assert.Equal(Color.gray, menu.materials[1].color);
+            Play("Mouse0");
+            Assert.False(Host.QuitRequested);
             PointAt("TextElementExitGame");
             Play("Mouse0");
             Assert.True(Host.QuitRequested);

@@ -46,6 +46,10 @@ public class GameMenuController : MonoBehaviour {
 				
 					break;
 				}
+				default: {
+					index = -1;
+					break;
+				}
 			}
 			
 			if (Input.GetMouseButton(0)) {
