@@ -110,6 +110,8 @@ namespace DralaRio.Tests
             Play("DownArrow");
             Play("");
             Assert.Equal(GUIScreen.ShowItems, gui.guiScreen);
+            Play("");
+            Assert.False(mapCam.enabled);
             Play("UpArrow");
             Play("");
             Play("UpArrow");

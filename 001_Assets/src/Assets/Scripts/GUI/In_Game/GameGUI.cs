@@ -35,6 +35,8 @@ public class GameGUI : MonoBehaviour {
 		if(openGUI){
 			if(guiScreen == GUIScreen.ShowMap){
 			  mapCam.enabled = true;
+			}else{
+			  mapCam.enabled = false;
 			}			
 			ButtonFocus();
 		}else{
