@@ -71,6 +71,7 @@ public class Codex : MonoBehaviour {
 		
 		switch (indexID) {
 			case 1:
+				CodexWindowInfo( i );
 				break;
 			case 2:
 			
