@@ -355,11 +355,7 @@ public class PlayerInventory : MonoBehaviour
     
     public string CheckCurrentSelectedItem() 
     {
-        if(currentInventory.selectedItem is Item) 
-        {
-            return "Item";
-        }
-        else if(currentInventory.selectedItem is Item.Equipment) 
+        if(currentInventory.selectedItem is Item.Equipment) 
         {
             return "Equipment";
         }
@@ -370,6 +366,10 @@ public class PlayerInventory : MonoBehaviour
         else if(currentInventory.selectedItem is Item.Pack) 
         {
             return "Pack";
+        }
+        else if(currentInventory.selectedItem is Item) 
+        {
+            return "Item";
         }
         
         return string.Empty;
