@@ -594,9 +594,9 @@ public class GameHUD : MonoBehaviour {
 					menuDescriptions[i].renderer.material.color = new Color32(255,255,255,0);
 				}
 				
-				float scaleSpeed = Mathf.MoveTowards(mainElement[2].slotElementSmall[i].localScale.x,0.4f, 0.5f*Time.deltaTime);
-				mainElement[2].slotElementSmall[i].localScale = new Vector3(scaleSpeed,scaleSpeed,scaleSpeed);
-				mainElement[2].slotElement[i].localScale = new Vector3(scaleSpeed,scaleSpeed,scaleSpeed);
+				float scaleSpeed = Mathf.MoveTowards(mainElement[3].slotElementSmall[i].localScale.x,0.4f, 0.5f*Time.deltaTime);
+				mainElement[3].slotElementSmall[i].localScale = new Vector3(scaleSpeed,scaleSpeed,scaleSpeed);
+				mainElement[3].slotElement[i].localScale = new Vector3(scaleSpeed,scaleSpeed,scaleSpeed);
 				
 				float iconScale = Mathf.MoveTowards(menuIcons[i].localScale.x,0.2f,0.5f*Time.deltaTime);
 				menuIcons[i].localScale = new Vector3(iconScale,iconScale,iconScale);
