@@ -18,6 +18,7 @@ public class CluesController : MonoBehaviour {
 	public bool updateClues = false;
 	
 	public bool slideBack = false;
+	private bool slideBackPending = false;
 	
 	public Clue puzzle_01;
 	
@@ -46,10 +47,11 @@ public class CluesController : MonoBehaviour {
 			updateClues = false;
 		}
 		
-		if(offset == horisontalOffset.y && !slideBack && !showAlways)
+		if(offset == horisontalOffset.y && slideIn && !slideBack && !slideBackPending && !showAlways)
 			slideBack = true;
 		
 		if(slideBack){
+			slideBackPending = true;
 			StartCoroutine(SlideBack(2.5f));
 			slideBack = false;
 		}
@@ -134,6 +136,7 @@ public class CluesController : MonoBehaviour {
 	IEnumerator SlideBack(float t) {
 		yield return new WaitForSeconds(t);
 		slideIn = false;
+		slideBackPending = false;
 	}
 
 }
