@@ -105,7 +105,7 @@ public class OverlayIconController : MonoBehaviour
             if(!isStatic)
             {
                 Vector3 l_myPos = new Vector3(target.position.x + localPosition.x, cameraTarget.position.y + localPosition.y - 6.0f, target.position.z + localPosition.z);
-                l_myPos = new Vector3(Mathf.Clamp(l_myPos.x, minPos.x+offsetX.x, maxPos.x+offsetX.x), Mathf.Clamp(l_myPos.y, minPos.y+offsetY.x, maxPos.y+offsetY.y ), l_myPos.z);
+                l_myPos = new Vector3(Mathf.Clamp(l_myPos.x, minPos.x+offsetX.x, maxPos.x+offsetX.y), Mathf.Clamp(l_myPos.y, minPos.y+offsetY.x, maxPos.y+offsetY.y ), l_myPos.z);
                 gameobj.position = l_myPos;
             }
 	}
