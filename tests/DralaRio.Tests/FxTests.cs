@@ -48,7 +48,7 @@ namespace DralaRio.Tests
                 projection.material = GameScene.Mat("Projector/Multiply");
                 projection.textures = caustics;
                 Fx<Waterfall>("Waterfall");
-                Fx<JustTesting>("Glow");
+                Fx<SubtitleDisplayController>("Glow");
             });
             Play(" 30");
             Near(new Vector2(0.0025f, -0.025f), Mat("Crystal").GetTextureOffset("_BlendTex"));

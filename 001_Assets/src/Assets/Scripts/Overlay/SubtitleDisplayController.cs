@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class JustTesting : MonoBehaviour {
+public class SubtitleDisplayController : MonoBehaviour {
 
 
 	private float offset_x = 0.0f;
