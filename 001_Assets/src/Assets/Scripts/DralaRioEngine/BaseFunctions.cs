@@ -84,9 +84,10 @@ public class BaseFunctions : MonoBehaviour {
 
     public void GameTime() {
         double currentTime = Time.realtimeSinceStartup;
-        seconds = System.Convert.ToInt32(currentTime % 60);
-        minutes = System.Convert.ToInt32(currentTime) / System.Convert.ToInt32(60);
+        seconds = System.Convert.ToInt32(System.Math.Floor(currentTime % 60));
+        minutes = System.Convert.ToInt32(System.Math.Floor(currentTime)) / System.Convert.ToInt32(60);
         hours = System.Convert.ToInt32(minutes / 60);
+        minutes = minutes % 60;
     }
 
     public Vector2 CurrentGameArea(GameObject gameobj) {
