@@ -74,7 +74,7 @@ public class BaseFunctions : MonoBehaviour {
         double time = Time.realtimeSinceStartup;
 
         if (time > nextTime) {
-            nextTime++;
+            nextTime = time + 1;
             lastFrame = frames;
             frames = 0;
         }

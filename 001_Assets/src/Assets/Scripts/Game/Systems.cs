@@ -15,7 +15,7 @@ namespace DralaRio.Game
 			
 			if (currentTime > nextTime)
 			{
-				nextTime += 1;
+				nextTime = currentTime + 1;
 				lastFrame = frames;
 				frames = 0;
 			}
