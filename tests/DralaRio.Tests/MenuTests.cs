@@ -14,9 +14,9 @@ namespace DralaRio.Tests
             return report.ToString();
         }
 
-        static void OpenPauseMenu(int points)
+        static void OpenPauseMenu(int points, System.Action extra = null)
         {
-            Load();
+            Load(extra);
             Play(" 30");
             Get<PlayerProperties>("Player").currentValues.points = points;
             Play("StartButton");
@@ -84,6 +84,14 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void PauseMenuTurnsWithAMapDescriptionSlotLeftEmpty()
+        {
+            OpenPauseMenu(0, () => GameObject.Find("HUD_GameMenu_Elements").GetComponent<GameHUD>().mapDescriptions[1] = null);
+            Play("Horizontal=1 5");
+            Assert.Contains("text: Health", Report());
+        }
+
+        [Fact]
         public void GameGuiOpensWithVMovesBetweenTabsAndShowsTheMapCamera()
         {
             Camera mapCam = null;
@@ -102,6 +110,8 @@ namespace DralaRio.Tests
             Play("DownArrow");
             Play("");
             Assert.Equal(GUIScreen.ShowItems, gui.guiScreen);
+            Play("");
+            Assert.False(mapCam.enabled);
             Play("UpArrow");
             Play("");
             Play("UpArrow");
@@ -162,6 +172,12 @@ namespace DralaRio.Tests
             PointAt("TextElementExitGame");
             Play("Mouse=0,0");
             Assert.Equal(Color.gray, menu.materials[1].color);
+            Item("Title", "Menu", 5003f);
+            PointAt("TextElementExitGame");
+            PointAt("Title");
+            Assert.Equal(Color.gray, menu.materials[1].color);
+            Play("Mouse0");
+            Assert.False(Host.QuitRequested);
             PointAt("TextElementExitGame");
             Play("Mouse0");
             Assert.True(Host.QuitRequested);
