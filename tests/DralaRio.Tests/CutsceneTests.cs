@@ -214,7 +214,16 @@ namespace DralaRio.Tests
             Play(" 120");
             Assert.Same(controller.playlist[1], music.clip);
             Assert.True(music.isPlaying);
-            Assert.Equal(0.5f, music.volume);
+            Assert.Equal(0.25f, music.volume);
+        }
+
+        [Fact]
+        public void AOneTrackPlaylistStartsItsTrackAgainNearItsEnd()
+        {
+            Load(() => Get<AudioController>("System_Audio").playlist = GameScene.Sounds("Music", 1, 6f));
+            AudioSource music = Get<AudioSource>("System_Audio");
+            Play(" 150");
+            Assert.True(music.isPlaying);
         }
 
         [Fact]

@@ -83,7 +83,7 @@ public class AudioController : MonoBehaviour
 	void NextAudioTrack(int nextTrack)
 	{
 		audio.Stop();
-		if (audioTrack < playlist.Length - 1)
+		if (nextTrack < playlist.Length)
 		{
 			audio.clip = playlist[nextTrack];
 			audio.Play();
@@ -115,8 +115,8 @@ public class AudioController : MonoBehaviour
 			index += 1;
 			break;
 		case 3:
-			AudioFade(FADESPEED, 1f);
-			if (musicVolume == 1f)
+			AudioFade(FADESPEED, gameController.gameMusicVolume);
+			if (musicVolume == gameController.gameMusicVolume)
 			{
 				nextTrack = false;
 				index = 0;
@@ -135,8 +135,8 @@ public class AudioController : MonoBehaviour
 			index = 12;
 			break;
 		case 12:
-			AudioFade(FADESPEED, 1f);
-			if (musicVolume == 1f)
+			AudioFade(FADESPEED, gameController.gameMusicVolume);
+			if (musicVolume == gameController.gameMusicVolume)
 			{
 				nextTrack = false;
 				index = 0;
