@@ -180,6 +180,22 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void RespawnAtACheckpointInACaveKeepsTheCaveLighting()
+        {
+            Load(() =>
+            {
+                CombatTests.Trigger("Cave", 5f, TriggerAction.Lighting).lightingTemplate = Lighting.Type.CaveLighting;
+                CombatTests.Trigger("CheckPoint", 10f, TriggerAction.CheckPoint).isActive = false;
+                Spikes(15f, 10);
+            });
+            LightingController lighting = Get<LightingController>("System_Lighting");
+            Play(" 40");
+            Play("Horizontal=1 70");
+            Play("Return");
+            Assert.Equal(lighting.caveLighting.fogEnd, lighting.currentLighting.fogEnd);
+        }
+
+        [Fact]
         public void ASavePointRefillsAndSavesThePlayerAtTheLastCheckpointsPlace()
         {
             Load(() =>

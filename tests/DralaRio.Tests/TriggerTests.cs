@@ -9,13 +9,19 @@ namespace DralaRio.Tests
         [Fact]
         public void WalkingIntoASwitchActivatesItAfterItsDelay()
         {
-            TriggerController t = null;
-            Load(() => { t = Switch("Switch", 8f, TriggerActivate.Player, TriggerAction.Default); t.delay = 0.5f; });
+            TriggerController t = null, both = null;
+            Load(() =>
+            {
+                t = Switch("Switch", 8f, TriggerActivate.Player, TriggerAction.Default);
+                t.delay = 0.5f;
+                both = Switch("EnterOrExit", 8f, TriggerActivate.Player, TriggerAction.Default);
+                both.switchOn = TriggerActive.Both;
+            });
             Play(" 30");
             Walk(45);
             Assert.True(t.countdown > 0f && !t.isActive);
             Play(" 30");
-            Assert.True(t.isActive);
+            Assert.True(t.isActive && both.isActive);
             Assert.Equal(Color.green, t.renderer.material.color);
         }
 

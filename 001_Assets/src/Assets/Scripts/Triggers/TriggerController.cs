@@ -198,14 +198,14 @@ public class TriggerController : MonoBehaviour {
 						case TriggerAction.Default:
 							if (isActive == false) {
 								if (TimerEvents.ApplyNextTime(delayTimer.waitTime, Time.time)) {
-									if (switchOn == TriggerActive.Enter) {
+									if (switchOn == TriggerActive.Enter || switchOn == TriggerActive.Both) {
 										startCountdown = true;
 									}
 								}
 							} else if (isActive) {
 								if (TimerEvents.ApplyNextTime(delayTimer.waitTime, Time.time)) {
 									if (!cooldownActivated) {
-										if (switchOn == TriggerActive.Enter) {
+										if (switchOn == TriggerActive.Enter || switchOn == TriggerActive.Both) {
 											startCountdown = true;
 										}
 									}
@@ -243,12 +243,15 @@ public class TriggerController : MonoBehaviour {
 									lightingController.currentLighting.Apply(lightingController.defaultLighting);
 									break;
 								case Lighting.Type.CaveLighting:
+									lightingController.type = Lighting.Type.CaveLighting;
 									lightingController.currentLighting.Apply(lightingController.caveLighting);
 									break;
 								case Lighting.Type.DarkBlue:
+									lightingController.type = Lighting.Type.DarkBlue;
 									lightingController.currentLighting.Apply(lightingController.darkBlueLighting);
 									break;
 								case Lighting.Type.UnderWaterLighting:
+									lightingController.type = Lighting.Type.UnderWaterLighting;
 									lightingController.currentLighting.Apply(lightingController.underWaterLighting);
 									break;
 								case Lighting.Type.InteriorWarm:
@@ -256,6 +259,7 @@ public class TriggerController : MonoBehaviour {
 									lightingController.currentLighting.Apply(lightingController.interiorWarm);
 									break;
 								case Lighting.Type.JungleLighting:
+									lightingController.type = Lighting.Type.JungleLighting;
 									lightingController.currentLighting.Apply(lightingController.jungleLighting);
 									break;
 							}
