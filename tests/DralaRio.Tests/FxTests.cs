@@ -86,6 +86,7 @@ namespace DralaRio.Tests
                 GameScene.Add<TrailRenderer>(trail.gameObject).enabled = false;
                 trail.mat = trail.renderer.sharedMaterial;
                 MaterialController sprite = Fx<MaterialController>("Sprite", 5f);
+                sprite.transform.position = At(5f, 13f);
                 sprite.intensityType = MaterialIntensityType.Distance;
                 sprite.startEvent = true;
                 MaterialController blend = Fx<MaterialController>("Blend");
@@ -112,7 +113,7 @@ namespace DralaRio.Tests
             Near(1f - Mathf.Sin(45f * Mathf.Deg2Rad), Mat("Spiral").GetColor("_TintColor").a);
             Assert.True(Get<TrailRenderer>("Trail").enabled);
             Near(Mathf.Pow(1f - 2.5f / 60f, 29f), Get<TrailFX_Controller>("Trail").mat.GetColor("_TintColor").a);
-            Near(0.9f, Mat("Sprite").GetColor("_TintColor").a);
+            Near(1f - (Find("Sprite").position - PlayerPosition).sqrMagnitude / 250f, Mat("Sprite").GetColor("_TintColor").a);
             Near(1f, Mat("Blend").GetFloat("_BlendStrength"));
             Assert.False(Get<ParticleSystem>("Sparks").enableEmission);
         }
@@ -184,12 +185,15 @@ namespace DralaRio.Tests
             Assert.NotNull(filter.mat.mainTexture);
             Near(-0.25f, scanner.mat.GetFloat("scale"));
             Assert.Equal(Screen.width / 2, scanner.screenRender.width);
+            RenderTexture scan = scanner.screenRender;
             Assert.Equal(256, distortion.renderTexture.width);
             Assert.Same(distortion.renderTexture, distortion.reflectionCamera.targetTexture);
             Assert.Same(distortion.renderTexture, distortion.renderer.sharedMaterial.GetTexture("_MainTex"));
             Near(distortion.cam.transform.position, distortion.reflectionCamera.transform.position);
             Near(new Vector3(-1000f, 100f, FloorY + 103f), reflection.cam_reflection.transform.position);
             Assert.Same(reflection.renderTexture, reflection.renderer.material.GetTexture("_MainTex"));
+            Play("");
+            Assert.Same(scan, scanner.screenRender);
         }
 
         // A particle system with a ParticleController, started by the trigger (if any) that the player stands in.

@@ -101,7 +101,7 @@ public class MaterialController : MonoBehaviour
 		if( !useScript )
 			return;
 		
-		if(trigger != null && triggerController.isActive == true)
+		if(triggerController != null && triggerController.isActive == true)
 			startEvent = true;
 		
 		if( !startEvent )
@@ -189,7 +189,7 @@ public class MaterialController : MonoBehaviour
 	{	
 		Vector3 _target = new Vector3( target.transform.position.x, target.transform.position.y, 0 );
 		
-		Vector3 _gameobj = new Vector3( gameobj.transform.position.x, target.transform.position.y, 0 );
+		Vector3 _gameobj = new Vector3( gameobj.transform.position.x, gameobj.transform.position.y, 0 );
 		
 		distance = ( _target - _gameobj ).sqrMagnitude;
 		

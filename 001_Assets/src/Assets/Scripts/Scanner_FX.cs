@@ -25,7 +25,12 @@ public class Scanner_FX : MonoBehaviour
 
     void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
-        screenRender = new RenderTexture( source.width / 2, source.height / 2, 0 );
+        if (screenRender == null || screenRender.width != source.width / 2 || screenRender.height != source.height / 2)
+        {
+            if (screenRender != null)
+                screenRender.Release();
+            screenRender = new RenderTexture( source.width / 2, source.height / 2, 0 );
+        }
         Graphics.Blit( source, screenRender );
         mat.SetTexture( "_MainTex", screenRender );
         Graphics.Blit(source, screenRender, mat);
