@@ -72,7 +72,7 @@ public class Lightning_FX : MonoBehaviour
 			nextTime = Time.time + Frequency;
 			
 			if( randomizeSampleCount )
-				samples = Random.Range( 1, 4 );
+				samples = Random.Range( 1, 5 );
 	   	}
 		switch( samples )
 		{

@@ -55,7 +55,7 @@ public class DrawGL : MonoBehaviour {
         GL.Vertex3 (startVertex.x, startVertex.y + WIDTH, 0);
         GL.Vertex3 (endVertex.x, endVertex.y + WIDTH, 0);
         GL.Vertex3 (endVertex.x, endVertex.y - WIDTH, 0);
-        GL.Vertex3 (startVertex.x, startVertex.y - 0.001F, 0);
+        GL.Vertex3 (startVertex.x, startVertex.y - WIDTH, 0);
         GL.End ();
         GL.PopMatrix ();
     }

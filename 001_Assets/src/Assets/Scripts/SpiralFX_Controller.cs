@@ -58,7 +58,7 @@ public class SpiralFX_Controller : MonoBehaviour
 
         gameobj.transform.eulerAngles = currentAngle;
 
-        if(useFade)
+        if(useFade && scale.z != 0)
         {
             transparency = 1.0f - (gameobj.transform.localScale.z / scale.z);
             gameobj.renderer.material.SetColor("_TintColor", new Color(col.r, col.g, col.b, transparency) );

@@ -27,7 +27,7 @@ public class TextureAnimation : MonoBehaviour
 
 	void Update ()
     {
-        if(trigger != null && !triggerController.isActive)
+        if(triggerController != null && !triggerController.isActive)
             return;
 
         offsetx += speed * direction * Time.deltaTime;

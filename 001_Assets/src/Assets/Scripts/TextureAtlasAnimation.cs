@@ -41,7 +41,7 @@ public class TextureAtlasAnimation : MonoBehaviour
             else
             {
                 count = 0;
-                currentVector = new Vector2(0, currentVector.y);
+                currentVector = new Vector2(startVector.x, currentVector.y);
             }
 
             frequencyTimer.waitFor = TimerEvents.TimerEvents.ApplyTimerNext(ref frequencyTimer.waitFor, ref frequencyTimer.waitTime, Time.time, frequency);

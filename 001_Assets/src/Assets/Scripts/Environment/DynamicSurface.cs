@@ -82,6 +82,9 @@ public class DynamicSurface : MonoBehaviour {
 
         for (int i = 0; i < pointsAmount; i++)
         {
+             vertexPerRow = 0;
+             for (int j = 0; j < 16; j++)
+                 vertexMatrix[i, j] = -1;
              for (int j = 0; j < verticesOriginalPos.Length; j++)
              {
                  if (verticesOriginalPos[j].x ==  pointsOriginalPos[i].x - transform.position.x)
@@ -111,7 +114,7 @@ public class DynamicSurface : MonoBehaviour {
             {
                 int temp = vertexMatrix[i, j];  
 
-                if (verticesOriginalPos[temp].z > 0.25f)
+                if (temp >= 0 && verticesOriginalPos[temp].z > 0.25f)
                 {
                      vertices[temp] = new Vector3(points[i].x - transform.position.x, vertices[temp].y, points[i].y - transform.position.y);
                 }

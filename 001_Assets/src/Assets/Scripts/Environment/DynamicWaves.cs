@@ -18,6 +18,8 @@ public class DynamicWaves : MonoBehaviour
 
     void Start()
     {
+        pos = new Vector3[points.Length];
+        angles = new float[points.Length];
         for (int i = 0; i < points.Length; i++)
         {
             pos[i] = points[i].transform.position;

@@ -151,14 +151,14 @@ public class CameraController : MonoBehaviour {
 		}
 
 		
-		debugPointA.renderer.sharedMaterial.color = new Color(0.0f,0.0f,1.0f,1.0f);
+		debugPointA.renderer.material.color = new Color(0.0f,0.0f,1.0f,1.0f);
 		debugPointA.transform.localScale = new Vector3( 0.75f, 0.75f, 0.75f );
-		debugPointB.renderer.sharedMaterial.color = new Color(0.0f,0.0f,1.0f,1.0f);
+		debugPointB.renderer.material.color = new Color(0.0f,0.0f,1.0f,1.0f);
 		debugPointB.transform.localScale = new Vector3( 0.75f, 0.75f, 0.75f );
 		debugCylinder.transform.eulerAngles = new Vector3( 90+180,0,0);
-		debugCylinder.renderer.sharedMaterial.color = new Color(1.0f,0.0f,0.0f,1.0f);
+		debugCylinder.renderer.material.color = new Color(1.0f,0.0f,0.0f,1.0f);
 		debugCube.transform.localScale = new Vector3( 8.0f, 8.0f, 0.01f );
-		debugCube.renderer.sharedMaterial.color = new Color(1.0f,1.0f,1.0f,1.0f);
+		debugCube.renderer.material.color = new Color(1.0f,1.0f,1.0f,1.0f);
 		debugCube.transform.eulerAngles = new Vector3(0,0,180);		
 		
 	}

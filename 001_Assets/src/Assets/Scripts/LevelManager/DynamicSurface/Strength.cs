@@ -37,6 +37,7 @@ public class Strength {
         float temp = 0;
         float[] t = new float[length/2];
         int _length = 0;
+        this.type = type;
 				
 		_strength = new float[length];
 

@@ -39,7 +39,7 @@ public class IniParser
                                     value = keyPair[1];
                                 }
 
-                                iniParsed.Add(sectionPair, value);
+                                iniParsed[sectionPair] = value;
                             }
                         }
                     }
@@ -49,6 +49,7 @@ public class IniParser
 			catch (Exception e){
 				Debug.Log("The file could not be read:");
 				Debug.Log(e.Message);
+				throw;
 			}
 		}
 		else{

@@ -18,16 +18,21 @@ public class DistortionTest : MonoBehaviour {
 	// Called when visible
 	public void OnWillRenderObject() {
 		reflectionCamera.transform.position = cam.transform.position;
-		reflectionCamera.targetTexture = renderTexture;
 		if (!renderTexture) {
 			renderTexture = new RenderTexture(TextureSize, TextureSize, 16);
 			renderTexture.name = "__WaterReflection" + GetInstanceID();
 			renderTexture.isPowerOfTwo = true;			
 			renderTexture.hideFlags = HideFlags.DontSave;
 		}
+		reflectionCamera.targetTexture = renderTexture;
 
 		transform.renderer.sharedMaterial.SetTexture("_MainTex", renderTexture);
 	}	
+
+	void OnDisable() {
+		if (renderTexture)
+			renderTexture.Release();
+	}
 
 	void OnRenderImage(RenderTexture source, RenderTexture destination) {
 	}
