@@ -53,8 +53,8 @@ public class ParticleFX_Follow : MonoBehaviour
 
 	void Update ()
     {
-        if(trigger != null && triggerController.isActive && !eventTriggered) { startEvent = true; eventTriggered = true; }
-        else if(trigger != null && !triggerController.isActive && eventTriggered) { eventTriggered = false; }
+        if(triggerController != null && triggerController.isActive && !eventTriggered) { startEvent = true; eventTriggered = true; }
+        else if(triggerController != null && !triggerController.isActive && eventTriggered) { eventTriggered = false; }
 
 	    if(!startEvent)
 	        return;

@@ -34,7 +34,7 @@ public class AnimationController : MonoBehaviour {
 
 	void Update() {
 		
-		if (trigger != null && triggerController.isActive && !animationStarted) {
+		if (triggerController != null && triggerController.isActive && !animationStarted) {
 			playAnim = true;
 		}
 
