@@ -10,9 +10,10 @@ namespace DralaRio.Tests
         [Fact]
         public void BlocksFallOntoGroundDynamicObjectsOrBlocksSenseTheirNeighboursAndAShotResetsThem()
         {
-            BlockController a = null, b = null, c = null, d = null;
+            BlockController a = null, b = null, c = null, d = null, e = null;
             Load(() =>
             {
+                e = Block("E", 13f, 1.5f);
                 a = Block("A", 20f, 8f);
                 b = Block("B", 20f, 14f);
                 c = Block("C", 23.2f, 6f);
@@ -26,14 +27,16 @@ namespace DralaRio.Tests
             Assert.True(a.onGround && b.onGround && c.onGround && d.onGround);
             Assert.True(a.disabledRight && c.disabledLeft);
             Assert.False(a.disabledLeft || c.disabledRight || b.disabledRight);
-            GameObject shot = Body(GameScene.Box("Shot", At(30f, 4.5f), Vector3.one, 0, ObjectClass.Projectile));
+            GameObject shot = Body(GameScene.Box("Shot", At(8f, 1.2f), Vector3.one, 0, ObjectClass.Projectile));
             ProjectileProperties p = GameScene.Add<ProjectileProperties>(shot);
-            p.direction = new Vector3(-1f, 0f, 0f);
+            p.direction = new Vector3(1f, 0f, 0f);
             p.speed = 20f;
             GameScene.Add<ProjectileMain>(shot);
-            Play(" 40");
-            Assert.Equal(At(20f, 14f), b.transform.position);
-            Assert.False(b.onGround);
+            Play(" 35");
+            Assert.True(a.transform.position.y > FloorY + 7f && e.onGround);
+            Play(" 80");
+            Assert.Equal(new[] { FloorY + 4.5f, FloorY + 1.5f, FloorY + 1.5f }, new[] { a, b, c }.Select(x => (float)System.Math.Round(x.transform.position.y, 3)));
+            Assert.True(a.onGround && b.onGround && c.onGround && e.onGround);
         }
     }
 }

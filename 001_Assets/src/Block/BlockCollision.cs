@@ -19,7 +19,8 @@ public class BlockCollision : MonoBehaviour
 	public void BlockCollisionExit(GameObject gameobj, Collision collision, BlockController blockController)
 	{
 		if (Collisions.GetObjectType(collision) == ObjectClass.Ground ||
-		    Collisions.GetObjectType(collision) == ObjectClass.Dynamic)
+		    Collisions.GetObjectType(collision) == ObjectClass.Dynamic ||
+		    Collisions.GetObjectType(collision) == ObjectClass.Block)
 		{
 			if (blockController.useGravity == false)
 			{

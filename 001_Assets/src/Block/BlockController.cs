@@ -80,6 +80,7 @@ public class BlockController : MonoBehaviour
 	{
 		gameObject.transform.position = values.position;
 		gravity = values.gravity;
+		useGravity = values.useGravity;
 		onGround = values.onGround;
 		disabledLeft = values.disabledLeft;
 		disabledRight = values.disabledRight;
