@@ -21,6 +21,8 @@ namespace DralaRio.Tests
             Walk(45);
             Assert.Equal(FloorY + 12f, rock.transform.position.y);
             Play(" 30");
+            Assert.Equal(FloorY + 12f, rock.transform.position.y);
+            Play(" 30");
             Assert.True(rock.transform.position.y < FloorY + 12f);
             Play(" 60");
             Assert.Equal(FloorY + 2f, rock.transform.position.y);

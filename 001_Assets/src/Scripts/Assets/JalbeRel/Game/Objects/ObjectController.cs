@@ -80,7 +80,7 @@ public class ObjectController : MonoBehaviour {
 			if (objectProperties.objectActivator == ObjectActivator.Trigger && objectTrigger.triggerTrue && !fallTrue)
 			{
 				if (fallDelay != 0) InitFallTimerOnCollision();
-				useGravity = true;
+				else useGravity = true;
 				fallTrue = true;
 			}
 			break;
