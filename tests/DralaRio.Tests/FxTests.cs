@@ -328,7 +328,7 @@ namespace DralaRio.Tests
             Near(310f, Find("Star").eulerAngles.z);
             Near(1f / 6f, Find("Point0").localPosition.y);
             Near(-1f / 6f, Find("Point3").localPosition.y);
-            Near(25f, Find("Wheel").eulerAngles.z);
+            Near(30f, Find("Wheel").eulerAngles.z);
             float angle = 1.5f * 27f * Mathf.Deg2Rad;
             Near(new Vector3(Mathf.Sin(angle), 0f, 1f + Mathf.Cos(angle)), Get<MeshFilter>("Surface").mesh.vertices[1], 1e-4f);
             Near(new Vector3(0f, 0f, 1f), Get<MeshFilter>("HiddenSurface").mesh.vertices[1]);

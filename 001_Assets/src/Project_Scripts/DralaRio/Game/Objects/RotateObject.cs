@@ -16,12 +16,12 @@ public class RotateObject : MonoBehaviour {
 	
 	void Update () 
 	{
-		rotz = speed * direction * Time.deltaTime;
+		rotz = speed * direction;
 	}
 	
 	void FixedUpdate () 
 	{
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x + rotx, transform.eulerAngles.y + roty, transform.eulerAngles.z + rotz);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x + rotx, transform.eulerAngles.y + roty, transform.eulerAngles.z + rotz * Time.deltaTime);
 		
 	}
 }
