@@ -298,7 +298,7 @@ namespace DralaRio.Tests
         [Fact]
         public void ThrownObjectsFlyBounceAndGoBackToTheirPoolsAndSpawnersThrowTheirPools()
         {
-            DynamicObject rock = null, stone = null;
+            DynamicObject rock = null, stone = null, ball = null;
             GameObject spawner = null, debris = null, trigger = null;
             Load(() =>
             {
@@ -309,6 +309,8 @@ namespace DralaRio.Tests
                 rock.shrinkOnCollision = true;
                 rock.randomVelocity = new Vector3(3f, 5f, 0f);
                 stone = Throwable(Obj("Stone", null, StartX + 20f, FloorY + 4f), SurfaceType.None);
+                ball = Throwable(Obj("Ball", null, StartX + 25f, FloorY + 6f), SurfaceType.None);
+                ball.SetParabolicCurveParameters(ball.transform.position, At(31f, 6f), 3f, 4f);
                 DynamicSpawner shards = Add<DynamicSpawner>(rock.gameObject);
                 shards.amount = 2;
                 shards.sourceObject = Throwable(Prefab("Shard"), SurfaceType.None).gameObject;
@@ -341,6 +343,7 @@ namespace DralaRio.Tests
             Assert.Equal(2, Count("SpawnPoint", true));
             Play(" 29");
             Assert.Equal(4, Count("SpawnPoint", true));
+            Assert.True(ball == null);
             Play(" 8");
             Assert.Equal(0.8f, rock.transform.localScale.x, 3);
             Assert.True(rock.velocity.y > 0f && rock.velocity.x < 8f);

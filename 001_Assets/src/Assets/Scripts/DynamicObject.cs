@@ -124,9 +124,9 @@ public class DynamicObject : MonoBehaviour {
 		if (useParabolicCurve == true) {
 			vel += speed * Time.deltaTime;
 			
-			gameobj.transform.position = ParabolicCurve(startPoint, endPoint, height, vel % 1);
+			gameobj.transform.position = ParabolicCurve(startPoint, endPoint, height, Mathf.Clamp01(vel));
 			
-			if (vel % 1 >= 0.99f) {
+			if (vel >= 0.99f) {
 				useParabolicCurve = false;
 			}
 		}
