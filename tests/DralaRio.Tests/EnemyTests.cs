@@ -348,7 +348,9 @@ namespace DralaRio.Tests
             Assert.Equal(0.8f, rock.transform.localScale.x, 3);
             Assert.True(rock.velocity.y > 0f && rock.velocity.x < 8f);
             Assert.True(Count("ObjectPool", true) == 2 && Count("FXPool", true) == 1 && trigger.GetComponent<TriggerController>().isActive && debris.transform.position.y > FloorY + 1f);
-            Play(" 110");
+            Play(" 60");
+            Assert.True(debris != null && debris.transform.position.y < FloorY + 1f);
+            Play(" 50");
             Assert.True(!rock.gameObject.activeSelf && debris == null && stone == null);
             Assert.Equal(At(10f, 3f), rock.transform.position);
         }

@@ -116,8 +116,6 @@ public class DynamicMesh : MonoBehaviour {
                     rotation += rot;
                 }
 
-                DeleteGameObject();
-
             } else {
                 if (useGravity) {
                     nextTime = Time.time + waitTime;
@@ -127,6 +125,7 @@ public class DynamicMesh : MonoBehaviour {
                 useGravity = false;
                 useRotation = false;
                 force = new Vector3(0, 0, 0);
+                DeleteGameObject();
             }
         }
     }
