@@ -23,6 +23,8 @@ public class ObjectCollision : MonoBehaviour {
 		
 		Vector3 normal 	= Vector3.zero;
 		Vector3 point	= Vector3.zero;
+		bool bottom		= false;
+		collisionTop = collisionLeft = collisionRight = false;
 			
 		foreach (ContactPoint contactPoint in contactPoints) {
 				
@@ -31,39 +33,29 @@ public class ObjectCollision : MonoBehaviour {
 			
 			// Bottom
 			if (Vector3.Dot(normal, Vector3.up) > 0.9f) {
+				bottom = true;
 				if (collisionBottom == false) {
 					gameobj.transform.position = new Vector3(gameobj.transform.position.x, point.y + 2f, gameobj.transform.position.z);
 					gameobj.rigidbody.isKinematic = true;
 					collisionBottom = true;
 				}
 			}
-			else {
-				collisionBottom = false;
-			}
 			
 			// Top
 			if (Vector3.Dot(normal, Vector3.up) < -0.9f) {
 				collisionTop = true;
-			}
-			else {
-				collisionTop = false;
 			}
 			
 			// Left
 			if (Vector3.Dot(normal, -Vector3.right) > 0.5f) {
 				collisionRight = true;
 			}
-			else {
-				collisionRight = false;
-			}
 			
 			// Right
 			if (Vector3.Dot(normal, Vector3.right) > 0.5f) {
 				collisionLeft = true;
 			}
-			else {
-				collisionLeft = false;
-			}
 		}
+		collisionBottom = bottom;
 	}
 }
