@@ -434,6 +434,20 @@ namespace UnityEngine
 			return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
 		}
 
+		// Degrees between two rotations; 0 when they are (nearly) the same.
+		public static float Angle(Quaternion a, Quaternion b)
+		{
+			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
+			return d > 1f - 1e-6f ? 0f : (float)(Math.Acos(d) * 360.0 / Math.PI);
+		}
+
+		// Turns from towards to by at most maxDegreesDelta, landing on to.
+		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+		{
+			float angle = Angle(from, to);
+			return angle == 0f ? to : Slerp(from, to, maxDegreesDelta / angle);
+		}
+
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

@@ -19,8 +19,8 @@ namespace DralaRio.Transformation{
 	public static  bool TurnAround( GameObject gameobj, Vector3 To, float t ){
 		bool ret = false;
 
-		if(gameobj.transform.eulerAngles != To){
-			gameobj.transform.Rotate(To * t);
+		if(Quaternion.Angle(gameobj.transform.rotation, Quaternion.Euler(To)) > 0f){
+			gameobj.transform.rotation = Quaternion.RotateTowards(gameobj.transform.rotation, Quaternion.Euler(To), (To * t).magnitude);
 			ret = false;
 		}else{
 			ret = true;
