@@ -317,11 +317,13 @@ namespace DralaRio.Tests
                 GameScene.Add<DestroyComponent>(GameScene.Obj("Debris")).delay = 1f;
                 GameObject wall = GameScene.Obj("Wall");
                 GameScene.Add<MeshCombiner>(wall);
-                for (int i = 0; i < 2; i++)
+                GameObject gate = GameScene.Obj("Gate", GameScene.Obj("Tower", null, StartX + 60f), 5f);
+                GameScene.Add<MeshCombiner>(gate);
+                for (int i = 0; i < 5; i++)
                 {
-                    GameObject part = GameScene.Obj("Brick" + i, wall, i * 10f);
+                    GameObject part = i == 0 ? wall : GameScene.Obj("Brick" + i, i < 3 ? wall : gate, i * 10f);
                     GameScene.Add<MeshFilter>(part).sharedMesh = Strip(2);
-                    GameScene.Add<MeshRenderer>(part).sharedMaterial = stone;
+                    GameScene.Add<MeshRenderer>(part).sharedMaterial = i < 3 ? stone : GameScene.Mat();
                 }
             });
             Play(" 30");
@@ -340,9 +342,11 @@ namespace DralaRio.Tests
             Play(" 40");
             Near(At(7f, 0f), Find("Holder").GetChild(1).position);
             Assert.Null(GameObject.Find("Debris"));
-            Assert.Equal(8, Get<MeshFilter>("Wall").mesh.vertexCount);
+            Assert.Equal(12, Get<MeshFilter>("Wall").mesh.vertexCount);
             Assert.Same(stone, Get<MeshRenderer>("Wall").sharedMaterial);
             Assert.False(Find("Wall").GetChild(0).gameObject.activeSelf);
+            Transform combined = Find("Combined Mesh");
+            Assert.Contains((float)Math.Round(combined.TransformPoint(combined.GetComponent<MeshFilter>().mesh.vertices[0]).x - StartX, 3), new[] { 95f, 105f });
         }
 
         [Fact]

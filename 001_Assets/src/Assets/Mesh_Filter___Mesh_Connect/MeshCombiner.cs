@@ -37,7 +37,8 @@ public class MeshCombiner : MonoBehaviour {
                 }
                     
                     curRenderer.enabled = false;
-                    filter.gameObject.active = false;
+                    if (filter.gameObject != gameObject)
+                        filter.gameObject.active = false;
             }
         }
             
@@ -58,7 +59,7 @@ public class MeshCombiner : MonoBehaviour {
             }
             else {
                 GameObject go = new GameObject("Combined Mesh");
-                go.transform.parent = transform.parent;
+                go.transform.parent = transform;
                 go.transform.localScale = Vector3.one;
                 go.transform.localRotation = Quaternion.identity;
                 go.transform.localPosition = Vector3.zero;
