@@ -68,17 +68,17 @@ public class Listener : MonoBehaviour
 		{
 			currentValue = CheckObjectArray();
 
-			waitFor = TimerEvents.ApplyTimer(waitFor, Time.time, waitTime);
+			waitFor = TimerEvents.ApplyTimer(waitFor, Time.time, nextTime);
 
 			if (waitFor == false)
 			{
-				lastValue = CheckObjectArray();
 				if (lastValue == currentValue)
 				{
 					objectArrayDone = true;
 				}
 				else
 				{
+					lastValue = currentValue;
 					TimerEvents.ApplyTimerNext(ref waitFor, ref nextTime, waitTime, Time.time);
 				}
 			}

@@ -12,13 +12,14 @@ public class AttachGameObjects : MonoBehaviour {
 	}
 	
 	void Start() {
+		if (!createAtStart) return;
 		clone = Instantiate(gameObjects[0], gameObject.transform.position, gameObjects[0].transform.rotation) as GameObject;
 		clone.transform.parent = gameObject.transform.parent;
 	}
 
 	void Update() {
 		
-		if (followPosition) {
+		if (followPosition && clone != null) {
 			clone.transform.position = gameObject.transform.position;
 		}
 		

@@ -35,7 +35,6 @@ public class DynamicMesh : MonoBehaviour {
     void Start() {
 
         useGravity = true;
-        useRotation = true;
 
         if (useRotation) {
             Vector3 rot = RandomizeVector3(randomRotation);

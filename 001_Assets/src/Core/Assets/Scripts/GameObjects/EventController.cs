@@ -15,7 +15,7 @@ public class EventController : MonoBehaviour {
 			pathFollow = gameobj.GetComponent<PathFollow>();
 		}	
 		
-		if(eventActivator.GetComponent<TriggerController>() != null) {
+		if(eventActivator != null && eventActivator.GetComponent<TriggerController>() != null) {
 			eventTrigger = eventActivator.GetComponent<TriggerController>();
 		}
 	}

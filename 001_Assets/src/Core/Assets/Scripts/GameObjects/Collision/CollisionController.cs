@@ -36,6 +36,7 @@ public class CollisionController : MonoBehaviour {
 	}
 	
 	void OnCollisionExit(Collision collision) {
+		collisionBottom = collisionTop = collisionLeft = collisionRight = false;
 	}
 	
 	void BoxCollision(GameObject gameobj, Collision collision) {
