@@ -35,7 +35,6 @@ public class DynamicMesh : MonoBehaviour {
     void Start() {
 
         useGravity = true;
-        useRotation = true;
 
         if (useRotation) {
             Vector3 rot = RandomizeVector3(randomRotation);
@@ -116,8 +115,6 @@ public class DynamicMesh : MonoBehaviour {
                     rotation += rot;
                 }
 
-                DeleteGameObject();
-
             } else {
                 if (useGravity) {
                     nextTime = Time.time + waitTime;
@@ -127,6 +124,7 @@ public class DynamicMesh : MonoBehaviour {
                 useGravity = false;
                 useRotation = false;
                 force = new Vector3(0, 0, 0);
+                DeleteGameObject();
             }
         }
     }
