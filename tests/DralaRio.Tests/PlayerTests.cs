@@ -88,6 +88,13 @@ namespace DralaRio.Tests
             Play(" 2");
             Assert.Equal(StartX + 3f, PlayerPosition.x, 3);
             Assert.Equal(FloorY + 14.05f, PlayerPosition.y, 3);
+            Load(() =>
+            {
+                Solid("Pit", 0f, -FloorY - 10.5f, 6f, 1f, ObjectClass.Ground);
+                PlacePlayer(0f, -FloorY - 6f);
+            });
+            Play(" 40");
+            Assert.Equal(-10f + 2.55f, PlayerPosition.y, 3);
         }
 
         [Fact]

@@ -168,13 +168,13 @@ public class PlayerRaycast : MonoBehaviour {
 			{
 				RaycastHit hit = hits[i];
 
-				Vector3 hitPoint = Vector3.zero;
 				raycastDownHitPoints[i] = hits[i].point;
 				foreach(RaycastHit t in hits)
 				{
-					if(t.point.y > hitPoint.y)
-						hitPoint = t.point;
+					if(t.point.y > hit.point.y)
+						hit = t;
 				}
+				Vector3 hitPoint = hit.point;
 				debugActiveHitPoint[0].transform.position = hitPoint;
 
 				hitNormal = hit.normal;
