@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using DralaRioHost;
 using UnityEngine;
 using Xunit;
@@ -220,6 +222,32 @@ namespace DralaRio.Tests
             float pulled = block.transform.position.x;
             Play("Horizontal=-1 30");
             Assert.Equal(pulled, block.transform.position.x);
+        }
+
+        [Fact]
+        public void WalkingIntoABlockWithAnUntypedObjectInReachThrowsNothing()
+        {
+            foreach (float side in new[] { 1f, -1f })
+            {
+                Load(() =>
+                {
+                    Block(8f * side);
+                    GameScene.Add<BoxCollider>(GameScene.Obj("Sack", null, StartX + 6.55f * side, FloorY + 4.5f)).gameObject.layer = GameScene.LayerGround;
+                });
+                Play(" 40");
+                TextWriter console = Console.Out;
+                StringWriter output = new StringWriter();
+                Console.SetOut(output);
+                try
+                {
+                    Play("Horizontal=" + side + " 40");
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                Assert.DoesNotContain("Exception", output.ToString());
+            }
         }
 
         [Fact]

@@ -249,8 +249,6 @@ public class PlayerRaycast : MonoBehaviour {
 		RaycastHit[] hits = Physics.CapsuleCastAll(capsuleBottom, capsuleTop, capsuleRadius, Vector3.right, 1f, layerMask.value);
 		raycastRightHitPoints = new Vector3[hits.Length];
 		
-		ObjectClass objectClass = ObjectClass.None;
-
 		for(int i=0; i < hits.Length; i++)
 		{
 			RaycastHit hit = hits[i];
@@ -261,6 +259,7 @@ public class PlayerRaycast : MonoBehaviour {
 			
 			raycastRight = true;
 
+			ObjectClass objectClass = ObjectClass.None;
 			if(hit.transform.GetComponent<ObjectType>() != null)
 			{
 				objectClass = hit.transform.GetComponent<ObjectType>().objectClass;
@@ -325,8 +324,6 @@ public class PlayerRaycast : MonoBehaviour {
 		RaycastHit[] hits = Physics.CapsuleCastAll(capsuleBottom, capsuleTop, capsuleRadius, Vector3.left, 1f, layerMask.value);
 		raycastLeftHitPoints = new Vector3[hits.Length];
 		
-		ObjectClass objectClass = ObjectClass.None;
-		
 		for(int i=0; i < hits.Length; i++)
 		{
 			RaycastHit hit = hits[i];
@@ -337,6 +334,7 @@ public class PlayerRaycast : MonoBehaviour {
 			
 			raycastLeft = true;
 
+			ObjectClass objectClass = ObjectClass.None;
 			if(hit.transform.GetComponent<ObjectType>() != null)
 			{
 				objectClass = hit.transform.GetComponent<ObjectType>().objectClass;
