@@ -57,7 +57,10 @@ namespace DralaRio.Tests
             Play(" 100");
             Assert.DoesNotContain("Message: Health Pack: +3", Host.GuiText);
             Assert.Null(GameObject.Find("Coin"));
-            Assert.NotNull(GameObject.Find("Medkit"));
+            Play("Horizontal=-1 170");
+            Assert.Equal(13, Stats.health);
+            Assert.Null(Slots[2]);
+            Assert.Equal(1, stats.trophiesCollected);
         }
 
         [Fact]
@@ -129,6 +132,7 @@ namespace DralaRio.Tests
             Play("Horizontal=1 100");
             Assert.Equal(new[] { "Rope", "Bomb" }, new[] { Slots[0].name, Slots[1].name });
             Assert.DoesNotContain(Slots, item => item.name == "Hook");
+            Assert.NotNull(GameObject.Find("Hook"));
         }
     }
 }

@@ -94,6 +94,7 @@ public class CollectibleMain : MonoBehaviour {
 				return;
 			}
 			
+			bool inventoryFull = System.Array.TrueForAll(playerInventory.currentInventory.item, item => item != null && item.type != ItemType.None);
 			collectibleProperties.ApplyCollectible(playerProperties, playerController, playerInventory, messageSystem, gameStats);
 			
 			if (collectibleProperties.itemType == ItemType.Point) {
@@ -103,7 +104,10 @@ public class CollectibleMain : MonoBehaviour {
 					dynamicSurfaceController.SpawnSurfaceEffect(gameobj.transform.position, gameobj.transform.rotation);
 				}
 				
-			} else if (collectibleProperties.itemType == ItemType.IncreaseHealth || collectibleProperties.itemType == ItemType.IncreaseEnergy) {
+			} else if (collectibleProperties.itemType == ItemType.IncreaseHealth || collectibleProperties.itemType == ItemType.IncreaseEnergy ||
+				collectibleProperties.itemType == ItemType.HealthPack || collectibleProperties.itemType == ItemType.EnergyPack ||
+				collectibleProperties.itemType == ItemType.Trophy ||
+				((collectibleProperties.itemType == ItemType.Equipment || collectibleProperties.itemType == ItemType.Weapon) && !inventoryFull)) {
 			
 				Destroy(gameobj);
 				
