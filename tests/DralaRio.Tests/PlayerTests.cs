@@ -147,6 +147,27 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void LettingGoOfALadderInACutsceneEndsTheClimbAnimation()
+        {
+            Load(() =>
+            {
+                Volume("Ladder", 5f, 4f, 2f, 8f, ObjectClass.LadderY);
+                CutsceneTests.Trigger(TriggerAction.CutScene, 5f).transform.position = At(5f, 9f);
+            });
+            Play(" 40");
+            Play("Horizontal=1 18");
+            Play("Jump");
+            Play("Vertical=1 60");
+            Assert.True(Get<GameController>("System").playerControlsDisabled);
+            Assert.True(Playing("ActionClimb"));
+            Play("Jump");
+            Play(" 60");
+            Assert.False(Trigger.ladderVerticalTrue);
+            Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
+            Assert.False(Playing("ActionClimb"));
+        }
+
+        [Fact]
         public void DeepWaterSlowsTheWalkAndAJumpFromUnderItsSurfaceRisesOut()
         {
             Load(() => Volume("Water", 20f, 4f, 20f, 8f, ObjectClass.Water));

@@ -170,6 +170,8 @@ public class PlayerAnimation : MonoBehaviour {
 		// Check if climbing
 		if(playerTrigger.ladderVerticalTrue == true && animationSequence != 30 && animationSequence != 31) {
 				animationSequence = 30;
+		} else if(playerTrigger.ladderVerticalTrue == false && animationSequence == 30) {
+				animationSequence = 10;
 		}
 		
 		// Check if falling
