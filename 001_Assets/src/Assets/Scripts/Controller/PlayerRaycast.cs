@@ -446,19 +446,17 @@ public class PlayerRaycast : MonoBehaviour {
 		Vector3 physicalPlayerPosition = new Vector3(gameobj.transform.position.x, gameobj.transform.position.y + 2, gameobj.transform.position.z);
 		// On first run, set first target otherwise check it the newest array element is closer then the last one
 		RaycastHit hitLine;
+		enemyCounter = 0;
 		for(int b=0; b < projectileEnemyRaycastHits.Length; b++)
 		{
-			// Set values if array element is on first index or the checked range is smaller 
+			// Set values if no enemy in sight was found yet or the checked range is smaller 
 
-			if(b == 0 || projectileEnemyRaycastHits[b].distance < projectileNearestHit.distance)
+			if(enemyCounter == 0 || projectileEnemyRaycastHits[b].distance < projectileNearestHit.distance)
 			{
 				if( !Physics.Linecast(physicalPlayerPosition, projectileEnemyRaycastHits[b].point, out hitLine) )
 				{
 					projectileNearestHit = projectileEnemyRaycastHits[b];
-				}
-				else
-				{
-					enemyCounter = 0;
+					enemyCounter++;
 				}
 			}
 		}
