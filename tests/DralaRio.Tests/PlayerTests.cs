@@ -144,6 +144,12 @@ namespace DralaRio.Tests
             Play(" 120");
             Assert.False(Trigger.ladderVerticalTrue);
             Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
+            Load(() => Volume("Ladder", 5f, 4f, 2f, 8f, ObjectClass.LadderY).transform.rotation = Quaternion.Euler(0f, 180f, 0f));
+            Play(" 40");
+            Play("Horizontal=1 18");
+            Play("Jump");
+            Play("Vertical=1 10");
+            Assert.True(Trigger.ladderVerticalTrue);
         }
 
         [Fact]

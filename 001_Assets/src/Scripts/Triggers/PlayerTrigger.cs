@@ -487,9 +487,9 @@ public class PlayerTrigger : MonoBehaviour
 					//	Find the vector of the player to the center of the ladder
 					Vector3 direction = (new Vector3(collider.transform.position.x, gameobj.transform.position.y, collider.transform.position.z) - gameobj.transform.position).normalized;
 					
-					Vector3 ladderForward = playerProperties.playerModel.TransformDirection(collider.transform.position).normalized;
+					Vector3 ladderForward = playerProperties.playerModel.TransformDirection(collider.transform.forward).normalized;
 					
-					Vector3 playerForward = collider.transform.TransformDirection(playerProperties.playerModel.position).normalized;
+					Vector3 playerForward = collider.transform.TransformDirection(playerProperties.playerModel.forward).normalized;
 					
 					if (ladderForward.z > 0)
 					{
