@@ -512,7 +512,7 @@ public class PlayerTrigger : MonoBehaviour
 					}
 					
 					if ((direction.x > 0 && ladderForward.z != playerForward.x)	
-						|| (direction.x < 0 && ladderForward.z != playerForward.x))
+						|| (direction.x < 0 && ladderForward.z == playerForward.x))
 					{
 						return true;
 					}
