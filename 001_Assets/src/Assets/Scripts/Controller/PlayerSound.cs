@@ -46,7 +46,7 @@ public class PlayerSound : MonoBehaviour {
 		case 20: // Jump
 		{
 			audioSource.audio.Stop();
-			audioSource.audio.PlayOneShot(soundFX[3]);
+			audioSource.audio.PlayOneShot(soundFX[1]);
 			currentSoundEvent = 21;
 			break;
 		}
