@@ -271,7 +271,7 @@ public class PlayerProperties : MonoBehaviour {
     }
 
     private bool CheckBalance(int i) {
-        if (currentValues.points - costTier[i] > 0) {
+        if (currentValues.points - costTier[i] >= 0) {
             return true;
         }
         else {
