@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using DralaRioHost;
 using UnityEngine;
 using Xunit;
@@ -88,6 +90,13 @@ namespace DralaRio.Tests
             Play(" 2");
             Assert.Equal(StartX + 3f, PlayerPosition.x, 3);
             Assert.Equal(FloorY + 14.05f, PlayerPosition.y, 3);
+            Load(() =>
+            {
+                Solid("Pit", 0f, -FloorY - 10.5f, 6f, 1f, ObjectClass.Ground);
+                PlacePlayer(0f, -FloorY - 6f);
+            });
+            Play(" 40");
+            Assert.Equal(-10f + 2.55f, PlayerPosition.y, 3);
         }
 
         [Fact]
@@ -135,6 +144,33 @@ namespace DralaRio.Tests
             Play(" 120");
             Assert.False(Trigger.ladderVerticalTrue);
             Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
+            Load(() => Volume("Ladder", 5f, 4f, 2f, 8f, ObjectClass.LadderY).transform.rotation = Quaternion.Euler(0f, 180f, 0f));
+            Play(" 40");
+            Play("Horizontal=1 18");
+            Play("Jump");
+            Play("Vertical=1 10");
+            Assert.True(Trigger.ladderVerticalTrue);
+        }
+
+        [Fact]
+        public void LettingGoOfALadderInACutsceneEndsTheClimbAnimation()
+        {
+            Load(() =>
+            {
+                Volume("Ladder", 5f, 4f, 2f, 8f, ObjectClass.LadderY);
+                CutsceneTests.Trigger(TriggerAction.CutScene, 5f).transform.position = At(5f, 9f);
+            });
+            Play(" 40");
+            Play("Horizontal=1 18");
+            Play("Jump");
+            Play("Vertical=1 60");
+            Assert.True(Get<GameController>("System").playerControlsDisabled);
+            Assert.True(Playing("ActionClimb"));
+            Play("Jump");
+            Play(" 60");
+            Assert.False(Trigger.ladderVerticalTrue);
+            Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 3);
+            Assert.False(Playing("ActionClimb"));
         }
 
         [Fact]
@@ -213,6 +249,32 @@ namespace DralaRio.Tests
             float pulled = block.transform.position.x;
             Play("Horizontal=-1 30");
             Assert.Equal(pulled, block.transform.position.x);
+        }
+
+        [Fact]
+        public void WalkingIntoABlockWithAnUntypedObjectInReachThrowsNothing()
+        {
+            foreach (float side in new[] { 1f, -1f })
+            {
+                Load(() =>
+                {
+                    Block(8f * side);
+                    GameScene.Add<BoxCollider>(GameScene.Obj("Sack", null, StartX + 6.55f * side, FloorY + 4.5f)).gameObject.layer = GameScene.LayerGround;
+                });
+                Play(" 40");
+                TextWriter console = Console.Out;
+                StringWriter output = new StringWriter();
+                Console.SetOut(output);
+                try
+                {
+                    Play("Horizontal=" + side + " 40");
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                Assert.DoesNotContain("Exception", output.ToString());
+            }
         }
 
         [Fact]

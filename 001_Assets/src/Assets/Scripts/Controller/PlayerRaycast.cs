@@ -168,13 +168,13 @@ public class PlayerRaycast : MonoBehaviour {
 			{
 				RaycastHit hit = hits[i];
 
-				Vector3 hitPoint = Vector3.zero;
 				raycastDownHitPoints[i] = hits[i].point;
 				foreach(RaycastHit t in hits)
 				{
-					if(t.point.y > hitPoint.y)
-						hitPoint = t.point;
+					if(t.point.y > hit.point.y)
+						hit = t;
 				}
+				Vector3 hitPoint = hit.point;
 				debugActiveHitPoint[0].transform.position = hitPoint;
 
 				hitNormal = hit.normal;
@@ -249,8 +249,6 @@ public class PlayerRaycast : MonoBehaviour {
 		RaycastHit[] hits = Physics.CapsuleCastAll(capsuleBottom, capsuleTop, capsuleRadius, Vector3.right, 1f, layerMask.value);
 		raycastRightHitPoints = new Vector3[hits.Length];
 		
-		ObjectClass objectClass = ObjectClass.None;
-
 		for(int i=0; i < hits.Length; i++)
 		{
 			RaycastHit hit = hits[i];
@@ -261,6 +259,7 @@ public class PlayerRaycast : MonoBehaviour {
 			
 			raycastRight = true;
 
+			ObjectClass objectClass = ObjectClass.None;
 			if(hit.transform.GetComponent<ObjectType>() != null)
 			{
 				objectClass = hit.transform.GetComponent<ObjectType>().objectClass;
@@ -325,8 +324,6 @@ public class PlayerRaycast : MonoBehaviour {
 		RaycastHit[] hits = Physics.CapsuleCastAll(capsuleBottom, capsuleTop, capsuleRadius, Vector3.left, 1f, layerMask.value);
 		raycastLeftHitPoints = new Vector3[hits.Length];
 		
-		ObjectClass objectClass = ObjectClass.None;
-		
 		for(int i=0; i < hits.Length; i++)
 		{
 			RaycastHit hit = hits[i];
@@ -337,6 +334,7 @@ public class PlayerRaycast : MonoBehaviour {
 			
 			raycastLeft = true;
 
+			ObjectClass objectClass = ObjectClass.None;
 			if(hit.transform.GetComponent<ObjectType>() != null)
 			{
 				objectClass = hit.transform.GetComponent<ObjectType>().objectClass;
@@ -448,19 +446,17 @@ public class PlayerRaycast : MonoBehaviour {
 		Vector3 physicalPlayerPosition = new Vector3(gameobj.transform.position.x, gameobj.transform.position.y + 2, gameobj.transform.position.z);
 		// On first run, set first target otherwise check it the newest array element is closer then the last one
 		RaycastHit hitLine;
+		enemyCounter = 0;
 		for(int b=0; b < projectileEnemyRaycastHits.Length; b++)
 		{
-			// Set values if array element is on first index or the checked range is smaller 
+			// Set values if no enemy in sight was found yet or the checked range is smaller 
 
-			if(b == 0 || projectileEnemyRaycastHits[b].distance < projectileNearestHit.distance)
+			if(enemyCounter == 0 || projectileEnemyRaycastHits[b].distance < projectileNearestHit.distance)
 			{
 				if( !Physics.Linecast(physicalPlayerPosition, projectileEnemyRaycastHits[b].point, out hitLine) )
 				{
 					projectileNearestHit = projectileEnemyRaycastHits[b];
-				}
-				else
-				{
-					enemyCounter = 0;
+					enemyCounter++;
 				}
 			}
 		}
