@@ -351,6 +351,24 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void ASpawnerThrowsBatchesThatDoNotDivideItsPool()
+        {
+            Load(() =>
+            {
+                SpawnPoint point = Add<SpawnPoint>(Obj("SpawnPoint", null, StartX + 40f, FloorY + 5f));
+                point.testnewstuff = true;
+                point.type = SpawnType.Dynamic_Object;
+                point.source = SpawnSource.Timer;
+                point.spawnInterval = 0.5f;
+                point.maxAmount = 4;
+                point.spawnAmountPerOnce = 3;
+                point.gameobj = Throwable(Prefab("Drop"), SurfaceType.None).gameObject;
+            });
+            Play(" 33");
+            Assert.Equal(3, Count("SpawnPoint", true));
+        }
+
+        [Fact]
         public void EnemiesWaitWhileThePlayerIsOutOfReach()
         {
             GameObject flower = null, crusher = null;

@@ -133,7 +133,7 @@ public class SpawnPoint : MonoBehaviour {
 		
 		currentInt += spawnAmountPerOnce;
 		
-		if(currentInt == maxAmount) {
+		if(currentInt + spawnAmountPerOnce > maxAmount) {
 			if(currentBuffer == 0) { currentBuffer = 1; } else { currentBuffer = 0; }			
 			currentInt = 0;
 		}
