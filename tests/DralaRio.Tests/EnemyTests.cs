@@ -213,6 +213,9 @@ namespace DralaRio.Tests
             Assert.True(PlayerPosition.y > FloorY + 12f);
             Play(" 60");
             Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 2);
+            Play("Horizontal=1 30");
+            Play(" 120");
+            Assert.True(toad.transform.position.y > FloorY);
         }
 
         [Fact]

@@ -1284,7 +1284,7 @@ public class EnemyGameplay : MonoBehaviour
 				
 				if (TimerEvents.ApplyNextTime (enemyTimer.waitTime, Time.time))
 				{
-					
+					currentAction = 23;
 				}
 				break;
 				
