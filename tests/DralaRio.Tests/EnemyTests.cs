@@ -288,6 +288,19 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void AnEnemyStandsOnGroundBelowHeightZero()
+        {
+            GameObject enemy = null;
+            Load(() =>
+            {
+                DralaRioHost.GameScene.Box("Pit", new Vector3(StartX + 40f, -20f, 0f), new Vector3(10f, 10f, 20f), LayerGround, ObjectClass.Ground);
+                enemy = Enemy(EnemyType.Default, 40f, -FloorY - 14.5f, 0, 0f, 0f);
+            });
+            Play(" 40");
+            Assert.Equal(-14.48f, enemy.transform.position.y, 2);
+        }
+
+        [Fact]
         public void EnemyAIMovesBackAndForthBetweenItsPoints()
         {
             GameObject spider = null;

@@ -52,8 +52,8 @@ public class EnemyRaycast : MonoBehaviour
 			{
 				 //Assigns current hit variable to Raycast hit.
 				 RaycastHit currentHit = hit[i];
-				 //Assigns current point the Vector3.zero.
-				 Vector3 currentPoint = Vector3.zero;
+				 //Assigns current point the current hit's point.
+				 Vector3 currentPoint = currentHit.point;
 				 //Used for gizmo debuggin and placing a sphere on object collided
 				 raycastHits[i] = hit[i];
 				 //Finds the most top contact point of the hit objects.
