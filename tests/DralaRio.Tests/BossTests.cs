@@ -92,6 +92,15 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void TheLeftFistKeepsItsRandomPoseWhileItFollowsThePlayer()
+        {
+            Load(() => Boss(3));
+            Play("Horizontal=1 54");
+            Play(" 1600");
+            Assert.True(Controller.rockBoss.leftFist.moveHorizontal && Playing("LeftFist", "Left_Hand_Fist_Pose"));
+        }
+
+        [Fact]
         public void TheStunExposesTheWeakSpotAndLandingOnItDestroysTheBossAndEndsTheFight()
         {
             GameObject boss = null;

@@ -5,6 +5,7 @@ using DralaRio.TimerEvents;
 public class EnemyBossAnimation : MonoBehaviour
 {
 	 public TimerClass animationTimer = new TimerClass(5f);
+	 int random;
 
 	 public void PlayAnimation(string name, EnemyBossProperties enemybossProperties)
 	 {
@@ -61,7 +62,6 @@ public class EnemyBossAnimation : MonoBehaviour
 
 	 public int AnimationRandomizer()
 	 {
-			int random = 0;
 			if (!animationTimer.waitFor)
 			{
 				 random = Random.Range(0, 100);
