@@ -121,6 +121,22 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void BlobNormalShotFromBehindTurnsBackToThePlayer()
+        {
+            GameObject blob = null;
+            Load(() =>
+            {
+                blob = Enemy(EnemyType.Blob_Normal, 6f, 0.55f, 10, 4f, 20f);
+                Parts(blob, Trigger("Hit", blob, 0f, 0f, new Vector3(2.2f, 1.2f, 2f), TriggerAction.Value, 3), Obj("Face", blob));
+            });
+            Play(" 45");
+            Play("Fire2 18");
+            float x = blob.transform.position.x;
+            Play(" 15");
+            Assert.True(blob.transform.Find("Hit").GetComponent<TriggerController>().value == 2 && blob.transform.position.x < x);
+        }
+
+        [Fact]
         public void BlobBlackBurstsNearThePlayerAndThrowsItsCachedGoo()
         {
             GameObject blob = null;

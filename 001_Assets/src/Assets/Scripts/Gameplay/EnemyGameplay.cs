@@ -1482,7 +1482,7 @@ public class EnemyGameplay : MonoBehaviour
 	// Face Enemy Model into the Target
 	private Vector3 EnemyModelFacingDirection (GameObject gameobj, Vector3 target)
 	{
-		Vector3 direction = gameobj.transform.TransformDirection (target).normalized;
+		Vector3 direction = gameobj.transform.InverseTransformPoint (target).normalized;
 		
 		if (direction.x > 0)
 		{
