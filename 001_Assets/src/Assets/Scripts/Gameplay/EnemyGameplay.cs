@@ -44,6 +44,7 @@ public class EnemyGameplay : MonoBehaviour
 	private GameObject[] projectileClones = new GameObject[0];
 	private DynamicObject[] dynamicObject;
 	private float additionalVelocityX;
+	private Vector3 dashTarget;
 	private int projectilesCount;
 	public int jumpCount;
 	
@@ -469,6 +470,7 @@ public class EnemyGameplay : MonoBehaviour
 					target.x = enemyController.endPos.x;
 				}
 
+				dashTarget = target;
 				currentAction = 32;
 				break;
 				
@@ -478,7 +480,7 @@ public class EnemyGameplay : MonoBehaviour
 				
 				gameobj.transform.position = enemyController.EnemyMove (gameobj, enemyController.endPos, enemyController.distance, (enemyController.speed + additionalVelocityX) * Time.deltaTime);
 				
-				if (gameobj.transform.position.x == target.x || gameobj.transform.position.x == enemyController.endPos.x || additionalVelocityX == 0)
+				if (gameobj.transform.position.x == dashTarget.x || gameobj.transform.position.x == enemyController.endPos.x || additionalVelocityX == 0)
 				{
 					jumpCount = 0;
 					currentAction = 10;
