@@ -297,7 +297,7 @@ bool MoveEnemyPartVertical(EnemyBoss.Fist obj, Vector3 to, float speed )
 			rightFistSweep = true;
 		}
 
-		if(random > 600 && random < 800 && !rockBoss.rightFist.hit && !rockBoss.rightFist.rewind)
+		if(random > 600 && random < 800 && rockBoss.rightFist.moveHorizontal && !rockBoss.rightFist.hit && !rockBoss.rightFist.rewind)
 		{
 
 			rightFistTimer.waitFor = TimerEvents.ApplyTimerNext ( 
