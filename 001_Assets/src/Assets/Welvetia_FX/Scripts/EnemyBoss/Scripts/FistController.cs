@@ -109,7 +109,7 @@ public class FistController : MonoBehaviour {
 		if(moveHorizontal)
 			MoveToPos();
 
-		if(target.transform.position.x < min || target.transform.position.x > max && !hit)
+		if((target.transform.position.x < min || target.transform.position.x > max) && !hit)
 			MoveToStart();
 
 		if(hit)
