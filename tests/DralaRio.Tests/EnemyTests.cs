@@ -104,15 +104,19 @@ namespace DralaRio.Tests
             return enemy.transform.Find("Model").animation;
         }
 
+        // A blob that takes three hits.
+        static GameObject BlobNormal(float x, float distance)
+        {
+            GameObject blob = Enemy(EnemyType.Blob_Normal, x, 0.55f, 10, 4f, distance);
+            Parts(blob, Trigger("Hit", blob, 0f, 0f, new Vector3(2.2f, 1.2f, 2f), TriggerAction.Value, 3), Obj("Face", blob));
+            return blob;
+        }
+
         [Fact]
         public void BlobNormalHopsAlongItsPathWithItsSoundAndBurstsWhenShot()
         {
             GameObject blob = null;
-            Load(() =>
-            {
-                blob = Enemy(EnemyType.Blob_Normal, 10f, 0.55f, 10, 4f, 10f);
-                Parts(blob, Trigger("Hit", blob, 0f, 0f, new Vector3(2.2f, 1.2f, 2f), TriggerAction.Value, 3), Obj("Face", blob));
-            });
+            Load(() => blob = BlobNormal(10f, 10f));
             Play(" 120");
             Assert.True(blob.transform.position.x > StartX + 12f && Model(blob).IsPlaying("ActionWalk") && blob.transform.Find("Audio").audio.isPlaying);
             Play("Fire2 90");
@@ -124,11 +128,7 @@ namespace DralaRio.Tests
         public void BlobNormalShotFromBehindTurnsBackToThePlayer()
         {
             GameObject blob = null;
-            Load(() =>
-            {
-                blob = Enemy(EnemyType.Blob_Normal, 6f, 0.55f, 10, 4f, 20f);
-                Parts(blob, Trigger("Hit", blob, 0f, 0f, new Vector3(2.2f, 1.2f, 2f), TriggerAction.Value, 3), Obj("Face", blob));
-            });
+            Load(() => blob = BlobNormal(6f, 20f));
             Play(" 45");
             Play("Fire2 18");
             float x = blob.transform.position.x;
@@ -327,6 +327,20 @@ namespace DralaRio.Tests
             Assert.True(spider.transform.position.x < StartX + 24f);
         }
 
+        // A spawn point throwing drops from a pool of four on a timer, so many at once.
+        static SpawnPoint Spawner(int perOnce)
+        {
+            SpawnPoint point = Add<SpawnPoint>(Obj("SpawnPoint", null, StartX + 40f, FloorY + 5f));
+            point.testnewstuff = true;
+            point.type = SpawnType.Dynamic_Object;
+            point.source = SpawnSource.Timer;
+            point.spawnInterval = 0.5f;
+            point.maxAmount = 4;
+            point.spawnAmountPerOnce = perOnce;
+            point.gameobj = Throwable(Prefab("Drop"), SurfaceType.None).gameObject;
+            return point;
+        }
+
         [Fact]
         public void ThrownObjectsFlyBounceAndGoBackToTheirPoolsAndSpawnersThrowTheirPools()
         {
@@ -344,15 +358,9 @@ namespace DralaRio.Tests
                 DynamicSpawner shards = Add<DynamicSpawner>(rock.gameObject);
                 shards.amount = 2;
                 shards.sourceObject = Throwable(Prefab("Shard"), SurfaceType.None).gameObject;
-                SpawnPoint point = Add<SpawnPoint>(spawner = Obj("SpawnPoint", null, StartX + 40f, FloorY + 5f));
-                point.testnewstuff = true;
-                point.type = SpawnType.Dynamic_Object;
-                point.source = SpawnSource.Timer;
-                point.spawnInterval = 0.5f;
-                point.maxAmount = 4;
-                point.spawnAmountPerOnce = 2;
+                SpawnPoint point = Spawner(2);
+                spawner = point.gameObject;
                 point.randomVelocity = new Vector2(5f, 10f);
-                point.gameobj = Throwable(Prefab("Drop"), SurfaceType.None).gameObject;
                 trigger = Trigger("Spikes", null, 60f, 1f, new Vector3(2f, 2f, 2f), TriggerAction.Damage, 1);
                 Box(debris = Quad("Debris"), Vector3.one, false);
                 debris.transform.position = At(60f, 8f);
@@ -385,17 +393,7 @@ namespace DralaRio.Tests
         [Fact]
         public void ASpawnerThrowsBatchesThatDoNotDivideItsPool()
         {
-            Load(() =>
-            {
-                SpawnPoint point = Add<SpawnPoint>(Obj("SpawnPoint", null, StartX + 40f, FloorY + 5f));
-                point.testnewstuff = true;
-                point.type = SpawnType.Dynamic_Object;
-                point.source = SpawnSource.Timer;
-                point.spawnInterval = 0.5f;
-                point.maxAmount = 4;
-                point.spawnAmountPerOnce = 3;
-                point.gameobj = Throwable(Prefab("Drop"), SurfaceType.None).gameObject;
-            });
+            Load(() => Spawner(3));
             Play(" 33");
             Assert.Equal(3, Count("SpawnPoint", true));
         }
