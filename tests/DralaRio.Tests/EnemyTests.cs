@@ -104,20 +104,36 @@ namespace DralaRio.Tests
             return enemy.transform.Find("Model").animation;
         }
 
+        // A blob that takes three hits.
+        static GameObject BlobNormal(float x, float distance)
+        {
+            GameObject blob = Enemy(EnemyType.Blob_Normal, x, 0.55f, 10, 4f, distance);
+            Parts(blob, Trigger("Hit", blob, 0f, 0f, new Vector3(2.2f, 1.2f, 2f), TriggerAction.Value, 3), Obj("Face", blob));
+            return blob;
+        }
+
         [Fact]
         public void BlobNormalHopsAlongItsPathWithItsSoundAndBurstsWhenShot()
         {
             GameObject blob = null;
-            Load(() =>
-            {
-                blob = Enemy(EnemyType.Blob_Normal, 10f, 0.55f, 10, 4f, 10f);
-                Parts(blob, Trigger("Hit", blob, 0f, 0f, new Vector3(2.2f, 1.2f, 2f), TriggerAction.Value, 3), Obj("Face", blob));
-            });
+            Load(() => blob = BlobNormal(10f, 10f));
             Play(" 120");
             Assert.True(blob.transform.position.x > StartX + 12f && Model(blob).IsPlaying("ActionWalk") && blob.transform.Find("Audio").audio.isPlaying);
             Play("Fire2 90");
             Assert.False(blob.activeSelf || blob.transform.Find("Model/Skin").renderer.enabled);
             Assert.True(GameObject.Find("SurfaceFX_19(Clone)") && GameObject.Find("SurfaceFX_20(Clone)"));
+        }
+
+        [Fact]
+        public void BlobNormalShotFromBehindTurnsBackToThePlayer()
+        {
+            GameObject blob = null;
+            Load(() => blob = BlobNormal(6f, 20f));
+            Play(" 45");
+            Play("Fire2 18");
+            float x = blob.transform.position.x;
+            Play(" 15");
+            Assert.True(blob.transform.Find("Hit").GetComponent<TriggerController>().value == 2 && blob.transform.position.x < x);
         }
 
         [Fact]
@@ -213,6 +229,9 @@ namespace DralaRio.Tests
             Assert.True(PlayerPosition.y > FloorY + 12f);
             Play(" 60");
             Assert.Equal(FloorY + 2.55f, PlayerPosition.y, 2);
+            Play("Horizontal=1 30");
+            Play(" 120");
+            Assert.True(toad.transform.position.y > FloorY);
         }
 
         [Fact]
@@ -285,6 +304,19 @@ namespace DralaRio.Tests
         }
 
         [Fact]
+        public void AnEnemyStandsOnGroundBelowHeightZero()
+        {
+            GameObject enemy = null;
+            Load(() =>
+            {
+                DralaRioHost.GameScene.Box("Pit", new Vector3(StartX + 40f, -20f, 0f), new Vector3(10f, 10f, 20f), LayerGround, ObjectClass.Ground);
+                enemy = Enemy(EnemyType.Default, 40f, -FloorY - 14.5f, 0, 0f, 0f);
+            });
+            Play(" 40");
+            Assert.Equal(-14.48f, enemy.transform.position.y, 2);
+        }
+
+        [Fact]
         public void EnemyAIMovesBackAndForthBetweenItsPoints()
         {
             GameObject spider = null;
@@ -293,6 +325,20 @@ namespace DralaRio.Tests
             Assert.True(spider.transform.position.x > StartX + 25f);
             Play(" 60");
             Assert.True(spider.transform.position.x < StartX + 24f);
+        }
+
+        // A spawn point throwing drops from a pool of four on a timer, so many at once.
+        static SpawnPoint Spawner(int perOnce)
+        {
+            SpawnPoint point = Add<SpawnPoint>(Obj("SpawnPoint", null, StartX + 40f, FloorY + 5f));
+            point.testnewstuff = true;
+            point.type = SpawnType.Dynamic_Object;
+            point.source = SpawnSource.Timer;
+            point.spawnInterval = 0.5f;
+            point.maxAmount = 4;
+            point.spawnAmountPerOnce = perOnce;
+            point.gameobj = Throwable(Prefab("Drop"), SurfaceType.None).gameObject;
+            return point;
         }
 
         [Fact]
@@ -314,15 +360,9 @@ namespace DralaRio.Tests
                 DynamicSpawner shards = Add<DynamicSpawner>(rock.gameObject);
                 shards.amount = 2;
                 shards.sourceObject = Throwable(Prefab("Shard"), SurfaceType.None).gameObject;
-                SpawnPoint point = Add<SpawnPoint>(spawner = Obj("SpawnPoint", null, StartX + 40f, FloorY + 5f));
-                point.testnewstuff = true;
-                point.type = SpawnType.Dynamic_Object;
-                point.source = SpawnSource.Timer;
-                point.spawnInterval = 0.5f;
-                point.maxAmount = 4;
-                point.spawnAmountPerOnce = 2;
+                SpawnPoint point = Spawner(2);
+                spawner = point.gameObject;
                 point.randomVelocity = new Vector2(5f, 10f);
-                point.gameobj = Throwable(Prefab("Drop"), SurfaceType.None).gameObject;
                 trigger = Trigger("Spikes", null, 60f, 1f, new Vector3(2f, 2f, 2f), TriggerAction.Damage, 1);
                 Box(debris = Quad("Debris"), Vector3.one, false);
                 debris.transform.position = At(60f, 8f);
@@ -353,6 +393,14 @@ namespace DralaRio.Tests
             Play(" 50");
             Assert.True(!rock.gameObject.activeSelf && debris == null && stone == null);
             Assert.Equal(At(10f, 3f), rock.transform.position);
+        }
+
+        [Fact]
+        public void ASpawnerThrowsBatchesThatDoNotDivideItsPool()
+        {
+            Load(() => Spawner(3));
+            Play(" 33");
+            Assert.Equal(3, Count("SpawnPoint", true));
         }
 
         [Fact]
