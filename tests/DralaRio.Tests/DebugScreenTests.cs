@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using DralaRioHost;
 using UnityEngine;
 using Xunit;
@@ -8,23 +6,6 @@ namespace DralaRio.Tests
 {
     public class DebugScreenTests : GameTest
     {
-        // Plays one line and returns what the game logged meanwhile, as dralario.exe prints it.
-        static string PlayLogged(string line)
-        {
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                Play(line);
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return log.ToString();
-        }
-
         [Fact]
         public void OverlayCameraLogsWhatItsRayHits()
         {

@@ -54,6 +54,23 @@ namespace DralaRio.Tests
             Host.Step(frames);
         }
 
+        // Plays one line and returns what the game logged meanwhile, as dralario.exe prints it.
+        protected static string PlayLogged(string line)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                Play(line);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return log.ToString();
+        }
+
         protected static T Get<T>(string name) where T : Component
         {
             return GameObject.Find(name).GetComponent<T>();

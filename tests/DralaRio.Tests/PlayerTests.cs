@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using DralaRioHost;
 using UnityEngine;
 using Xunit;
@@ -262,18 +260,7 @@ namespace DralaRio.Tests
                     GameScene.Add<BoxCollider>(GameScene.Obj("Sack", null, StartX + 6.55f * side, FloorY + 4.5f)).gameObject.layer = GameScene.LayerGround;
                 });
                 Play(" 40");
-                TextWriter console = Console.Out;
-                StringWriter output = new StringWriter();
-                Console.SetOut(output);
-                try
-                {
-                    Play("Horizontal=" + side + " 40");
-                }
-                finally
-                {
-                    Console.SetOut(console);
-                }
-                Assert.DoesNotContain("Exception", output.ToString());
+                Assert.DoesNotContain("Exception", PlayLogged("Horizontal=" + side + " 40"));
             }
         }
 
