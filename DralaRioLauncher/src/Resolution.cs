@@ -98,12 +98,8 @@ namespace DralaRioLauncher
 
                 while (indexA < lenA && indexB < lenB)
                 {
-                    char initValueB;
-                    char initValueA = a[indexA];
-                    initValueB = b[indexB];
-
-                    char chA = initValueA;
-                    char chB = initValueB;
+                    char chA = a[indexA];
+                    char chB = b[indexB];
 
                     char[] numA = new char[lenA];
                     int iAA = 0;
