@@ -121,30 +121,16 @@ namespace DralaRioLauncher
 
         private void SaveConfigurations()
         {
-            string r = resolution_box.Text.Replace(" ", string.Empty);
-            string[] rc = r.Split(new char[] {'x'}, 2);
-            string rwidth = rc[0];
-            string rheight = rc[1];
-            IniParser.AddSetting("Graphics", "Width", rwidth);
-            IniParser.AddSetting("Graphics", "Height", rheight);
+            string[] resolution = resolution_box.Text.Replace(" ", string.Empty).Split(new char[] {'x'}, 2);
+            IniParser.AddSetting("Graphics", "Width", resolution[0]);
+            IniParser.AddSetting("Graphics", "Height", resolution[1]);
+            IniParser.AddSetting("Graphics", "Fullscreen", mode_box.Text);
+            IniParser.AddSetting("Graphics", "Antialiasing", anti_aliasing_box.Text);
+            IniParser.AddSetting("Graphics", "Vsync", vertical_sync_box.Text);
+            IniParser.AddSetting("Graphics", "ShadowQuality", dynamic_shadows_box.Text);
 
-            string wm = mode_box.Text;
-            IniParser.AddSetting("Graphics", "Fullscreen", wm);
-
-            string aa = anti_aliasing_box.Text;
-            IniParser.AddSetting("Graphics", "Antialiasing", aa);
-
-            string vs = vertical_sync_box.Text;
-            IniParser.AddSetting("Graphics", "Vsync", vs);
-
-            string ds = dynamic_shadows_box.Text;
-            IniParser.AddSetting("Graphics", "ShadowQuality", ds);
-
-            string sv = sound_volume_numeric.Value.ToString();
-            IniParser.AddSetting("Audio", "SoundVolume", sv);
-
-            string mv = music_volume_numeric.Value.ToString();
-            IniParser.AddSetting("Audio", "MusicVolume", mv);
+            IniParser.AddSetting("Audio", "SoundVolume", sound_volume_numeric.Value.ToString());
+            IniParser.AddSetting("Audio", "MusicVolume", music_volume_numeric.Value.ToString());
 
             IniParser.SaveSettings(CONFIG_PATH + FILE_NAME);
         }
