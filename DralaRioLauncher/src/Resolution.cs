@@ -35,7 +35,7 @@ namespace DralaRioLauncher
             public int dmPelsWidth;
             public int dmPelsHeight;
             public int dmDisplayFlags;
-            public int dmDisplayFrequence;
+            public int dmDisplayFrequency;
             public int dmICMMethod;
             public int dmICMIntent;
             public int dmMediaType;
