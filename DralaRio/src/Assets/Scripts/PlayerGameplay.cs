@@ -72,7 +72,7 @@ public class PlayerGameplay : MonoBehaviour
 	{
 		ApplyTimerEvent ();
 
-		if(playerProperties.currentValues.health != (int)0)	
+		if(playerProperties.currentValues.health != 0)	
 		{
 			ApplyPlayerDamage (gameobj, playerProperties, playerController, playerTrigger, damageType);
 		}
@@ -82,7 +82,7 @@ public class PlayerGameplay : MonoBehaviour
 			EnergyManagementSystem (playerProperties, playerController, playerInventory);
 		}
 
-		if(!playerTrigger.ladderVerticalTrue && !playerTrigger.underWaterSurface && playerProperties.currentValues.health != (int)0 && playerController.controllerEnabled)
+		if(!playerTrigger.ladderVerticalTrue && !playerTrigger.underWaterSurface && playerProperties.currentValues.health != 0 && playerController.controllerEnabled)
 		{
 			PlayerShootController(playerProperties, playerController, playerTrigger, playerSound);
 			PlayerShoot(gameobj, playerProperties, playerController, playerRaycast);
@@ -111,8 +111,8 @@ public class PlayerGameplay : MonoBehaviour
 		{
 			playerController.playerControllerCurrentValues.gravity = playerController.playerControllerDefaultValues.gravity;
 
-			((ParticleSystem)((Transform)playerProperties.customTransforms[6]).GetComponent<ParticleSystem>()).enableEmission = false;
-			((ParticleSystem)((Transform)playerProperties.customTransforms[7]).GetComponent<ParticleSystem>()).enableEmission = false;
+			playerProperties.customTransforms[6].GetComponent<ParticleSystem>().enableEmission = false;
+			playerProperties.customTransforms[7].GetComponent<ParticleSystem>().enableEmission = false;
 		}
 
 		ApplyPlayerDied(gameobj, playerProperties, playerController, playerAnimation, playerSound, gameController);
@@ -139,7 +139,7 @@ public class PlayerGameplay : MonoBehaviour
 	// Checks the Player Damage Only!
 	private void ApplyPlayerDamage(GameObject gameobj, PlayerProperties playerProperties, PlayerController playerController, PlayerTrigger playerTrigger, DralaRio.Database.DamageType damageType)
 	{
-		if (instantDamage && playerProperties.currentValues.health != (int)0)
+		if (instantDamage && playerProperties.currentValues.health != 0)
 		{
 			playerProperties.currentValues.health = Gameplay.CalculateDamage(playerProperties.currentValues.health, defaultDamage);
 			defaultDamage = 0;
@@ -161,7 +161,7 @@ public class PlayerGameplay : MonoBehaviour
 			takeDamage = false;
 		}
 
-		if(takeDamage && playerProperties.currentValues.health != (int)0)
+		if(takeDamage && playerProperties.currentValues.health != 0)
 		{
 			if(TimerEvents.ApplyNextTime(defaultDamageTimer.damageTime, Time.time))
 			{
@@ -184,7 +184,7 @@ public class PlayerGameplay : MonoBehaviour
 				takeDamage = false;
 			}
 		}
-		else if(playerProperties.currentValues.health == (int)1)
+		else if(playerProperties.currentValues.health == 1)
 		{
 			if(overlayFXController.overlayAction == OverlayAction.None)
 			{
@@ -192,7 +192,7 @@ public class PlayerGameplay : MonoBehaviour
 				overlayFXController.currentAction = 0;
 			}
 		}
-		else if(playerProperties.currentValues.health != (int)1)
+		else if(playerProperties.currentValues.health != 1)
 		{
 			if(overlayFXController.overlayAction == OverlayAction.Critical)
 			{
@@ -276,7 +276,7 @@ public class PlayerGameplay : MonoBehaviour
 
 		if(playerIsDrowning)
 		{
-			((Renderer)((Transform)((Transform)playerProperties.customTransforms[8]).transform).GetComponent<Renderer>()).enabled = true;
+			playerProperties.customTransforms[8].transform.GetComponent<Renderer>().enabled = true;
 			if (TimerEvents.ApplyNextTime(drownDamageTimer.waitTime, Time.time))
 			{
 				drownDamageTimer.waitTime = Time.time + 2.0f;
@@ -291,7 +291,7 @@ public class PlayerGameplay : MonoBehaviour
 		}
 		else
 		{
-			((Renderer)((Transform)((Transform)playerProperties.customTransforms[8]).transform).GetComponent<Renderer>()).enabled = false;
+			playerProperties.customTransforms[8].transform.GetComponent<Renderer>().enabled = false;
 		}
 
 	}
@@ -342,7 +342,7 @@ public class PlayerGameplay : MonoBehaviour
 			return false;
 		}
 
-		damageTimer.damageCounter = (int) 1;
+		damageTimer.damageCounter = 1;
 		return true;
 	}
 
@@ -463,26 +463,26 @@ public class PlayerGameplay : MonoBehaviour
 			if(!playerTrigger.underWaterSurface && !playerTrigger.ladderVerticalTrue)
 			{
 				// GLOW LIGHT
-				((ParticleSystem)((Transform)playerProperties.customTransforms[0]).GetComponent<ParticleSystem>()).Emit(1);
+				playerProperties.customTransforms[0].GetComponent<ParticleSystem>().Emit(1);
 				// TRAIL
-				((ParticleSystem)((Transform)playerProperties.customTransforms[4]).GetComponent<ParticleSystem>()).Emit(1);
+				playerProperties.customTransforms[4].GetComponent<ParticleSystem>().Emit(1);
 				// CENTER
-				((ParticleSystem)((Transform)playerProperties.customTransforms[5]).GetComponent<ParticleSystem>()).Emit(1);
+				playerProperties.customTransforms[5].GetComponent<ParticleSystem>().Emit(1);
 				// OUTWAVE
-				((ParticleSystem)((Transform)playerProperties.customTransforms[2]).GetComponent<ParticleSystem>()).Emit(1);
+				playerProperties.customTransforms[2].GetComponent<ParticleSystem>().Emit(1);
 				// INWAVE
-				((ParticleSystem)((Transform)playerProperties.customTransforms[3]).GetComponent<ParticleSystem>()).Emit(1);
+				playerProperties.customTransforms[3].GetComponent<ParticleSystem>().Emit(1);
 			}
 		}
 
 		if(Input.GetButtonUp ("Fire2"))
 		{
-			playerSound.currentSoundEvent = (int)0;
+			playerSound.currentSoundEvent = 0;
 
-			((ParticleSystem)((Transform)playerProperties.customTransforms[2]).GetComponent<ParticleSystem>()).Clear();
-			((ParticleSystem)((Transform)playerProperties.customTransforms[3]).GetComponent<ParticleSystem>()).Clear();
-			((ParticleSystem)((Transform)playerProperties.customTransforms[4]).GetComponent<ParticleSystem>()).Clear();
-			((ParticleSystem)((Transform)playerProperties.customTransforms[5]).GetComponent<ParticleSystem>()).Clear();
+			playerProperties.customTransforms[2].GetComponent<ParticleSystem>().Clear();
+			playerProperties.customTransforms[3].GetComponent<ParticleSystem>().Clear();
+			playerProperties.customTransforms[4].GetComponent<ParticleSystem>().Clear();
+			playerProperties.customTransforms[5].GetComponent<ParticleSystem>().Clear();
 		}
 	}
 
@@ -530,11 +530,11 @@ public class PlayerGameplay : MonoBehaviour
 			// Else the projectile sphere will be set according the projectile direction.
 			if(playerRaycast.projectileRaycastHits.Length == 0)
 			{
-				Vector3 position = new Vector3(playerController.direction.x, (float)Input.GetAxisRaw ("Vertical"), (float)0);
+				Vector3 position = new Vector3(playerController.direction.x, Input.GetAxisRaw ("Vertical"), 0);
 				
-				if((float)Input.GetAxisRaw ("Vertical") != (float) 0)
+				if(Input.GetAxisRaw ("Vertical") != 0)
 				{
-					position.x = (float)0;
+					position.x = 0;
 				}
 				
 				Quaternion rotation = Quaternion.LookRotation (position, Vector3.left);
@@ -551,9 +551,9 @@ public class PlayerGameplay : MonoBehaviour
 				
 				if(trigger.triggerAction == TriggerAction.Value)
 				{
-					if(trigger.value != (int) 0)
+					if(trigger.value != 0)
 					{
-						if(trigger.countdown <= (float)0)
+						if(trigger.countdown <= 0)
 						{
 							trigger.startCountdown = true;
 						}
@@ -667,31 +667,31 @@ public class PlayerGameplay : MonoBehaviour
 			playerController.playerControllerCurrentValues.speed = Mathf.MoveTowards (playerController.playerControllerCurrentValues.speed, playerController.playerControllerDefaultValues.speed * currentSpeed, 20 * Time.deltaTime);
 		}
 		
-		((Transform)((Transform)playerProperties.customTransforms[6]).transform).position = new Vector3(gameobj.transform.position.x + playerController.direction.x, playerTrigger.waterTransform.collider.bounds.max.y, gameobj.transform.position.z);
-		((Transform)((Transform)playerProperties.customTransforms[7]).transform).position = new Vector3(gameobj.transform.position.x + playerController.direction.x, playerTrigger.waterTransform.collider.bounds.max.y, gameobj.transform.position.z);
+		playerProperties.customTransforms[6].transform.position = new Vector3(gameobj.transform.position.x + playerController.direction.x, playerTrigger.waterTransform.collider.bounds.max.y, gameobj.transform.position.z);
+		playerProperties.customTransforms[7].transform.position = new Vector3(gameobj.transform.position.x + playerController.direction.x, playerTrigger.waterTransform.collider.bounds.max.y, gameobj.transform.position.z);
 		
 		// The layer of the water FX objects is set to zero while the player is in water.
-		((Transform)playerProperties.customTransforms[6]).gameObject.layer = 0;
-		((Transform)playerProperties.customTransforms[7]).gameObject.layer = 0;
+		playerProperties.customTransforms[6].gameObject.layer = 0;
+		playerProperties.customTransforms[7].gameObject.layer = 0;
 
 		// Initialize the water wiggles as circle XZ etc.
 		if (playerTrigger.viscosity < 0.5f)
 		{
-			((ParticleSystem)((Transform)playerProperties.customTransforms[6]).GetComponent<ParticleSystem>()).enableEmission = true;
+			playerProperties.customTransforms[6].GetComponent<ParticleSystem>().enableEmission = true;
 			
-			if(playerController.velocity.x != (float) 0)
+			if(playerController.velocity.x != 0)
 			{
-				((ParticleSystem)((Transform)playerProperties.customTransforms[7]).GetComponent<ParticleSystem>()).enableEmission = true;
+				playerProperties.customTransforms[7].GetComponent<ParticleSystem>().enableEmission = true;
 			}
 			else
 			{
-				((ParticleSystem)((Transform)playerProperties.customTransforms[7]).GetComponent<ParticleSystem>()).enableEmission = false;
+				playerProperties.customTransforms[7].GetComponent<ParticleSystem>().enableEmission = false;
 			}
 		}
 		else
 		{
-			((ParticleSystem)((Transform)playerProperties.customTransforms[6]).GetComponent<ParticleSystem>()).enableEmission = false;
-			((ParticleSystem)((Transform)playerProperties.customTransforms[7]).GetComponent<ParticleSystem>()).enableEmission = false;
+			playerProperties.customTransforms[6].GetComponent<ParticleSystem>().enableEmission = false;
+			playerProperties.customTransforms[7].GetComponent<ParticleSystem>().enableEmission = false;
 		}
 
 		// Check for the player's head max value on the y axis and then restarts the countdown to zero seconds.
@@ -699,7 +699,7 @@ public class PlayerGameplay : MonoBehaviour
 		{
 			if(!playerIsDrowning)
 			{
-				((Transform)playerProperties.customTransforms[8]).GetComponent<OverlayTimerAnimation>().startCountdown = true;
+				playerProperties.customTransforms[8].GetComponent<OverlayTimerAnimation>().startCountdown = true;
 				drownDamageTimer.waitTime = Time.time + 5.0f;
 			}
 
