@@ -650,10 +650,9 @@ public class PlayerGameplay : MonoBehaviour
 	{
 		// Clamps the viscosity between 0.25f and 1f
 		float viscosity = Mathf.Clamp (playerTrigger.viscosity, 0.25f, 1);
-		float temporalWater = Mathf.MoveTowards (playerController.playerControllerCurrentValues.gravity, 3.0f,250 * viscosity * Time.deltaTime);
 
 		// Sets the gravity depends on viscosity
-		playerController.playerControllerCurrentValues.gravity = temporalWater;
+		playerController.playerControllerCurrentValues.gravity = Mathf.MoveTowards (playerController.playerControllerCurrentValues.gravity, 3.0f,250 * viscosity * Time.deltaTime);
 		
 		// Calculates the speed depends on how much of the player's mesh is out water. It sets a clamped Should-Value between 0.25 and 16.5 and adjust the speed.
 		float delta = gameobj.collider.bounds.max.y - playerTrigger.waterTransform.collider.bounds.max.y;
