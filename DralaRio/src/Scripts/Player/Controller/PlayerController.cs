@@ -45,7 +45,7 @@ public class PlayerController : MonoBehaviour
 
     public void StartPlayerController(SystemConfig systemConfig)
     {
-        activePoint = base.gameObject.transform.position;
+        activePoint = gameObject.transform.position;
         jumpTimer = new TimerClass(0.2f);
         playerControllerCurrentValues.useGravity = true;
         if (systemConfig.gp_usecustomSettings)
@@ -56,7 +56,7 @@ public class PlayerController : MonoBehaviour
             playerControllerDefaultValues.gravity = playerControllerCurrentValues.gravity = systemConfig.gp_gravity;
         }
         inputStrength = systemConfig.cg_inputStrength;
-        PlayerControllerSaveValues(base.gameObject);
+        PlayerControllerSaveValues(gameObject);
     }
 
     public void ApplyPlayerControllerUpdate(GameObject gameobj, PlayerMain playerMain, PlayerProperties playerProperties, PlayerGameplay playerGameplay, PlayerCollision playerCollision, PlayerTrigger playerTrigger, PlayerRaycast playerRaycast, SystemConfig systemConfig)
@@ -468,7 +468,7 @@ public class PlayerController : MonoBehaviour
         Vector3 vectorOriginalX = new Vector3(velocity.x, 0, 0);
         Vector3 vectorOriginalY = new Vector3(0, velocity.y, 0);
 
-        velocity = (base.gameObject.transform.position - lastPoint) / Time.deltaTime;
+        velocity = (gameObject.transform.position - lastPoint) / Time.deltaTime;
         Vector3 vectorCurrentX = new Vector3(velocity.x, 0, 0);
         Vector3 vectorCurrentY = new Vector3(0, velocity.y, 0);
 
