@@ -387,8 +387,7 @@ public class PlayerController : MonoBehaviour
         {
             Vector3 lookVector = direction;
             lookVector.y = 0;
-            Quaternion quaternion = Quaternion.LookRotation(lookVector, Vector3.left);
-            gameobj.rotation = Quaternion.Slerp(gameobj.rotation, quaternion, 10 * Time.deltaTime);
+            gameobj.rotation = Quaternion.Slerp(gameobj.rotation, Quaternion.LookRotation(lookVector, Vector3.left), 10 * Time.deltaTime);
             gameobj.eulerAngles = new Vector3(gameobj.eulerAngles.x, Mathf.Clamp(gameobj.eulerAngles.y, 120, 240), gameobj.eulerAngles.z);
         }
     }
