@@ -104,7 +104,7 @@ public class CameraController : MonoBehaviour {
 		cutsceneEventHandled = GameObject.Find ("Cutscenes").GetComponent<CutsceneEventHandler >();
 		gameController = GameObject.Find ("/System").GetComponent<GameController>();
 		
-		this.overlayFXController = this.gameobj.GetComponent<OverlayFXController>() as OverlayFXController;
+		this.overlayFXController = this.gameobj.GetComponent<OverlayFXController>();
 		this.overlayFX = this.cameraMain.GetComponent< OverlayFX >();
 		
 		this.playerController = GameObject.Find ("Player").GetComponent<PlayerController>();
