@@ -190,8 +190,7 @@ public class CameraController : MonoBehaviour {
 		
 		Vector3 vel = Vector3.zero;
 		
-		Vector3 v = this.target.transform.position;
-		vel = lastVector - v;
+		vel = lastVector - this.target.transform.position;
 		
 		lastVector = this.target.transform.position;
 		
