@@ -22,7 +22,7 @@ public class PlayerTrigger : MonoBehaviour
 	
 	#region  Private Parameters
 	
-		Gameplay gameplay = default(Gameplay);
+		Gameplay gameplay = new Gameplay();
 	
 	#endregion
 	
