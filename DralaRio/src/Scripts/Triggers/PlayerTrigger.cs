@@ -70,10 +70,9 @@ public class PlayerTrigger : MonoBehaviour
 		
 		public void PlayerTriggerEnter(GameObject gameobj, Collider collider, PlayerController playerController, PlayerProperties playerProperties, PlayerGameplay playerGameplay, PlayerAnimation playerAnimation, MessageSystem message)
 		{
-			ObjectClass col = Collisions.GetObjectType(collider);
 		
 			//	Trigger Volumes
-				switch(col)
+				switch(Collisions.GetObjectType(collider))
 				{
 					// Water
 					case ObjectClass.Water:
@@ -203,10 +202,9 @@ public class PlayerTrigger : MonoBehaviour
 		public void PlayerTriggerExit(GameObject gameobj, Collider collider, PlayerProperties playerProperties, PlayerController playerController, PlayerGameplay playerGameplay)
 		{
 			
-			ObjectClass col = Collisions.GetObjectType(collider);
 		
 			//	Trigger Volumes
-				switch(col)
+				switch(Collisions.GetObjectType(collider))
 				{
 					// Water
 					case ObjectClass.Water:
