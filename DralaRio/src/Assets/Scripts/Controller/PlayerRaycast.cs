@@ -286,8 +286,7 @@ public class PlayerRaycast : MonoBehaviour {
 						}
 					}
 
-					ObjectClass hitObjectClass = objectClass;
-					if(hitObjectClass == ObjectClass.Block)
+					if(objectClass == ObjectClass.Block)
 					{
 						BlockController blockController = hit.transform.GetComponent<BlockController>();
 						if(!blockController.onGround)
@@ -361,8 +360,7 @@ public class PlayerRaycast : MonoBehaviour {
 						}
 					}
 
-					ObjectClass hitObjectClass = objectClass;
-					if(hitObjectClass == ObjectClass.Block)
+					if(objectClass == ObjectClass.Block)
 					{
 						BlockController blockController = hit.transform.GetComponent<BlockController>();
 						if(!blockController.onGround)
