@@ -34,7 +34,7 @@ public class EnemyBossController : MonoBehaviour {
 
 	public void InitEnemyBossController()
 	{
-		rockBoss = new EnemyBoss.RockBoss(attachedObjects[2], attachedObjects[2].transform.position, attachedObjects[0], attachedObjects[1]);
+		rockBoss = new EnemyBoss.RockBoss(attachedObjects[(int)EnemyBossParts.Boss], attachedObjects[(int)EnemyBossParts.Boss].transform.position, attachedObjects[(int)EnemyBossParts.LeftHand], attachedObjects[(int)EnemyBossParts.RightHand]);
 		target = GameObject.Find("Player");
 		
 	}
@@ -129,7 +129,7 @@ public class EnemyBossController : MonoBehaviour {
 
 bool MoveEnemyPartVertical(EnemyBoss.Fist obj, Vector3 to, float speed )
 	{
-		bool test = false;
+		bool moveComplete = false;
 		
 		
 		
@@ -147,10 +147,10 @@ bool MoveEnemyPartVertical(EnemyBoss.Fist obj, Vector3 to, float speed )
 
 		if(obj.gameobj.transform.position.y == moveToPos.y)
 		{
-			test = true;
+			moveComplete = true;
 		}
 
-		return test;
+		return moveComplete;
 		
 	}
 
