@@ -649,12 +649,12 @@ public class EnemyGameplay : MonoBehaviour
 				
 			// Enemy History: Blob ***** Black 25/24
 			case 21:
-				GameObject effect = Instantiate (surfaceEffects.surfaceEffects[10], gameobj.transform.position, surfaceEffects.surfaceEffects[10].transform.rotation) as GameObject;
+				GameObject effect = Instantiate (surfaceEffects.surfaceEffects[(int)SurfaceFX.Ink_Black_Goo_2], gameobj.transform.position, surfaceEffects.surfaceEffects[(int)SurfaceFX.Ink_Black_Goo_2].transform.rotation) as GameObject;
 					
 				ParticleSystem part = effect.GetComponent<ParticleSystem>();
 				part.startSize = 10f;
 				
-				effect = Instantiate (surfaceEffects.surfaceEffects[9], gameobj.transform.position, surfaceEffects.surfaceEffects[9].transform.rotation) as GameObject;
+				effect = Instantiate (surfaceEffects.surfaceEffects[(int)SurfaceFX.Ink_Black_Goo], gameobj.transform.position, surfaceEffects.surfaceEffects[(int)SurfaceFX.Ink_Black_Goo].transform.rotation) as GameObject;
 					
 				enemyProperties.skin.renderer.enabled = false;
 				currentAction = 22;
@@ -1504,9 +1504,7 @@ public class EnemyGameplay : MonoBehaviour
 	
 	private Color LerpColor (Color targetColor) 
 	{
-		Color tempColor = Color.Lerp (Color.white, targetColor, Mathf.PingPong (Time.time*2.5f, 1f));
-		
-		return tempColor;
+		return Color.Lerp (Color.white, targetColor, Mathf.PingPong (Time.time*2.5f, 1f));
     }
     
 	// Enemy Default Gameplay Properties...
