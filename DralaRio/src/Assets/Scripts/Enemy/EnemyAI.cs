@@ -82,8 +82,8 @@ public class EnemyAI : MonoBehaviour {
 
 	}
 		
-	private int Randomize(int i1, int i2){
-		return Random.Range(i1, i2);
+	private int Randomize(int min, int max){
+		return Random.Range(min, max);
 	}
 	
 	public IEnumerator StartJumpCoroutine(){
