@@ -70,9 +70,9 @@ public class EnemyController : MonoBehaviour {
 		direction	=	(endPos - gameobj.transform.position).normalized;
 	}
 	
-	public void	EnemyRotation(Vector3 gameobj, Vector3 target, EnemyProperties enemyProperties)
+	public void	EnemyRotation(Vector3 position, Vector3 target, EnemyProperties enemyProperties)
 	{
-		Vector3				direction	= (target - gameobj).normalized;
+		Vector3				direction	= (target - position).normalized;
 		Quaternion 			lookRotation = Quaternion.LookRotation( direction, Vector3.left);
 		lookRotation 		*= Quaternion.Euler( new Vector3(0, 90, 0 ));
 		enemyProperties.model.transform.rotation = Quaternion.Slerp(enemyProperties.model.transform.rotation, lookRotation, 5 * Time.deltaTime);
