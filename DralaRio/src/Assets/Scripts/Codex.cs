@@ -26,7 +26,7 @@ public class Codex : MonoBehaviour {
 	int currentButtonID;
 	
 	void Awake(){
-		gameStats = gameObject.GetComponent<GameStats>() as GameStats;
+		gameStats = gameObject.GetComponent<GameStats>();
 		
 		enemyArray[1] = new DralaRio.Database.Enemies.WebSpider();
 		enemyArray[2] = new DralaRio.Database.Enemies.PoisonousSpider();
@@ -165,7 +165,7 @@ public class Codex : MonoBehaviour {
 	
 	void CodexTrophyInfoWindow ( int i ) {
 		TrophyDatabase trophyDatabase;
-		trophyDatabase = gameObject.GetComponent<TrophyDatabase>() as TrophyDatabase;
+		trophyDatabase = gameObject.GetComponent<TrophyDatabase>();
 		
 		if ( !showCodexInfo ) return;
 	
