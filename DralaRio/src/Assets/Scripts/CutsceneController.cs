@@ -109,33 +109,30 @@ public class CutsceneController : MonoBehaviour
 
     Color ColorLerp(Color color, Color target, float speed)
     {
-        Color temp = new Color(
+        return new Color(
             Mathf.MoveTowards(color.r, target.r, speed),
             Mathf.MoveTowards(color.g, target.g, speed),
             Mathf.MoveTowards(color.b, target.b, speed),
             Mathf.MoveTowards(color.a, target.a, speed)
             );
-        return temp;
     }
 
     Vector3 ScaleLerp(Vector3 scale, Vector3 target, float speed)
     {
-        Vector3 temp = new Vector3(
+        return new Vector3(
             Mathf.MoveTowards(scale.x, target.x, speed),
             Mathf.MoveTowards(scale.y, target.y, speed),
             Mathf.MoveTowards(scale.z, target.z, speed)
             );
-        return temp;
     }
 
     Vector3 ScaleLerp(Vector3 scale, Vector3 target, Vector3 speed)
     {
-        Vector3 temp = new Vector3(
+        return new Vector3(
             Mathf.MoveTowards(scale.x, target.x, speed.x),
             Mathf.MoveTowards(scale.y, target.y, speed.y),
             Mathf.MoveTowards(scale.z, target.z, speed.z)
             );
-        return temp;
     }
 
     void CacheDialogueControllers()
