@@ -231,7 +231,7 @@ public class CutsceneController : MonoBehaviour
                 break;
             case 6:
                 // Input Checks
-                float bool1 = Mathf.Lerp(15, 255, Mathf.PingPong(Time.time * 2, 1.0f));
+                float pulseAlpha = Mathf.Lerp(15, 255, Mathf.PingPong(Time.time * 2, 1.0f));
                 if (Input.GetAxis("Horizontal") < 0.0f)
                 {
                     menuItem = 0;
@@ -252,7 +252,7 @@ public class CutsceneController : MonoBehaviour
                 switch(menuItem)
                 {
                     case 0:
-                        cutsceneImages[2].renderer.material.color = new Color32(255, 255, 255, (byte)bool1);
+                        cutsceneImages[2].renderer.material.color = new Color32(255, 255, 255, (byte)pulseAlpha);
                         cutsceneImages[3].renderer.material.color = ColorLerp(cutsceneImages[3].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
                         cutsceneImages[4].renderer.material.color = ColorLerp(cutsceneImages[4].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
 
@@ -261,7 +261,7 @@ public class CutsceneController : MonoBehaviour
                         cutsceneImages[4].transform.localScale = ScaleLerp(cutsceneImages[4].transform.localScale, new Vector3(0.15f, 1, 0.15f), 0.5f * Time.deltaTime);
                         break;
                     case 1:
-                        cutsceneImages[3].renderer.material.color = new Color32(255, 255, 255, (byte)bool1);
+                        cutsceneImages[3].renderer.material.color = new Color32(255, 255, 255, (byte)pulseAlpha);
                         cutsceneImages[2].renderer.material.color = ColorLerp(cutsceneImages[2].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
                         cutsceneImages[4].renderer.material.color = ColorLerp(cutsceneImages[4].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
 
@@ -270,7 +270,7 @@ public class CutsceneController : MonoBehaviour
                         cutsceneImages[4].transform.localScale = ScaleLerp(cutsceneImages[4].transform.localScale, new Vector3(0.15f, 1, 0.15f), 0.5f * Time.deltaTime);
                         break;
                     case 2:
-                        cutsceneImages[4].renderer.material.color = new Color32(255, 255, 255, (byte)bool1);
+                        cutsceneImages[4].renderer.material.color = new Color32(255, 255, 255, (byte)pulseAlpha);
                         cutsceneImages[2].renderer.material.color = ColorLerp(cutsceneImages[2].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
                         cutsceneImages[3].renderer.material.color = ColorLerp(cutsceneImages[3].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
 
