@@ -193,13 +193,13 @@ public class GameHUD : MonoBehaviour {
 		element._textElement[1].anchor = TextAnchor.MiddleRight;
 		element._textElement[1].lineSpacing = 0.75f;
 
-		Vector3 Vector = new Vector3(-8.75f, 2.75f, 0);
+		Vector3 HealthOffset = new Vector3(-8.75f, 2.75f, 0);
 		for (int i = 0; i < 6; i ++) { 
 			HealthElements[i] = Instantiate(innerElement) as Transform;
 			HealthElements[i].parent = element.innerElement;
 			HealthElements[i].name = "HealthElement" + i;
 			HealthElements[i].localScale = new Vector3(0.1f,1,0.1f);
-			HealthElements[i].position = new Vector3(element.innerElement.position.x-i*1.2f+Vector.x, element.innerElement.position.y+Vector.y, element.innerElement.position.z+Vector.z);
+			HealthElements[i].position = new Vector3(element.innerElement.position.x-i*1.2f+HealthOffset.x, element.innerElement.position.y+HealthOffset.y, element.innerElement.position.z+HealthOffset.z);
 		}
 	}
 
