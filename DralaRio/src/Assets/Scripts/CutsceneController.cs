@@ -109,33 +109,30 @@ public class CutsceneController : MonoBehaviour
 
     Color ColorLerp(Color color, Color target, float speed)
     {
-        Color temp = new Color(
+        return new Color(
             Mathf.MoveTowards(color.r, target.r, speed),
             Mathf.MoveTowards(color.g, target.g, speed),
             Mathf.MoveTowards(color.b, target.b, speed),
             Mathf.MoveTowards(color.a, target.a, speed)
             );
-        return temp;
     }
 
     Vector3 ScaleLerp(Vector3 scale, Vector3 target, float speed)
     {
-        Vector3 temp = new Vector3(
+        return new Vector3(
             Mathf.MoveTowards(scale.x, target.x, speed),
             Mathf.MoveTowards(scale.y, target.y, speed),
             Mathf.MoveTowards(scale.z, target.z, speed)
             );
-        return temp;
     }
 
     Vector3 ScaleLerp(Vector3 scale, Vector3 target, Vector3 speed)
     {
-        Vector3 temp = new Vector3(
+        return new Vector3(
             Mathf.MoveTowards(scale.x, target.x, speed.x),
             Mathf.MoveTowards(scale.y, target.y, speed.y),
             Mathf.MoveTowards(scale.z, target.z, speed.z)
             );
-        return temp;
     }
 
     void CacheDialogueControllers()
@@ -234,7 +231,7 @@ public class CutsceneController : MonoBehaviour
                 break;
             case 6:
                 // Input Checks
-                float bool1 = Mathf.Lerp(15, 255, Mathf.PingPong(Time.time * 2, 1.0f));
+                float pulseAlpha = Mathf.Lerp(15, 255, Mathf.PingPong(Time.time * 2, 1.0f));
                 if (Input.GetAxis("Horizontal") < 0.0f)
                 {
                     menuItem = 0;
@@ -255,7 +252,7 @@ public class CutsceneController : MonoBehaviour
                 switch(menuItem)
                 {
                     case 0:
-                        cutsceneImages[2].renderer.material.color = new Color32(255, 255, 255, (byte)bool1);
+                        cutsceneImages[2].renderer.material.color = new Color32(255, 255, 255, (byte)pulseAlpha);
                         cutsceneImages[3].renderer.material.color = ColorLerp(cutsceneImages[3].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
                         cutsceneImages[4].renderer.material.color = ColorLerp(cutsceneImages[4].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
 
@@ -264,7 +261,7 @@ public class CutsceneController : MonoBehaviour
                         cutsceneImages[4].transform.localScale = ScaleLerp(cutsceneImages[4].transform.localScale, new Vector3(0.15f, 1, 0.15f), 0.5f * Time.deltaTime);
                         break;
                     case 1:
-                        cutsceneImages[3].renderer.material.color = new Color32(255, 255, 255, (byte)bool1);
+                        cutsceneImages[3].renderer.material.color = new Color32(255, 255, 255, (byte)pulseAlpha);
                         cutsceneImages[2].renderer.material.color = ColorLerp(cutsceneImages[2].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
                         cutsceneImages[4].renderer.material.color = ColorLerp(cutsceneImages[4].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
 
@@ -273,7 +270,7 @@ public class CutsceneController : MonoBehaviour
                         cutsceneImages[4].transform.localScale = ScaleLerp(cutsceneImages[4].transform.localScale, new Vector3(0.15f, 1, 0.15f), 0.5f * Time.deltaTime);
                         break;
                     case 2:
-                        cutsceneImages[4].renderer.material.color = new Color32(255, 255, 255, (byte)bool1);
+                        cutsceneImages[4].renderer.material.color = new Color32(255, 255, 255, (byte)pulseAlpha);
                         cutsceneImages[2].renderer.material.color = ColorLerp(cutsceneImages[2].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
                         cutsceneImages[3].renderer.material.color = ColorLerp(cutsceneImages[3].renderer.material.color, new Color(1, 1, 1, 0.25f), 0.5f * Time.deltaTime);
 
