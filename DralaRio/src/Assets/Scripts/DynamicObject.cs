@@ -111,9 +111,7 @@ public class DynamicObject : MonoBehaviour {
 	
 	private void FixedUpdate () {
 		
-		Vector3 gameobjVariables = gameobj.transform.position;
-		
-		localVelocity = gameobjVariables - activePoint;
+		localVelocity = gameobj.transform.position - activePoint;
 					
 		// object is moving
 		if (useGravity == true) {
