@@ -217,7 +217,7 @@ public class LightingController : MonoBehaviour
 	}
 	private Lighting TestRoomLightingTemplate()
 	{
-		Lighting templighting = new Lighting(new Color32(0, 0, 0, 255), new Color32(255, 255, 255, 255), new Color32(0, 0, 0, 255), new Color32(80, 80, 80, 255), 1.25f, 1f, 2.5f, -90, 150, new Color32(255, 255, 255, 255));
-		return templighting;
+		Lighting testRoomLighting = new Lighting(new Color32(0, 0, 0, 255), new Color32(255, 255, 255, 255), new Color32(0, 0, 0, 255), new Color32(80, 80, 80, 255), 1.25f, 1f, 2.5f, -90, 150, new Color32(255, 255, 255, 255));
+		return testRoomLighting;
 	}
 }
