@@ -19,16 +19,16 @@ public class LightingTemplates : MonoBehaviour
 		CreateTemplate(defaultLighting_Brighter, new Color32(255, 255, 255, 255), new Color32(255, 255, 255, 255), new Color32(150, 150, 150, 255));
 		CreateTemplate(caveLighting, new Color32(255, 200, 160, 255), new Color32(0, 50, 75, 255), new Color32(0, 50, 75, 255));
 	}
-	public void CreateTemplate(LightingTemplate name, Color32 dynamic, Color32 sun, Color32 ambient)
+	public void CreateTemplate(LightingTemplate template, Color32 dynamic, Color32 sun, Color32 ambient)
 	{
-		name.dynamicLightColor = dynamic;
-		name.sunLightColor = sun;
-		name.ambientLightColor = ambient;
+		template.dynamicLightColor = dynamic;
+		template.sunLightColor = sun;
+		template.ambientLightColor = ambient;
 	}
-	public void LoadTemplate(LightingTemplate name, ref Color32 sun, ref Color32 dynamic, ref Color32 ambient)
+	public void LoadTemplate(LightingTemplate template, ref Color32 sun, ref Color32 dynamic, ref Color32 ambient)
 	{
-		ambient = name.ambientLightColor;
-		sun = name.sunLightColor;
-		dynamic = name.dynamicLightColor;
+		ambient = template.ambientLightColor;
+		sun = template.sunLightColor;
+		dynamic = template.dynamicLightColor;
 	}
 }
