@@ -11,7 +11,7 @@ public class SavePointMain : MonoBehaviour {
 	void Awake ()
 	{
 		//Set the gameobject
-		gameobj = base.gameObject;
+		gameobj = gameObject;
 		
 		playerGameplay = GameObject.Find("Player").GetComponent<PlayerGameplay>();
 		cameraController = GameObject.Find("Camera_Target").GetComponent<CameraController>();
