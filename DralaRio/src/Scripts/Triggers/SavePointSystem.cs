@@ -35,12 +35,12 @@ public class SavePointSystem : MonoBehaviour
 	{
 	}
 	
-	void Teleport (GameObject gameobj, int num)
+	void Teleport (GameObject gameobj, int index)
 	{
-		gameobj.transform.position = savePoints[num].position;
+		gameobj.transform.position = savePoints[index].position;
 		
 		//	Debug log
-		 print (savePoints[num].name);
+		 print (savePoints[index].name);
 	}
 				
 }
