@@ -30,9 +30,7 @@ public class SavePointTrigger : MonoBehaviour {
 	
 	ObjectClass GetColliderType(Collider collider)
 	{
-		ObjectClass col = Collisions.GetObjectType(collider);
-		
-		return col;
+		return Collisions.GetObjectType(collider);
 	}
 	
 	void SaveGame(Collider collider)
