@@ -185,22 +185,19 @@ public class DynamicSurface : MonoBehaviour {
     {
         Color32[] color = new Color32[points.Length];
 
-        float temp = 0;
-        float temp2 = 1f/(radius + radius);
-        float temp4 = 0;
+        float height = 0;
+        float heightScale = 1f/(radius + radius);
+        float normalizedHeight = 0;
 
         for (int i = 0; i < points.Length; i++)
         {
-            temp = points[i].y - pointsOriginalPos[i].y + radius;
-            temp4 = temp * temp2; 
+            height = points[i].y - pointsOriginalPos[i].y + radius;
+            normalizedHeight = height * heightScale; 
 
-            float temp3 = 255 * temp4;
-            float temp5 = 255 - (temp4 * 255);
+            byte r = (byte)(255 * normalizedHeight);
+            byte g = (byte)(255 - (normalizedHeight * 255));
             
-            byte r = (byte)temp3;
-            byte temp6 = (byte)temp5;
-            
-            color[i] = new Color32(r, temp6, 0, 255);
+            color[i] = new Color32(r, g, 0, 255);
             
             Gizmos.color = color[i];
             Gizmos.DrawSphere(new Vector3(points[i].x, points[i].y +1.5f, points[i].z + transform.position.z), 0.25f);
