@@ -44,8 +44,7 @@ public class DynamicMesh : MonoBehaviour {
         randomizeForce = RandomForceTrue();
 
         if (randomizeForce) {
-            Vector3 v = RandomizeVector3(randomForce);
-            force += v;
+            force += RandomizeVector3(randomForce);
         }
 
         velocity = force.y;
@@ -140,8 +139,7 @@ public class DynamicMesh : MonoBehaviour {
             z /= counter;
         }
 
-        Vector3 v = new Vector3(x, y, z);
-        return v;
+        return new Vector3(x, y, z);
     }
 
     void DeleteGameObject() {
