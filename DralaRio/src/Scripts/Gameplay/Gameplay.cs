@@ -3,12 +3,10 @@ using UnityEngine;
 namespace DralaRio.Gameplay{
 	public struct Gameplay{
 	public static  float CalculateDepth( GameObject gameobj, GameObject target, float density ){
-		float ret = 0.0f;
 		float sum = gameobj.collider.bounds.max.y - target.collider.bounds.max.y;
 		density = Mathf.Clamp(density, 0, gameobj.collider.bounds.size.y);
 		sum += gameobj.collider.bounds.size.y - density;
-		ret = sum;
-		return ret;
+		return sum;
 	}
 
 	public static  int CalculateDamage( int health, int damage ){
