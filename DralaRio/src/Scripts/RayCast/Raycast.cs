@@ -7,13 +7,13 @@ namespace DralaRio.RayCast{
 			Vector3 west = new Vector3(gameobj.collider.bounds.min.x, gameobj.collider.bounds.min.y + 0.1f, gameobj.transform.position.z);
 			Vector3 east = new Vector3(gameobj.collider.bounds.max.x, gameobj.collider.bounds.min.y + 0.1f, gameobj.transform.position.z);
 			
-			Vector3 down = gameobj.transform.TransformDirection(new Vector3(-distance, -distance, 0));
-			Vector3 up = gameobj.transform.TransformDirection(new Vector3(distance, -distance, 0));
+			Vector3 leftDown = gameobj.transform.TransformDirection(new Vector3(-distance, -distance, 0));
+			Vector3 rightDown = gameobj.transform.TransformDirection(new Vector3(distance, -distance, 0));
 			
-			if((Physics.Raycast(west, up, out hit, distance, layerMask))
-			   || Physics.Raycast(east, down, out hit, distance, layerMask)){
-				Debug.DrawRay(west, up, Color.green);
-				Debug.DrawRay(east, down, Color.green);
+			if((Physics.Raycast(west, rightDown, out hit, distance, layerMask))
+			   || Physics.Raycast(east, leftDown, out hit, distance, layerMask)){
+				Debug.DrawRay(west, rightDown, Color.green);
+				Debug.DrawRay(east, leftDown, Color.green);
 				
 				if(hit.transform != null){
 					return hit.transform;
@@ -29,13 +29,13 @@ namespace DralaRio.RayCast{
 			Vector3 west = new Vector3(gameobj.collider.bounds.min.x, gameobj.collider.bounds.max.y - 0.1f, gameobj.transform.position.z);
 			Vector3 east = new Vector3(gameobj.collider.bounds.max.x, gameobj.collider.bounds.max.y - 0.1f, gameobj.transform.position.z);
 			
-			Vector3 down = gameobj.transform.TransformDirection(new Vector3(-distance, distance, 0));
-			Vector3 up = gameobj.transform.TransformDirection(new Vector3(distance, distance, 0));
+			Vector3 leftUp = gameobj.transform.TransformDirection(new Vector3(-distance, distance, 0));
+			Vector3 rightUp = gameobj.transform.TransformDirection(new Vector3(distance, distance, 0));
 			
-			if((Physics.Raycast(west, up, out hit, distance, layerMask)) 
-			   || Physics.Raycast(east, down, out hit, distance, layerMask)){
-				Debug.DrawRay(west, up, Color.yellow);
-				Debug.DrawRay(east, down, Color.yellow);
+			if((Physics.Raycast(west, rightUp, out hit, distance, layerMask)) 
+			   || Physics.Raycast(east, leftUp, out hit, distance, layerMask)){
+				Debug.DrawRay(west, rightUp, Color.yellow);
+				Debug.DrawRay(east, leftUp, Color.yellow);
 				
 				if(hit.transform != null){
 					return hit.transform;
@@ -51,13 +51,13 @@ namespace DralaRio.RayCast{
 			Vector3 up = new Vector3(gameobj.collider.bounds.min.x, gameobj.collider.bounds.max.y - 0.1f, gameobj.transform.position.z);
 			Vector3 down = new Vector3(gameobj.collider.bounds.min.x, gameobj.collider.bounds.min.y + 0.1f, gameobj.transform.position.z);
 			
-			Vector3 right = gameobj.transform.TransformDirection(new Vector3(-0.5f, distance, 0));
-			Vector3 left = gameobj.transform.TransformDirection(new Vector3(-0.5f, -distance, 0));
+			Vector3 leftUp = gameobj.transform.TransformDirection(new Vector3(-0.5f, distance, 0));
+			Vector3 leftDown = gameobj.transform.TransformDirection(new Vector3(-0.5f, -distance, 0));
 			
-			if((Physics.Raycast(up, left, out hit, distance, layerMask)) 
-			   || Physics.Raycast(down, right, out hit, distance, layerMask)){
-				Debug.DrawRay(up, left, Color.red);
-				Debug.DrawRay(down, right, Color.red);
+			if((Physics.Raycast(up, leftDown, out hit, distance, layerMask)) 
+			   || Physics.Raycast(down, leftUp, out hit, distance, layerMask)){
+				Debug.DrawRay(up, leftDown, Color.red);
+				Debug.DrawRay(down, leftUp, Color.red);
 				
 				if(hit.transform != null){
 					return hit.transform;
@@ -73,13 +73,13 @@ namespace DralaRio.RayCast{
 			Vector3 up = new Vector3(gameobj.collider.bounds.max.x, gameobj.collider.bounds.max.y - 0.1f, gameobj.transform.position.z);
 			Vector3 down = new Vector3(gameobj.collider.bounds.max.x, gameobj.collider.bounds.min.y + 0.1f,  gameobj.transform.position.z);
 			
-			Vector3 right = gameobj.transform.TransformDirection(new Vector3(0.5f, distance, 0));
-			Vector3 left = gameobj.transform.TransformDirection(new Vector3(0.5f, -distance, 0));
+			Vector3 rightUp = gameobj.transform.TransformDirection(new Vector3(0.5f, distance, 0));
+			Vector3 rightDown = gameobj.transform.TransformDirection(new Vector3(0.5f, -distance, 0));
 			
-			if((Physics.Raycast(up, left, out hit, distance, layerMask)) 
-			   || Physics.Raycast(down, right, out hit , distance, layerMask)){
-				Debug.DrawRay(up, left, Color.blue);
-				Debug.DrawRay(down, right, Color.blue);
+			if((Physics.Raycast(up, rightDown, out hit, distance, layerMask)) 
+			   || Physics.Raycast(down, rightUp, out hit , distance, layerMask)){
+				Debug.DrawRay(up, rightDown, Color.blue);
+				Debug.DrawRay(down, rightUp, Color.blue);
 				
 				if(hit.transform != null){
 					return hit.transform;
