@@ -102,12 +102,12 @@ public class BaseFunctions : MonoBehaviour {
         return currentArea;
     }
 
-    public Vector3 SetPosition(GameObject gameobj) {
+    public Vector3 GetPosition(GameObject gameobj) {
         Vector3 position = gameobj.transform.position;
         return position;
     }
 
-    public Vector3 GetPosition(GameObject gameobj, Vector3 position) {
+    public Vector3 SetPosition(GameObject gameobj, Vector3 position) {
         gameobj.transform.position = position;
         print("GetPosition" + position);
         return position;
