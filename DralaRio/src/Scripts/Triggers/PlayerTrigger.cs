@@ -202,7 +202,6 @@ public class PlayerTrigger : MonoBehaviour
 		public void PlayerTriggerExit(GameObject gameobj, Collider collider, PlayerProperties playerProperties, PlayerController playerController, PlayerGameplay playerGameplay)
 		{
 			
-		
 			//	Trigger Volumes
 				switch(Collisions.GetObjectType(collider))
 				{
