@@ -85,8 +85,8 @@ public class BaseFunctions : MonoBehaviour {
     public void GameTime() {
         double currentTime = Time.realtimeSinceStartup;
         seconds = System.Convert.ToInt32(System.Math.Floor(currentTime % 60));
-        minutes = System.Convert.ToInt32(System.Math.Floor(currentTime)) / System.Convert.ToInt32(60);
-        hours = System.Convert.ToInt32(minutes / 60);
+        minutes = System.Convert.ToInt32(System.Math.Floor(currentTime)) / 60;
+        hours = minutes / 60;
         minutes = minutes % 60;
     }
 

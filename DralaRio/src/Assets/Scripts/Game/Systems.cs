@@ -30,8 +30,8 @@ namespace DralaRio.Game
 			//Convert on minutes
 			
 			int InSeconds = Convert.ToInt32(Math.Floor(currentTime % 60));
-			int InMinutes = (Convert.ToInt32(Math.Floor(currentTime))/ Convert.ToInt32(60));
-			int InHours = (Convert.ToInt32(InMinutes / 60));
+			int InMinutes = (Convert.ToInt32(Math.Floor(currentTime))/ 60);
+			int InHours = (InMinutes / 60);
 			
 			
 			string result = InHours.ToString() + ":" + (InMinutes % 60).ToString() + ":" + InSeconds.ToString();
